@@ -1,0 +1,25 @@
+using Autodesk;
+using Autodesk.Revit;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.DB.IFC;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.DB.Structure.StructuralSections;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.Attributes;
+
+namespace 快速弹夹
+{
+    [Transaction(TransactionMode.Manual)]
+    class MepBranchChangedCmd : IExternalCommand
+    {
+        /// <summary>
+        /// Returns Succeeded without reading or changing the model.
+        /// </summary>
+        public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+        {
+            return Result.Succeeded;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using Autodesk.Revit.UI;
+using Autodesk.Revit.DB;
+using System.Windows;
+using System.Windows.Interop;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI.Selection;
+using BrisaTecRevitTools;
+using 快速弹夹.Revit建模;
+using static 快速弹夹.美化代码;
+using QRCoder;
+using View = Autodesk.Revit.DB.View;
+
+namespace 快速弹夹
+{
+    /// <summary>
+    /// ViewStyleLibwpf.xaml 的交互逻辑
+    /// </summary>
+    public partial class ViewStyleLibwpf : Window
+    {
+
+        private ExecuteEventHandler _executeEventHandler;//定义protected也可以使用一个处理器，但用父类接收
+        /// <summary>
+        /// A modeless window cannot call the Revit API directly. Raising this ExternalEvent makes
+        /// Revit run the handler later in API context.
+        /// </summary>
+        private ExternalEvent _externalEvent;
+        private string selectStyle;
+        public ViewStyleLibwpf()
+        {
+            InitializeComponent();
+
+        }
+        /// <summary>
+        /// This is attached through TreeViewItem.Selected on the TreeView, so it fires for every
+        /// item. e.OriginalSource is the item that was chosen.
+        /// </summary>
+        private void TreeViewItem_Selected(object sender, RoutedEventArgs e)
+        {
+        }
+        #region 外部事件函数
+        private void ApplyStyle(UIApplication app)
+        {
+        }
+        #endregion
+
+        #region 应用样式
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region 编辑样板
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+        }
+        #endregion
+
+    }
+
+}

@@ -1,0 +1,84 @@
+using System.Windows;
+using System.Windows.Threading;
+using Autodesk;
+using Autodesk.Revit;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.DB.IFC;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.DB.Structure.StructuralSections;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.Attributes;
+using System.Data.SQLite;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace 快速弹夹
+{
+    /// <summary>
+    /// 检查功能
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    class cmdModelChecker : IExternalCommand
+    {
+        //数据库对象
+        private string dbPath;
+        private SQLiteConnection Conn;
+        public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+        {
+            return Result.Cancelled;
+        }
+    }
+    /// <summary>
+    /// 检查模型设置
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    class cmdModelCheckSettings : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+        {
+
+            UIApplication uiapp = commandData.Application;
+            UIDocument uidoc = uiapp.ActiveUIDocument;
+            Document doc = uidoc.Document;
+            // The settings dialog opens on a Task, and the command returns Cancelled at once.
+            var classificationCategoryCheckTask = new Task(() =>
+            {
+
+
+                ModelCheckProcessSetting mcProcess = new ModelCheckProcessSetting(doc);
+                mcProcess.ShowDialog();
+            }
+            );
+            classificationCategoryCheckTask.Start();
+            return Result.Cancelled;
+        }
+    }
+    /// <summary>
+    /// 输出检查文件类型
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    class cmdOutputCheckMsg : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+        {
+            UIApplication uiapp = commandData.Application;
+            UIDocument uidoc = uiapp.ActiveUIDocument;
+            Document doc = uidoc.Document;
+            // WPF windows need an STA thread, so this thread's apartment state is set before
+            // Start.
+            var classificationCategoryCheckTask = new Thread(() =>
+   {
+       cmdOutputCheckMsgWpf cmdOutputWpf = new cmdOutputCheckMsgWpf(doc);
+       cmdOutputWpf.ShowDialog();
+       return;
+   }
+            );
+            classificationCategoryCheckTask.SetApartmentState(ApartmentState.STA);
+            classificationCategoryCheckTask.Start();
+            // Returns Cancelled while the window stays open on its own thread.
+            return Result.Cancelled;
+        }
+    }
+}

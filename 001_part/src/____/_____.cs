@@ -1,0 +1,157 @@
+using System;
+using System.Data;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+
+namespace 快速弹夹
+{
+    [Transaction(TransactionMode.Manual)]
+    class BasePointSetter : IExternalCommand
+    {
+        private Document _doc;
+        DataTable dt;
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Result.Succeeded;
+
+        }
+
+        /// <summary>
+        /// Index 0 sets length display to millimetres and index 1 to metres. Any other index
+        /// changes nothing.
+        /// </summary>
+        private void SetRvtUnit(Document doc, int index)
+        {
+            using (Transaction trans = new Transaction(doc, "坐标和高程设置"))
+            {
+                switch (index)
+                {
+                    case 0:
+                        {
+                            // FormatOptions and Units are edited outside the transaction. Only
+                            // SetUnits needs it open.
+                            Autodesk.Revit.DB.FormatOptions FO = doc.GetUnits().GetFormatOptions(SpecTypeId.Length);
+                            //参照RevitLookup读取.
+                            Autodesk.Revit.DB.Units docUnits = doc.GetUnits();
+
+                            FO.SetUnitTypeId(UnitTypeId.Millimeters);
+                            docUnits.SetFormatOptions(SpecTypeId.Length, FO);
+                            trans.Start();
+                            doc.SetUnits(docUnits);
+                            trans.Commit();
+
+                            break;
+                        }
+                    case 1:
+                        {
+                            Autodesk.Revit.DB.FormatOptions FO = doc.GetUnits().GetFormatOptions(SpecTypeId.Length);
+                            //参照RevitLookup读取.
+                            Autodesk.Revit.DB.Units docUnits = doc.GetUnits();
+
+                            FO.SetUnitTypeId(UnitTypeId.Meters);
+                            docUnits.SetFormatOptions(SpecTypeId.Length, FO);
+                            trans.Start();
+                            doc.SetUnits(docUnits);
+                            trans.Commit();
+                            break;
+                        }
+
+                }
+            }
+        }
+
+        /// <summary>
+        /// Values are written as given, so dEW, dNS and dEL must already be in Revit internal units
+        /// (feet).
+        /// </summary>
+        private void SetRvtPosition(Document doc, BasePointClass bpc, Boolean b1, Boolean b2, Boolean b3, Boolean b4)
+        {
+            XYZ vecBP = new XYZ(bpc.dEW, bpc.dNS, bpc.dEL);
+            // Same plan position as vecBP but at elevation zero.
+            XYZ vecPBP = new XYZ(bpc.dEW, bpc.dNS, 0);
+            // dAngel counts half-turns, for example 0.5 gives π/2 rad, which is 90°.
+            double dZAngelRadians = bpc.dAngel * Math.PI;
+            double dZAngelDegrees = (dZAngelRadians * 180) / Math.PI;
+
+            using (Transaction trans = new Transaction(doc, "坐标和高程设置"))
+            {
+                trans.Start();
+                if (b1 == true)
+                {
+                    Element BPElement = BasePoint.GetProjectBasePoint(doc);
+                    BPElement.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM).Set(vecBP.X);
+                    BPElement.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM).Set(vecBP.Y);
+                    BPElement.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM).Set(vecBP.Z);
+                    BPElement.get_Parameter(BuiltInParameter.BASEPOINT_ANGLETON_PARAM).Set(dZAngelRadians);
+                }
+                if (b2 == true)
+                {
+                    Element PBPElement = BasePoint.GetProjectBasePoint(doc);
+                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM).Set(vecPBP.X);
+                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM).Set(vecPBP.Y);
+                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM).Set(vecPBP.Z);
+                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ANGLETON_PARAM).Set(dZAngelDegrees);
+                }
+
+                trans.Commit();
+            }
+
+        }
+
+        private void FitDatatable()
+        {
+        }
+
+        public void OpenRvtFile(Autodesk.Revit.ApplicationServices.Application app, string strFilePath)
+        {
+            //打开模型
+            Autodesk.Revit.DB.BasicFileInfo basicFileInfo = Autodesk.Revit.DB.BasicFileInfo.Extract(strFilePath);
+            // A workshared file opens with all worksets closed, so elements in those worksets are
+            // not loaded.
+            if (basicFileInfo.IsWorkshared)
+            {
+                Autodesk.Revit.DB.OpenOptions openOptions = new Autodesk.Revit.DB.OpenOptions();
+                openOptions.SetOpenWorksetsConfiguration(new Autodesk.Revit.DB.WorksetConfiguration(Autodesk.Revit.DB.WorksetConfigurationOption.CloseAllWorksets));
+                _doc = app.OpenDocumentFile(Autodesk.Revit.DB.ModelPathUtils.ConvertUserVisiblePathToModelPath(strFilePath), openOptions);
+            }
+            else
+            {
+                _doc = app.OpenDocumentFile(strFilePath);
+            }
+        }
+
+        public void CloseRvtFile()
+        {
+            try
+            {
+                // Closes without saving. If Close throws, _doc keeps the old reference.
+                _doc.Close(false);
+                _doc = null;
+            }
+            catch (Exception ex)
+            {
+                System.Windows.MessageBox.Show(ex.Message);
+            }
+        }
+
+        public static void addCheckRow(DataTable dt, int column1No, string column2Type, string column3Major)
+        {
+            // Values are passed in table column order: major, number, type. The parameter order
+            // differs from this.
+            dt.Rows.Add(column3Major, column1No, column2Type);
+        }
+    }
+
+    /// <summary>
+    /// Base point input: north-south, east-west, elevation and angle in half-turns.
+    /// </summary>
+    public class BasePointClass
+    {
+        public double dNS;
+        public double dEW;
+        public double dEL;
+        public double dAngel;
+    }
+}

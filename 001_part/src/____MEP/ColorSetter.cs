@@ -1,0 +1,22 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using System.Windows.Forms;
+
+namespace 快速弹夹MEP
+{
+    /// <summary>
+    /// Manual mode means Revit opens no transaction for this command, so any model change made
+    /// through it has to start and commit its own Transaction.
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    class ColorSetter : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            // Every run reports success to Revit, so the command never rolls anything back.
+            return Result.Succeeded;
+        }
+    }
+}

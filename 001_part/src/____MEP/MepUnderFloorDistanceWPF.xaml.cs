@@ -1,0 +1,123 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace 快速弹夹MEP
+{
+    /// <summary>
+    /// MepUnderFloorDistanceWPF.xaml 的交互逻辑
+    /// </summary>
+    public partial class MepUnderFloorDistanceWPF : System.Windows.Window
+    {
+        public bool IsPick = false;
+        private IntPtr active;
+        private 快速弹夹.ExecuteEventHandler _executeEventHandler;
+        private ExternalEvent _externalEvent;
+        /// <summary>
+        /// intDir is 0 top, 1 centre, 2 bottom. intDirction is 0 upper floor, 1 lower floor, 2
+        /// unchanged. intSetting is 0 mm, 1 cm. Small whole numbers compare exactly as doubles.
+        /// </summary>
+        public double intDir = 0;
+        public double intDirction = 1;
+        public double intSetting = 0;
+
+        public MepUnderFloorDistanceWPF()
+        {
+            InitializeComponent();
+        }
+
+        private void MepUnderFloorDistanceWPF_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            // Both handlers are called with null sender and args, so they must not read either.
+            if (e.Key == System.Windows.Input.Key.Return)
+            {
+                rb_pick_Click(null, null);
+            }
+            if (e.Key == System.Windows.Input.Key.Escape)
+            {
+                rb_close_Click(null, null);
+            }
+        }
+        private void Window_MouseEnter(object sender, MouseEventArgs e)
+        {
+        }
+
+        private void Window_MouseLeave(object sender, MouseEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// RadioButton 点击事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Rb_Click(object sender, RoutedEventArgs e)
+        {
+            // Every click recomputes all three codes from the current checks. With no floor
+            // checked the code is 2, and with mm unchecked it is 1.
+            if (rb_top.IsChecked.Value)
+            {
+                intDir = 0;
+            }
+            else if (rb_center.IsChecked.Value)
+            {
+                intDir = 1;
+            }
+            else if (rb_buttom.IsChecked.Value)
+            {
+                intDir = 2;
+            }
+            if (rb_UpperFloor.IsChecked.Value)
+            {
+                intDirction = 0;
+            }
+            else if (rb_LowerFloor.IsChecked.Value)
+            {
+                intDirction = 1;
+            }
+            else
+            {
+                intDirction = 2;
+            }
+            if (rb_mm.IsChecked.Value)
+            {
+                intSetting = 0;
+            }
+            else
+            {
+                intSetting = 1;
+            }
+
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Shows the codes set before the window opens. A value outside 0–2 leaves that group
+            // unchecked.
+            if (intDir == 0) rb_top.IsChecked = true;
+            if (intDir == 1) rb_center.IsChecked = true;
+            if (intDir == 2) rb_buttom.IsChecked = true;
+            if (intDirction == 0) rb_UpperFloor.IsChecked = true;
+            if (intDirction == 1) rb_LowerFloor.IsChecked = true;
+            if (intDirction == 2) rb_notChange.IsChecked = true;
+            if (intSetting == 0) rb_mm.IsChecked = true;
+            if (intSetting == 1) rb_cm.IsChecked = true;
+
+            _executeEventHandler = new 快速弹夹.ExecuteEventHandler(OnExecute);
+            _externalEvent = ExternalEvent.Create(_executeEventHandler);
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            // Closes any open transaction and releases the external event when the window closes.
+            TransactionManager.Instance.ForceCloseTransaction();
+            _externalEvent?.Dispose();
+            _externalEvent = null;
+            _executeEventHandler = null;
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using 快速弹夹;
+using MessageBox = System.Windows.MessageBox;
+using Window = System.Windows.Window;
+
+namespace 快速弹夹MEP
+{
+    /// <summary>
+    /// OpenFileWPF.xaml 的交互逻辑
+    /// </summary>
+    public partial class OpenFileWPF : Window
+    {
+        private ExecuteEventHandler _executeEventHandler;
+        private ExternalEvent _externalEvent;
+        /// <summary>
+        /// Kept so the Loaded handler can reach the active document after the constructor has
+        /// returned.
+        /// </summary>
+        private ExternalCommandData _commandData;
+        private List<Document> list_linkDocments;
+        private IList<CADLinkType> list_linkCads;
+        public OpenFileWPF(ExternalCommandData commandData)
+        {
+            InitializeComponent();
+            _commandData = commandData;
+
+            // The external event is created once per window, and every Revit call from the dialog
+            // goes through it.
+            _externalEvent = ExternalEvent.Create(_executeEventHandler);
+        }
+        private void OpenFileWPF_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void btn_centerPath_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void btn_localPath_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+
+        private void lb_linkDoc_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void lb_linkCad_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void Window_Loaded_1(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The link-document list and the CAD list are filled in separate try blocks. If
+                // the first one fails, the CAD list is still filled.
+                getAllLinkDocs(_commandData.Application.ActiveUIDocument.Document);
+                // Drops the last four characters of each title, for example "Plant.rvt" becomes
+                // "Plant". A title shorter than four characters throws, and the empty catch then
+                // skips the rest of this block.
+                var TempDoc = from x in list_linkDocments select x.Title.Substring(0, x.Title.Length - 4);
+
+                foreach (var item in TempDoc)
+                {
+                    this.lb_linkDoc.Items.Add(item);
+                }
+                // A placeholder entry is shown when there are no links, so the list is never
+                // empty. The double-click handlers can therefore receive this text as if it were
+                // an item.
+                if (this.lb_linkDoc.Items.Count < 1)
+                {
+                    this.lb_linkDoc.Items.Add("无链接");
+                }
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+                // The lookup runs in its own try block, so a failure here leaves the link-document
+                // list as it is.
+                getAllCADlink(_commandData.Application.ActiveUIDocument.Document);
+                var TempDoc = from x in list_linkCads select x.Name;
+
+                foreach (var item in TempDoc)
+                {
+                    this.lb_linkCad.Items.Add(item);
+                }
+                if (this.lb_linkCad.Items.Count < 1)
+                {
+                    // This is the same placeholder used for the link-document list.
+                    this.lb_linkCad.Items.Add("无链接");
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+        }
+    }
+}
