@@ -7,7 +7,6 @@ using Autodesk.Revit.DB.Structure;
 
 
 
-using BrisaTecRevitTools;
 using 快速弹夹;
 using Autodesk.Revit.UI.Selection;
 

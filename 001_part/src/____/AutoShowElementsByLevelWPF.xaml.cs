@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
@@ -18,7 +20,7 @@ namespace 快速弹夹
         private List<Level> _aryLevels;
         private IList<ElementId> _elementIds;
         /// <summary>
-        /// Ids of the level to read from and the level to apply to.
+        /// Ids of the levels RevitHandlerExecuted sets as each element's base and top constraint.
         /// </summary>
         private ElementId _baseLevelID;
         private ElementId _targetLevelId;
@@ -26,14 +28,67 @@ namespace 快速弹夹
         public AutoShowElementsByLevelWPF(Document doc)
         {
             InitializeComponent();
+            WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
+            _aryLevels = new List<Autodesk.Revit.DB.Level>();
+
+            // Levels are sorted by elevation ascending, so the list shows the lowest level first.
+            _aryLevels = new FilteredElementCollector(doc)
+                        .OfCategory(BuiltInCategory.OST_Levels)
+                        .WherePasses(new ElementClassFilter(typeof(Level)))
+                        .ToElements()
+                        .Cast<Level>().OrderBy(q => q.Elevation).ToList();
+
+            myLV.ItemsSource = _aryLevels;
         }
 
         private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            var button = sender as System.Windows.Controls.Button;
+            if (button == null)
+                return;
+
+            // Any pending external event is released before either button's action, so both
+            // buttons drop it.
+            _externalEvent?.Dispose();
+            _externalEvent = null;
+
+            // Throws if a button has no Tag.
+            if (button.Tag.ToString() == "Cancel")
+                this.Close();
         }
 
+        /// <summary>
+        /// Only reacts when the sender is a text box; raised by the window itself, the cast yields
+        /// null and it returns.
+        /// </summary>
         private void AutoShowElementsByLevelWPF_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            var textBox = sender as System.Windows.Controls.TextBox;
+            if (textBox == null)
+                return;
+
+            string key = e.Key.ToString();
+
+            string sRegex;
+
+            // Only a box named m_baseLevel accepts a leading minus; others accept an optional
+            // plus.
+            if (textBox.Name == "m_baseLevel")
+                sRegex = "^-?\\d+(\\.\\d+|\\d*)$";
+            else
+            {
+                sRegex = "^\\+?\\d+(\\.\\d+|\\d*)$";
+            }
+
+            // The pattern is tested against the key name, not the box text.
+            if (Regex.IsMatch(key, sRegex))
+                return;
+            else
+            {
+                TaskDialog.Show("1", "输入值须为非负值");
+
+                textBox.Text = "0";
+            }
         }
 
         /// <summary>
@@ -41,6 +96,70 @@ namespace 快速弹夹
         /// </summary>
         private void RefreshView(UIApplication app)
         {
+        }
+
+        //点击办模态事件
+        private void RevitHandlerExecuted(UIApplication app)
+        {
+            Document doc = app.ActiveUIDocument.Document;
+
+            // Every element change sits in one transaction, so all edits commit together.
+            using (Transaction ts = new Transaction(doc, "Changing"))
+            {
+                ts.Start();
+
+                foreach (var head in _elementIds)
+                {
+                    var elem = doc.GetElement(head);
+
+                    if (elem is FamilyInstance)
+                    {
+                        // Each lookup tries one parameter name, then a second; if both are missing
+                        // the result is null and Set throws.
+                        var parameter = elem.LookupParameter("底标高偏移")??elem.LookupParameter("底部偏移");
+
+                        var param = elem.LookupParameter("顶标高偏移")??elem.LookupParameter("顶部偏移");
+
+                        // Both offsets are zeroed before the levels change, so the element sits
+                        // exactly on its new base and top levels.
+                        parameter.Set(0);
+                        param.Set(0);
+
+                        var levelId = elem.LookupParameter("基于标高")??elem.LookupParameter("底部约束");
+
+                        levelId.Set(_baseLevelID);
+
+                        levelId = elem.LookupParameter("基于顶部标高")??elem.LookupParameter("顶部约束");
+
+                        levelId.Set(_targetLevelId);
+                    }
+                    else
+                    {
+                        //下部标高
+                        var levelId = elem.LookupParameter("基础参照标高") ?? elem.LookupParameter("基于标高") ?? elem.LookupParameter("下部结构");
+
+                        // Non-family elements lacking every named base parameter are skipped
+                        // rather than failing.
+                        if (levelId != null)
+                            levelId.Set(_baseLevelID);
+
+                        //顶部标高
+
+                        levelId = elem.LookupParameter("标高") ?? elem.LookupParameter("无连接高度");
+
+                        // Shows a dialog for each such element inside the open transaction; it
+                        // dereferences before the null check below.
+                        TaskDialog.Show("1", levelId.Definition.Name);
+
+                        if (levelId != null)
+                            levelId.Set(_targetLevelId);
+                    }
+                }
+
+                ts.Commit();
+            }
+
+            this.Close();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace 快速弹夹
     public partial class CheckSZ_IFCWPF : Window
     {
         /// <summary>
-        /// Stays false because the OK handler never sets it, so callers read it as cancelled.
+        /// Set only by the OK button; closing the window any other way leaves it false.
         /// </summary>
         public bool bContinue = false;
         public CheckSZ_IFCWPF()
@@ -17,10 +17,14 @@ namespace 快速弹夹
             InitializeComponent();
         }
         /// <summary>
-        /// Pressing OK neither closes the window nor reads the path and tag fields.
+        /// Pressing OK sets bContinue and closes the window; it does not read the path and tag fields.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            // Set before closing so the caller, reading after the dialog returns, sees the
+            // confirmation.
+            bContinue = true;
+            this.Close();
         }
     }
 }

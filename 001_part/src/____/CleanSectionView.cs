@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Attributes;
 using Microsoft.Win32;
-using 快速弹夹.Settings.CommonCode;
 using SysTask = System.Threading.Tasks.Task;
 using System.Windows;
 using Application = Autodesk.Revit.ApplicationServices.Application;

@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.Attributes;
 using System.Windows;
-using 快速弹夹.Settings.CommonCode;
 using System.Windows.Media.Media3D;
 using Autodesk.Revit.UI.Selection;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.Attributes;
 using System.Windows;
 using Autodesk.Revit.UI.Selection;
-using 快速弹夹.Settings.CommonCode;
 
 namespace 快速弹夹
 {

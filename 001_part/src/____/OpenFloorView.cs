@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using QRCoder;
 using System.Windows;
 using System.Windows.Controls;
-using BrisaTecRevitTools;
 
 namespace 快速弹夹
 {

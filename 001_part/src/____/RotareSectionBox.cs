@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Architecture;
 
 
 
-using BrisaTecRevitTools;
 
 
 // 快速弹夹2022

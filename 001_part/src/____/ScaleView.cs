@@ -5,7 +5,6 @@ using Autodesk.Revit.DB.Architecture;
 using System.Windows.Interop;
 using System.Windows;
 using System.Windows.Controls;
-using BrisaTecRevitTools;
 
 namespace 快速弹夹
 {

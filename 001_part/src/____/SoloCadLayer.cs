@@ -4,7 +4,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 
 
-using BrisaTecRevitTools;
 
 namespace 快速弹夹
 {

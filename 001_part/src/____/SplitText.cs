@@ -4,11 +4,9 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB.Architecture;
 
-using BrisaTecRevitTools;
 using Autodesk.Windows;
 using System.Windows.Controls;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using DocumentManager = BrisaTecRevitTools.DocumentManager;
 using MessageBox = System.Windows.MessageBox;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 

@@ -3,7 +3,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 
 using System.Windows.Interop;
-using BrisaTecRevitTools;
 
 namespace 快速弹夹
 {

@@ -5,9 +5,6 @@ using System.Windows.Interop;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI.Selection;
-using BrisaTecRevitTools;
-using 快速弹夹.Revit建模;
-using static 快速弹夹.美化代码;
 using QRCoder;
 using View = Autodesk.Revit.DB.View;
 

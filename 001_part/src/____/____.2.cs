@@ -3,9 +3,6 @@ using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;
 using System;
 using System.IO;
-using EVTEDOR.Tools;
-using EVTEDOR.BIM建模;
-using EVTEDOR.快速弹夹;
 using System.Reflection;
 using System.Windows;
 using Autodesk.Revit.DB.ExtensibleStorage;
@@ -14,7 +11,7 @@ using RegistryKey = Microsoft.Win32.RegistryKey;
 
 namespace 快速弹夹
 {
-    class 快速弹夹 : IExternalApplication
+    class 快速弹夹App : IExternalApplication
     {
 
 
@@ -22,7 +19,7 @@ namespace 快速弹夹
         /// Resolved once from the loaded assembly, so the folder below follows wherever the add-in
         /// DLL is installed rather than the working directory.
         /// </summary>
-        private static string addinpath = typeof(快速弹夹).Assembly.Location;
+        private static string addinpath = typeof(快速弹夹App).Assembly.Location;
         /// <summary>
         /// Ends with a backslash so file names can be appended directly; relies on the Windows path
         /// separator.
@@ -151,6 +148,14 @@ namespace 快速弹夹
         public ExecuteEventHandler(string name)
         {
             Name = name;
+        }
+
+        /// <summary>
+        /// Initialize the object with the method to run.
+        /// </summary>
+        public ExecuteEventHandler(System.Action<UIApplication> executeAction)
+        {
+            ExecuteAction = executeAction;
         }
 
         /// <summary>

@@ -1,0 +1,195 @@
+// Stand-in for Revit API (RevitAPI.dll), a host program that cannot run here: the document as a
+// store of elements with ids, the elements, their locations and parameters.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class ElementId : IComparable<ElementId>
+    {
+        public ElementId(int id) { IntegerValue = id; }
+        public ElementId(long id) { IntegerValue = (int)id; }
+        public ElementId(BuiltInCategory category) { IntegerValue = (int)category; }
+        public ElementId(BuiltInParameter parameter) { IntegerValue = (int)parameter; }
+        public int IntegerValue { get; }
+        public long Value => IntegerValue;
+        public static ElementId InvalidElementId => new ElementId(-1);
+        public int CompareTo(ElementId other) => IntegerValue.CompareTo(other.IntegerValue);
+        public override bool Equals(object obj) => obj is ElementId o && o.IntegerValue == IntegerValue;
+        public override int GetHashCode() => IntegerValue;
+        public override string ToString() => IntegerValue.ToString();
+        public static bool operator ==(ElementId a, ElementId b) => ReferenceEquals(a, b) || (!(a is null) && a.Equals(b));
+        public static bool operator !=(ElementId a, ElementId b) => !(a == b);
+    }
+
+    public class Category
+    {
+        public Category(BuiltInCategory builtIn, string name) { Id = new ElementId(builtIn); Name = name; }
+        public ElementId Id { get; }
+        public string Name { get; set; }
+        public BuiltInCategory BuiltInCategory => (BuiltInCategory)Id.IntegerValue;
+        public static Category GetCategory(Document doc, BuiltInCategory category) => new Category(category, category.ToString());
+    }
+
+    public class Reference
+    {
+        public Reference(Element element) { ElementId = element.Id; }
+        public ElementId ElementId { get; set; }
+        public ElementId LinkedElementId { get; set; } = ElementId.InvalidElementId;
+        public XYZ GlobalPoint { get; set; }
+        public string ConvertToStableRepresentation(Document doc) => ElementId.ToString();
+    }
+
+    public class Element
+    {
+        private readonly Dictionary<string, Parameter> parameters = new Dictionary<string, Parameter>();
+
+        public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
+        public Document Document { get; internal set; }
+        public Category Category { get; set; }
+        public virtual string Name { get; set; } = "";
+        public virtual Location Location { get; set; }
+        public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
+        public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
+        public bool Pinned { get; set; }
+        public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
+        public ElementId GetTypeId() => TypeId;
+        public bool CanHaveTypeAssigned() => true;
+        public ElementId ChangeTypeId(ElementId typeId) { TypeId = typeId; return Id; }
+        public ParameterSet Parameters => new ParameterSet(parameters.Values);
+
+        public Parameter LookupParameter(string name) => parameters.TryGetValue(name, out Parameter p) ? p : null;
+        public Parameter get_Parameter(BuiltInParameter parameter) => LookupParameter(parameter.ToString());
+        public IList<Parameter> GetParameters(string name) => parameters.Values.Where(p => p.Definition.Name == name).ToList();
+
+        /// <summary>Adds or returns the parameter of that name (a built-in one by its enum name).</summary>
+        public Parameter AddParameter(string name, StorageType storageType)
+        {
+            if (!parameters.TryGetValue(name, out Parameter p))
+                parameters[name] = p = new Parameter(this, name, storageType);
+            return p;
+        }
+
+        public virtual GeometryElement get_Geometry(Options options) => new GeometryElement();
+        public virtual BoundingBoxXYZ get_BoundingBox(View view) => null;
+        public Element Clone() => (Element)MemberwiseClone();
+    }
+
+    public class ElementType : Element
+    {
+        public string FamilyName { get; set; } = "";
+    }
+
+    public enum StorageType { None, Integer, Double, String, ElementId }
+
+    public class Definition
+    {
+        public string Name { get; set; }
+    }
+
+    public class Parameter
+    {
+        private object value;
+        internal Parameter(Element owner, string name, StorageType storageType)
+        {
+            Element = owner;
+            Definition = new Definition { Name = name };
+            StorageType = storageType;
+        }
+        public Element Element { get; }
+        public Definition Definition { get; }
+        public StorageType StorageType { get; }
+        public bool IsReadOnly { get; set; }
+        public bool HasValue => value != null;
+        public bool Set(double v) { Element.Document?.EnsureModifiable(); value = v; return true; }
+        public bool Set(int v) { Element.Document?.EnsureModifiable(); value = v; return true; }
+        public bool Set(string v) { Element.Document?.EnsureModifiable(); value = v; return true; }
+        public bool Set(ElementId v) { Element.Document?.EnsureModifiable(); value = v; return true; }
+        public double AsDouble() => value is double d ? d : value is int i ? i : 0;
+        public int AsInteger() => value is int i ? i : 0;
+        public string AsString() => value as string;
+        public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
+        /// <summary>Lengths (feet) are shown in millimetres, as a project in millimetres does.</summary>
+        public string AsValueString()
+        {
+            switch (value)
+            {
+                case double d: return Math.Round(UnitUtils.ConvertFromInternalUnits(d, UnitTypeId.Millimeters)).ToString();
+                case ElementId id: return Element.Document?.GetElement(id)?.Name;
+                default: return value?.ToString();
+            }
+        }
+    }
+
+    public class ParameterSet : IEnumerable
+    {
+        private readonly List<Parameter> items;
+        public ParameterSet(IEnumerable<Parameter> parameters) { items = parameters.ToList(); }
+        public int Size => items.Count;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public abstract class Location
+    {
+        internal Element Owner { get; set; }
+        public abstract bool Move(XYZ translation);
+    }
+
+    public class LocationPoint : Location
+    {
+        private XYZ point;
+        public LocationPoint(XYZ point) { this.point = point; }
+        public XYZ Point { get => point; set { Owner?.Document?.EnsureModifiable(); point = value; } }
+        public double Rotation { get; set; }
+        public override bool Move(XYZ translation) { Point = point + translation; return true; }
+        public bool Rotate(Line axis, double angle) { Rotation += angle; return true; }
+    }
+
+    public class LocationCurve : Location
+    {
+        private Curve curve;
+        public LocationCurve(Curve curve) { this.curve = curve; }
+        public Curve Curve { get => curve; set { Owner?.Document?.EnsureModifiable(); curve = value; } }
+        public override bool Move(XYZ translation) { Curve = curve.CreateTransformed(Transform.CreateTranslation(translation)); return true; }
+    }
+
+    public class GeometryElement : IEnumerable<GeometryObject>
+    {
+        public List<GeometryObject> Objects { get; } = new List<GeometryObject>();
+        public IEnumerator<GeometryObject> GetEnumerator() => Objects.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => Objects.GetEnumerator();
+    }
+
+    public class Options
+    {
+        public bool ComputeReferences { get; set; }
+        public ViewDetailLevel DetailLevel { get; set; }
+        public View View { get; set; }
+        public bool IncludeNonVisibleObjects { get; set; }
+    }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
+
+    public class BoundingBoxXYZ
+    {
+        public XYZ Min { get; set; } = XYZ.Zero;
+        public XYZ Max { get; set; } = XYZ.Zero;
+        public Transform Transform { get; set; } = Transform.Identity;
+        public bool Enabled { get; set; } = true;
+    }
+
+    public class Level : Element
+    {
+        public double Elevation { get; set; }
+        public double ProjectElevation => Elevation;
+
+        public static Level Create(Document document, double elevation)
+        {
+            var level = new Level { Elevation = elevation, Category = new Category(BuiltInCategory.OST_Levels, "标高") };
+            document.AddElement(level);
+            return level;
+        }
+    }
+}

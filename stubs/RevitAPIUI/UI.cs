@@ -1,0 +1,176 @@
+// Stand-in for Revit API UI (RevitAPIUI.dll), a host program that cannot run here: the command
+// and application interfaces, the documents the host hands a command, picks answered from a queue
+// that the host fills, and dialogs that record what they show instead of blocking.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.UI
+{
+    public enum Result { Failed = -1, Succeeded = 0, Cancelled = 1 }
+
+    public interface IExternalCommand
+    {
+        Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements);
+    }
+
+    public interface IExternalApplication
+    {
+        Result OnStartup(UIControlledApplication application);
+        Result OnShutdown(UIControlledApplication application);
+    }
+
+    public interface IExternalCommandAvailability
+    {
+        bool IsCommandAvailable(UIApplication applicationData, CategorySet selectedCategories);
+    }
+
+    public interface IExternalEventHandler
+    {
+        void Execute(UIApplication app);
+        string GetName();
+    }
+
+    public class ExternalCommandData
+    {
+        public UIApplication Application { get; set; }
+        public View View { get; set; }
+        public IDictionary<string, string> JournalData { get; } = new Dictionary<string, string>();
+    }
+
+    public class UIControlledApplication
+    {
+        public Autodesk.Revit.ApplicationServices.ControlledApplication ControlledApplication { get; } = new Autodesk.Revit.ApplicationServices.ControlledApplication();
+    }
+
+    public class UIApplication
+    {
+        public UIApplication(UIDocument activeUIDocument) { ActiveUIDocument = activeUIDocument; Current = this; }
+        internal static UIApplication Current { get; private set; }
+        public UIDocument ActiveUIDocument { get; set; }
+        public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
+    }
+
+    public class UIDocument
+    {
+        public UIDocument(Document document) { Document = document; }
+        public Document Document { get; }
+        public View ActiveView { get => Document.ActiveView; set => Document.ActiveView = value; }
+        public View ActiveGraphicalView => Document.ActiveView;
+        public Selection.Selection Selection { get; } = new Selection.Selection();
+        public void RefreshActiveView() { }
+        public void ShowElements(ICollection<ElementId> ids) { }
+        public void ShowElements(ElementId id) { }
+    }
+
+    public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
+
+    /// <summary>Raise runs the handler at once, with the host's application.</summary>
+    public class ExternalEvent : IDisposable
+    {
+        private readonly IExternalEventHandler handler;
+        private ExternalEvent(IExternalEventHandler handler) { this.handler = handler; }
+        public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
+        public ExternalEventRequest Raise() { handler.Execute(UIApplication.Current); return ExternalEventRequest.Accepted; }
+        public bool IsPending => false;
+        public void Dispose() { }
+    }
+
+    public enum TaskDialogCommonButtons { None = 0, Ok = 1, Yes = 2, No = 4, Cancel = 8, Retry = 16, Close = 32 }
+    public enum TaskDialogResult { None, Ok, Cancel, Retry, Yes, No, Close }
+
+    /// <summary>Records and prints what it shows instead of blocking; answers the first button.</summary>
+    public class TaskDialog
+    {
+        public static List<string> Shown { get; } = new List<string>();
+        public TaskDialog(string title) { Title = title; }
+        public string Title { get; set; }
+        public string MainInstruction { get; set; }
+        public string MainContent { get; set; }
+        public TaskDialogCommonButtons CommonButtons { get; set; }
+
+        public static TaskDialogResult Show(string title, string mainInstruction) =>
+            new TaskDialog(title) { MainInstruction = mainInstruction }.Show();
+
+        public TaskDialogResult Show()
+        {
+            string text = $"[TaskDialog] {Title}: {MainInstruction}{MainContent}";
+            Shown.Add(text);
+            Console.WriteLine(text);
+            if ((CommonButtons & TaskDialogCommonButtons.Retry) != 0) return TaskDialogResult.Retry;
+            return TaskDialogResult.Ok;
+        }
+    }
+}
+
+namespace Autodesk.Revit.UI.Selection
+{
+    using System.Linq;
+
+    public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement, Subelement }
+
+    [Flags]
+    public enum ObjectSnapTypes { None = 0, Endpoints = 1, Midpoints = 2, Nearest = 4, Intersections = 32 }
+
+    public interface ISelectionFilter
+    {
+        bool AllowElement(Element elem);
+        bool AllowReference(Reference reference, XYZ position);
+    }
+
+    /// <summary>
+    /// Answers each pick with the next reference that the host queued (the picked point is its
+    /// GlobalPoint); a filter skips what it does not allow. With nothing left it throws Revit's
+    /// OperationCanceledException, as Revit does when the user presses Esc.
+    /// </summary>
+    public class Selection
+    {
+        public Queue<Reference> Answers { get; } = new Queue<Reference>();
+        private ICollection<ElementId> selected = new List<ElementId>();
+        internal Document Document { get; set; }
+
+        private Reference Next(ISelectionFilter filter, Document doc)
+        {
+            while (Answers.Count > 0)
+            {
+                Reference r = Answers.Dequeue();
+                Element e = doc?.GetElement(r);
+                if (filter == null || (e != null && filter.AllowElement(e) && filter.AllowReference(r, r.GlobalPoint))) return r;
+            }
+            throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
+        }
+
+        private Document Doc => UIApplication.Current?.ActiveUIDocument?.Document;
+
+        public Reference PickObject(ObjectType objectType) => Next(null, Doc);
+        public Reference PickObject(ObjectType objectType, string statusPrompt) => Next(null, Doc);
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => Next(selectionFilter, Doc);
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => Next(selectionFilter, Doc);
+
+        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
+        {
+            var list = new List<Reference> { Next(selectionFilter, Doc) };
+            while (Answers.Count > 0) list.Add(Next(selectionFilter, Doc));
+            return list;
+        }
+        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
+        public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, null);
+
+        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt) =>
+            PickObjects(ObjectType.Element, selectionFilter, statusPrompt).Select(r => Doc.GetElement(r)).ToList();
+        public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
+
+        public XYZ PickPoint() => Next(null, null).GlobalPoint;
+        public XYZ PickPoint(string statusPrompt) => PickPoint();
+        public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint();
+        public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();
+
+        public ICollection<ElementId> GetElementIds() => selected;
+        public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
+    }
+}
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class IdlingEventArgs : EventArgs { }
+}
