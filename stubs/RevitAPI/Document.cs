@@ -71,6 +71,15 @@ namespace Autodesk.Revit.DB
 
         public ElementId ChangeTypeId(ElementId elementId, ElementId typeId) => GetElement(elementId).ChangeTypeId(typeId);
 
+        private Units units = new Units();
+        public Units GetUnits() => units;
+        public void SetUnits(Units value) { EnsureModifiable(); units = value; }
+        public FamilyManager FamilyManager { get; } = new FamilyManager();
+        public Creation.FamilyItemFactory FamilyCreate => new Creation.FamilyItemFactory(this);
+        public Document EditFamily(Family loadedFamily) => new Document(loadedFamily.Name) { IsFamilyDocument = true };
+        public Family LoadFamily(Document targetDocument, IFamilyLoadOptions familyLoadOptions) => null;
+        public bool ExportImage(ImageExportOptions options) => false;
+
         public void Regenerate() { }
         public bool Close(bool saveModified) => true;
         public void Save() { }

@@ -16,6 +16,7 @@ namespace Autodesk.Revit.DB
         public int IntegerValue { get; }
         public long Value => IntegerValue;
         public static ElementId InvalidElementId => new ElementId(-1);
+        public bool IsValidObject => true;
         public int CompareTo(ElementId other) => IntegerValue.CompareTo(other.IntegerValue);
         public override bool Equals(object obj) => obj is ElementId o && o.IntegerValue == IntegerValue;
         public override int GetHashCode() => IntegerValue;

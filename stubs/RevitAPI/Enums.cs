@@ -76,5 +76,7 @@ namespace Autodesk.Revit.ApplicationServices
     {
         public string VersionNumber { get; set; } = "2022";
         public string Username { get; set; } = "";
+        public DB.Document OpenDocumentFile(string fileName) => new DB.Document(System.IO.Path.GetFileName(fileName)) { PathName = fileName };
+        public DB.Document OpenDocumentFile(DB.ModelPath modelPath, DB.OpenOptions openOptions) => OpenDocumentFile(modelPath.Path);
     }
 }

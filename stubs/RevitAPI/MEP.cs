@@ -308,6 +308,11 @@ namespace Autodesk.Revit.Creation
 {
     using Autodesk.Revit.DB;
 
+    public class FamilyItemFactory : Document
+    {
+        internal FamilyItemFactory(DB.Document document) : base(document) { }
+    }
+
     public class Document
     {
         private readonly DB.Document document;
@@ -327,8 +332,17 @@ namespace Autodesk.Revit.Creation
             return MEPElements.NewFitting(document, "三通", at, connector1, connector2, connector3);
         }
 
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, DB.Structure.StructuralType structuralType)
+        {
+            var instance = new FamilyInstance { Symbol = symbol, Name = symbol.Name, Location = new LocationPoint(location) };
+            return document.AddElement(instance);
+        }
+
         public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2) =>
             MEPElements.NewFitting(document, "活接头", (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
+
+        public ModelText NewModelText(string text, ModelTextType modelTextType, SketchPlane sketchPlane, XYZ position, HorizontalAlign horizontalAlign, double depth) =>
+            document.AddElement(new ModelText { Text = text, TypeId = modelTextType.Id, Location = new LocationPoint(position) });
 
         private static XYZ MeetingPoint(Connector a, Connector b)
         {

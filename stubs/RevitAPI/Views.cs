@@ -1,4 +1,6 @@
 // Stand-in for Revit API (RevitAPI.dll), a host program that cannot run here: views.
+using System.Collections.Generic;
+
 namespace Autodesk.Revit.DB
 {
     public enum ViewType { Undefined, FloorPlan, CeilingPlan, ThreeD, Section, Elevation, DrawingSheet }
@@ -9,6 +11,9 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; set; }
         public Level GenLevel { get; set; }
         public int Scale { get; set; } = 100;
+        public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings) { }
+        public void UnhideElements(ICollection<ElementId> elementIdSet) { }
+        public bool GetCategoryHidden(ElementId categoryId) => false;
     }
 
     public class View3D : View
@@ -24,6 +29,7 @@ namespace Autodesk.Revit.DB
 
     public class ViewPlan : View
     {
+        public PlanViewRange GetViewRange() => new PlanViewRange();
         public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
         {
             var view = new ViewPlan { ViewType = ViewType.FloorPlan, Category = new Category(BuiltInCategory.OST_Views, "视图") };

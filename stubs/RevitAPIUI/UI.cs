@@ -59,8 +59,16 @@ namespace Autodesk.Revit.UI
         public View ActiveGraphicalView => Document.ActiveView;
         public Selection.Selection Selection { get; } = new Selection.Selection();
         public void RefreshActiveView() { }
+        public IList<UIView> GetOpenUIViews() => new List<UIView> { new UIView(ActiveView.Id) };
         public void ShowElements(ICollection<ElementId> ids) { }
         public void ShowElements(ElementId id) { }
+    }
+
+    public class UIView
+    {
+        internal UIView(ElementId viewId) { ViewId = viewId; }
+        public ElementId ViewId { get; }
+        public void ZoomToFit() { }
     }
 
     public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
@@ -159,6 +167,7 @@ namespace Autodesk.Revit.UI.Selection
         public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt) =>
             PickObjects(ObjectType.Element, selectionFilter, statusPrompt).Select(r => Doc.GetElement(r)).ToList();
         public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
+        public IList<Element> PickElementsByRectangle() => PickElementsByRectangle(null, null);
 
         public XYZ PickPoint() => Next(null, null).GlobalPoint;
         public XYZ PickPoint(string statusPrompt) => PickPoint();
