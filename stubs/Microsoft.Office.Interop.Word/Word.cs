@@ -39,6 +39,21 @@ namespace Microsoft.Office.Interop.Word
     public class Selection
     {
         public Find Find { get; } = new Find();
+        public Range Range { get; } = new Range();
+        public InlineShapes InlineShapes { get; } = new InlineShapes();
+    }
+
+    public class Range
+    {
+    }
+
+    public class InlineShape
+    {
+    }
+
+    public class InlineShapes
+    {
+        public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range) => new InlineShape();
     }
 
     public class Replacement

@@ -75,6 +75,7 @@ namespace Autodesk.Revit.DB
 
         public virtual GeometryElement get_Geometry(Options options) => new GeometryElement();
         public virtual BoundingBoxXYZ get_BoundingBox(View view) => null;
+        public bool IsHidden(View view) => false;
         public Element Clone() => (Element)MemberwiseClone();
     }
 

@@ -173,6 +173,7 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol { get; set; } = new FamilySymbol();
         public MEPModel MEPModel { get; set; }
         public Element Host { get; set; }
+        public Element SuperComponent { get; set; }
         public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
         public Transform GetTransform() => Transform.CreateTranslation((Location as LocationPoint)?.Point ?? XYZ.Zero);

@@ -11,9 +11,12 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; set; }
         public Level GenLevel { get; set; }
         public int Scale { get; set; } = 100;
+        public XYZ RightDirection { get; set; } = XYZ.BasisX;
+        public XYZ UpDirection { get; set; } = XYZ.BasisY;
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings) { }
         public void UnhideElements(ICollection<ElementId> elementIdSet) { }
         public bool GetCategoryHidden(ElementId categoryId) => false;
+        public void SetCategoryHidden(ElementId categoryId, bool hide) { }
     }
 
     public class View3D : View

@@ -69,6 +69,8 @@ namespace Autodesk.Revit.UI
         internal UIView(ElementId viewId) { ViewId = viewId; }
         public ElementId ViewId { get; }
         public void ZoomToFit() { }
+        public IList<XYZ> GetZoomCorners() => new List<XYZ> { XYZ.Zero, XYZ.Zero };
+        public void ZoomAndCenterRectangle(XYZ viewCorner1, XYZ viewCorner2) { }
     }
 
     public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }

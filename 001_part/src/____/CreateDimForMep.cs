@@ -9,6 +9,7 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Attributes;
 using System.Windows;
 using System.Windows.Controls;
+using static 快速弹夹.CreateDimensionWithByFake;
 
 namespace 快速弹夹
 {

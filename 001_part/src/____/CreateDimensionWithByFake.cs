@@ -204,7 +204,7 @@ namespace 快速弹夹
         /// <summary>
         /// 创建过滤器，选择族
         /// </summary>
-        private class MepCurveSelectFilter : ISelectionFilter
+        internal class MepCurveSelectFilter : ISelectionFilter
         {
             public bool AllowElement(Element elem)
             {
@@ -230,7 +230,7 @@ namespace 快速弹夹
         /// <summary>
         /// Filter that lets only pipe and duct curves be picked.
         /// </summary>
-        private class MepCurveSelectFilter2 : ISelectionFilter
+        internal class MepCurveSelectFilter2 : ISelectionFilter
         {
             public bool AllowElement(Element elem)
             {

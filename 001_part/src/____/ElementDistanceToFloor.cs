@@ -12,10 +12,14 @@ namespace 快速弹夹
     class ElementDistanceToFloor : IExternalCommand
     {
         /// <summary>
-        /// Always succeeds; no distance is measured and nothing is reported.
+        /// Opens the distance window modeless: its picks and the measuring run through external events.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            ElementDistanceToFloorWpf distanceWindow = new ElementDistanceToFloorWpf();
+            var handle = new System.Windows.Interop.WindowInteropHelper(distanceWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            distanceWindow.Show();
             return Result.Succeeded;
         }
     }

@@ -13,6 +13,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Attributes;
 using System.Windows;
+using static 快速弹夹.CreateDimensionWithByFake;
 
 namespace 快速弹夹
 {
@@ -23,6 +24,15 @@ namespace 快速弹夹
     [Transaction(TransactionMode.Manual)]
     class LinkMepCurve : IExternalCommand
     {
+        /// <summary>
+        /// Set by LinkMepCurveWpf: true builds a tee from three curves, false an elbow from two.
+        /// </summary>
+        public bool isDuct = false;
+        /// <summary>
+        /// Set by LinkMepCurveWpf: true picks the curves one by one, false by a rectangle.
+        /// </summary>
+        public bool isPickElem = true;
+
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
             UIApplication uiapp = commandData.Application;
@@ -176,24 +186,146 @@ namespace 快速弹夹
             }
         }
         /// <summary>
+        /// For LinkMepCurveWpf, run through its external event: the same licence check as the
+        /// command, then two curves joined by an elbow, or with isDuct three joined by a tee,
+        /// picked one by one or with isPickElem false by a rectangle, in one transaction.
+        /// </summary>
+        public void Execute(UIDocument uidoc)
+        {
+            Document doc = uidoc.Document;
+            string filenames3 = doc.Title;
+            if (filenames3.Contains(".rvt"))
+            {
+                filenames3 = filenames3.Substring(0, filenames3.Count() - 4);
+            }
+            if (avoidWrongOperation.ReturnExec(filenames3) == false)
+            {
+                MessageBox.Show("请联系管理员，充值后使用合模方法");
+                return;
+            }
+            int count = isDuct ? 3 : 2;
+            List<MEPCurve> curves = new List<MEPCurve>();
+            try
+            {
+                if (isPickElem)
+                {
+                    while (curves.Count < count)
+                    {
+                        Reference reference = uidoc.Selection.PickObject(ObjectType.Element, new MepCurveSelectFilter(), "请选择线管" + (curves.Count + 1));
+                        MEPCurve curve = fenroniaUsed.getSelectedElement(doc.GetElement(reference)) as MEPCurve;
+                        if (curve != null)
+                        {
+                            curves.Add(curve);
+                        }
+                    }
+                }
+                else
+                {
+                    IList<Element> picked = uidoc.Selection.PickElementsByRectangle(new MepCurveSelectFilter(), "请框选线管");
+                    curves = picked.Select(fenroniaUsed.getSelectedElement).OfType<MEPCurve>().ToList();
+                }
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return;
+            }
+            if (curves.Count != count)
+            {
+                TaskDialog.Show("提示", "请选择" + count + "根线管");
+                return;
+            }
+            try
+            {
+                using (Transaction t = new Transaction(doc, isDuct ? "add tees" : "add elbow"))
+                {
+                    t.Start();
+                    if (isDuct)
+                    {
+                        createTee(doc, curves[0], curves[1], curves[2], avoidWrongOperation.freeGoOn == true);
+                    }
+                    else
+                    {
+                        createFit(doc, curves[0], curves[1]);
+                    }
+                    t.Commit();
+                }
+            }
+            catch (Exception ex)
+            {
+                TaskDialog.Show("Revit", ex.ToString());
+            }
+        }
+
+        /// <summary>
         /// 创建线管三通
+        /// The first two curves (after sorting, the two parallel ones) are the main, the third
+        /// the branch. The tee goes where the branch line meets the main line, joined to the
+        /// end of each curve nearest that point. Throws when the lines do not meet.
         /// </summary>
         public void createTee(Document doc, MEPCurve curve1, MEPCurve curve2, MEPCurve curve3, bool needToSort = true)
         {
+            List<MEPCurve> curves = needToSort ? sortMepCurve(curve1, curve2, curve3) : new List<MEPCurve> { curve1, curve2, curve3 };
+            XYZ centerP = getMeetPoint(fenroniaUsed.GetCurve(curves[0]), fenroniaUsed.GetCurve(curves[2]));
+            if (centerP == null)
+            {
+                throw new InvalidOperationException("支管与主管不相交，无法创建三通");
+            }
+            doc.Create.NewTeeFitting(getConnector(curves[0], centerP), getConnector(curves[1], centerP), getConnector(curves[2], centerP));
         }
         /// <summary>
         /// 对线管进行排序
+        /// The two parallel curves come first, in their given order, then the third. Without a
+        /// parallel pair the given order stays.
         /// </summary>
         public List<MEPCurve> sortMepCurve(MEPCurve curve1, MEPCurve curve2, MEPCurve curve3)
         {
-            return null;
+            List<MEPCurve> curves = new List<MEPCurve> { curve1, curve2, curve3 };
+            for (int i = 0; i < 2; i++)
+            {
+                for (int j = i + 1; j < 3; j++)
+                {
+                    if (getDirection(curves[i]).CrossProduct(getDirection(curves[j])).GetLength() < 1e-6)
+                    {
+                        return new List<MEPCurve> { curves[i], curves[j], curves[3 - i - j] };
+                    }
+                }
+            }
+            return curves;
         }
 
         /// <summary>
         /// 创建弯头
+        /// The elbow goes where the two curve lines meet, joined to the end of each curve
+        /// nearest that point. Throws when the lines do not meet.
         /// </summary>
         public void createFit(Document doc, MEPCurve curve1, MEPCurve curve2)
         {
+            XYZ centerP = getMeetPoint(fenroniaUsed.GetCurve(curve1), fenroniaUsed.GetCurve(curve2));
+            if (centerP == null)
+            {
+                throw new InvalidOperationException("两根线管不相交，无法创建弯头");
+            }
+            doc.Create.NewElbowFitting(getConnector(curve1, centerP), getConnector(curve2, centerP));
+        }
+
+        private XYZ getDirection(MEPCurve curve)
+        {
+            Curve c = fenroniaUsed.GetCurve(curve);
+            return (c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize();
+        }
+
+        /// <summary>
+        /// Where the unbounded lines of the two curves cross, or null when they do not.
+        /// </summary>
+        private XYZ getMeetPoint(Curve c1, Curve c2)
+        {
+            Line l1 = Line.CreateUnbound(c1.GetEndPoint(0), c1.GetEndPoint(1) - c1.GetEndPoint(0));
+            Line l2 = Line.CreateUnbound(c2.GetEndPoint(0), c2.GetEndPoint(1) - c2.GetEndPoint(0));
+            if (l1.Intersect(l2, out IntersectionResultArray array) == SetComparisonResult.Overlap && array.Size == 1)
+            {
+                return array.get_Item(0).XYZPoint;
+            }
+            return null;
         }
         /// <summary>
         /// 判断两管道是否有交点，内部要求管道平行
@@ -264,10 +396,14 @@ namespace 快速弹夹
 
         /// <summary>
         /// 计算两个管道进行连接的接头
+        /// The free end connector of the curve nearest centerP; null when both ends are joined.
         /// </summary>
         public Connector getConnector(MEPCurve curve, XYZ centerP)
         {
-            return null;
+            return curve.ConnectorManager.Connectors.Cast<Connector>()
+                .Where(c => c.ConnectorType == ConnectorType.End && !c.IsConnected)
+                .OrderBy(c => c.Origin.DistanceTo(centerP))
+                .FirstOrDefault();
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Structure.StructuralSections;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using static 快速弹夹.CreateDimensionWithByFake;
 
 namespace 快速弹夹
 {

@@ -596,9 +596,9 @@ namespace 快速弹夹
                 {                   
                     string strCreate = "create table " + ModelCheckManager.CheckTableName + "(" + ModelCheckManager.CheckTableColumns1 + ModelCheckManager.CheckTableColumns2 + ModelCheckManager.CheckTableColumns21
                          + ModelCheckManager.CheckTableColumns3;
-                    SQLiteCommand Cmd = new SQLiteCommand(strCreate, Conn);
+                    SQLiteCommand CmdCreate = new SQLiteCommand(strCreate, Conn);
                     Conn.Open();
-                    Cmd.ExecuteNonQuery();
+                    CmdCreate.ExecuteNonQuery();
                     Conn.Close();
 
                 }///check is already existing

@@ -89,13 +89,20 @@ namespace 快速弹夹
             return true;
         }
 
+        /// <summary>
+        /// 授权的结束日期，例如 "中国标准时间 2025/7/15 0:00:00"
+        /// </summary>
         public static string getEndDate()
         {
-            return null;
+            return GetValue("天牛_结束日期");
         }
+        /// <summary>
+        /// 读取授权信息中的一项，没有该项时返回 null
+        /// </summary>
         public static string GetValue(string key)
         {
-            return null;
+            string value;
+            return _UserLisenceData.TryGetValue(key, out value) ? value : null;
         }
 
     }

@@ -27,6 +27,12 @@ namespace 快速弹夹
         private SQLiteConnection Conn;
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
+            UIDocument uidoc = commandData.Application.ActiveUIDocument;
+            ModelCheckerWpf modelCheckerWpf = new ModelCheckerWpf(uidoc);
+            // Without a check database the window has said so and closed in its constructor, and
+            // a closed window cannot be shown.
+            if (new ModelCheckManager().HasDB(uidoc.Document))
+                modelCheckerWpf.ShowDialog();
             return Result.Cancelled;
         }
     }
@@ -42,15 +48,17 @@ namespace 快速弹夹
             UIApplication uiapp = commandData.Application;
             UIDocument uidoc = uiapp.ActiveUIDocument;
             Document doc = uidoc.Document;
-            // The settings dialog opens on a Task, and the command returns Cancelled at once.
-            var classificationCategoryCheckTask = new Task(() =>
+            // The settings dialog opens on its own thread, which WPF needs to be STA, and the
+            // command returns Cancelled at once.
+            var classificationCategoryCheckTask = new Thread(() =>
             {
 
 
-                ModelCheckProcessSetting mcProcess = new ModelCheckProcessSetting(doc);
+                ModelCheckSettingsWpf mcProcess = new ModelCheckSettingsWpf();
                 mcProcess.ShowDialog();
             }
             );
+            classificationCategoryCheckTask.SetApartmentState(ApartmentState.STA);
             classificationCategoryCheckTask.Start();
             return Result.Cancelled;
         }

@@ -153,5 +153,47 @@ namespace 快速弹夹
         public double dEW;
         public double dEL;
         public double dAngel;
+
+        /// <summary>
+        /// NS, EW and EL are in feet; a value whose box is not ticked stays 0. The angle text is in
+        /// degrees and kept in half-turns (180° is 1). X_Select 1 (Y) reads the N/S and E/W
+        /// values the other way round.
+        /// </summary>
+        public BasePointClass(double NS, bool? isNS, double EW, bool? isEW, double EL, bool? isEL,
+                              string Angel, bool? isAngel, int X_Select)
+        {
+            double ns = isNS == true ? NS : 0;
+            double ew = isEW == true ? EW : 0;
+            dNS = X_Select == 1 ? ew : ns;
+            dEW = X_Select == 1 ? ns : ew;
+            dEL = isEL == true ? EL : 0;
+
+            double angelDegrees;
+            if (isAngel == true && double.TryParse(Angel, out angelDegrees))
+            {
+                dAngel = angelDegrees / 180;
+            }
+        }
+
+        /// <summary>
+        /// As above. isNSParsed false (the N/S text did not parse) leaves N/S out as an unticked
+        /// box does.
+        /// </summary>
+        public BasePointClass(double NS, bool? isNS, double EW, bool? isEW, double EL, bool? isEL,
+                              string Angel, bool? isAngel, int X_Select, bool isNSParsed)
+            : this(NS, isNS, EW, isEW, EL, isEL, Angel, isAngel, X_Select)
+        {
+            if (!isNSParsed)
+            {
+                if (X_Select == 1)
+                {
+                    dEW = 0;
+                }
+                else
+                {
+                    dNS = 0;
+                }
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace 快速弹夹MEP
     public partial class MepBranchChangedWpf : System.Windows.Window
     {
         /// <summary>
-        /// Public flags; nothing shown in this file reads or sets them.
+        /// Public flags; OnExecute sets them from rb_two and rb_pick before each run.
         /// </summary>
         public bool isTwo = false;
         public bool isPick = false;
@@ -496,6 +496,11 @@ namespace 快速弹夹MEP
                     break;
             }
         }
+        //确定：交给外部事件
+        private void btn_ok_Click(object sender, RoutedEventArgs e)
+        {
+            _externalEvent?.Raise();
+        }
         private void Window_Closed(object sender, EventArgs e)
         {
             // After close, the event and handler are null and cannot be raised again.
@@ -528,6 +533,108 @@ namespace 快速弹夹MEP
             if (rb_60.IsChecked == true) return 60;
             if (rb_90.IsChecked == true) return 90;
             return 0;
+        }
+        /// <summary>
+        /// 外部事件：点选或框选管件，一个头按三通调整，两个头按两根管道调整
+        /// </summary>
+        private void OnExecute(UIApplication app)
+        {
+            UIDocument uidoc = app.ActiveUIDocument;
+            Document doc = uidoc.Document;
+            isTwo = rb_two.IsChecked == true;
+            isPick = rb_pick.IsChecked == true;
+            try
+            {
+                var fittings = new List<FamilyInstance>();
+                if (isPick)
+                {
+                    fittings.Add(doc.GetElement(uidoc.Selection.PickObject(Autodesk.Revit.UI.Selection.ObjectType.Element, "请选择管件")) as FamilyInstance);
+                }
+                else
+                {
+                    fittings.AddRange(uidoc.Selection.PickElementsByRectangle("请框选管件").OfType<FamilyInstance>());
+                }
+                // Picks that are not MEP fittings are passed over.
+                foreach (var fl in fittings.Where(x => x?.MEPModel != null))
+                {
+                    if (isTwo)
+                        getStartTwo(doc, fl);
+                    else
+                        getStart(doc, fl, getAngel());
+                }
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+        }
+        /// <summary>
+        /// 管件的第i个连接件；没有时为null
+        /// </summary>
+        private Connector getBrancheConnector(FamilyInstance fl, Document doc, int i)
+        {
+            int n = 0;
+            foreach (Connector c in fl.MEPModel.ConnectorManager.Connectors)
+            {
+                if (n++ == i) return c;
+            }
+            return null;
+        }
+        /// <summary>
+        /// 管道上离点最近的连接件
+        /// </summary>
+        private Connector getBrancheConnector2(MEPCurve mm, XYZ point)
+        {
+            return MepCurveCorn_Single.getNearestConnector(mm.ConnectorManager.Connectors, point);
+        }
+        private void ChangeLine(Element elem, Line line)
+        {
+            MepCurveCorn_Single.ChangeLine(elem, line);
+        }
+        /// <summary>
+        /// The id again while the element is still in the document; null for a deleted one or a
+        /// null id.
+        /// </summary>
+        private ElementId findFlId(Document doc, ElementId id)
+        {
+            if (id == null) return null;
+            return doc.GetElement(id)?.Id;
+        }
+        /// <summary>
+        /// Moves the listed pipes (those whose id is in ids) by the height difference: from the
+        /// start of line1 to the end of line2, or along line1 alone when isTwo.
+        /// </summary>
+        private void adjustMepCorn(List<MEPCurve> list, List<ElementId> ids, Line line1, Line line2, bool isTwo)
+        {
+            var move = isTwo ? line1.GetEndPoint(1).Subtract(line1.GetEndPoint(0)) : line2.GetEndPoint(1).Subtract(line1.GetEndPoint(0));
+            foreach (var mm in list)
+            {
+                if (ids.Contains(mm.Id))
+                    ElementTransformUtils.MoveElement(mm.Document, mm.Id, move);
+            }
+        }
+        /// <summary>
+        /// 管道延长到管件：从管道远端到管件插入点
+        /// </summary>
+        private void getExtLine(MEPCurve mm, FamilyInstance fl, out Line line)
+        {
+            var p = (fl.Location as LocationPoint).Point;
+            line = Line.CreateBound(MepCurveCorn_Single.getFarEnd((mm.Location as LocationCurve).Curve, p), p);
+        }
+        /// <summary>
+        /// 管道延长到管件：从管件插入点到管道远端
+        /// </summary>
+        private void getExtLine2(MEPCurve mm, FamilyInstance fl, out Line line)
+        {
+            var p = (fl.Location as LocationPoint).Point;
+            line = Line.CreateBound(p, MepCurveCorn_Single.getFarEnd((mm.Location as LocationCurve).Curve, p));
+        }
+        private void adjustLine(FamilyInstance fl, Line line, double dAngel)
+        {
+            MepCurveCorn_Single.adjustLine(fl, line, dAngel);
+        }
+        private void adjustLine2(FamilyInstance fl, Line line, double dAngel)
+        {
+            MepCurveCorn_Single.adjustLine2(fl, line, dAngel);
         }
     }
 }

@@ -51,6 +51,11 @@ namespace 快速弹夹MEP
         private void Window_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
         }
+        //确定：交给外部事件
+        private void btn_ok_Click(object sender, RoutedEventArgs e)
+        {
+            _externalEvent?.Raise();
+        }
         private void Window_Closed(object sender, EventArgs e)
         {
             // Closes any open transaction and drops the external event, so it cannot be raised
@@ -66,6 +71,51 @@ namespace 快速弹夹MEP
             _executeEventHandler = new 快速弹夹.ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
             strAngel = getAngel().ToString();
+        }
+
+        /// <summary>
+        /// 外部事件：选择弯头，按所选角度调整（单个时选一个弯头，否则选多个成对调整）
+        /// </summary>
+        private void OnExecute(UIApplication app)
+        {
+            UIDocument uidoc = app.ActiveUIDocument;
+            Document doc = uidoc.Document;
+            isSingle = rb_single.IsChecked == true;
+            isDouble = !isSingle;
+            strAngel = getAngel().ToString();
+            // Empty or non-numeric text gives a height difference of 0.
+            double.TryParse(TextboxHight.Text, out dGaocha);
+            ModelessForm_Main.angle = getAngel();
+            try
+            {
+                ModelessForm_Main.passList.Clear();
+                if (isSingle)
+                {
+                    ModelessForm_Main.passList.Add(uidoc.Selection.PickObject(ObjectType.Element, "请选择弯头").ElementId);
+                }
+                else
+                {
+                    foreach (Reference r in uidoc.Selection.PickObjects(ObjectType.Element, "请选择弯头"))
+                    {
+                        ModelessForm_Main.passList.Add(r.ElementId);
+                    }
+                }
+                // As in MepCurveCorn_Single.Execute, all inner transactions become one undo step,
+                // and an exception rolls them all back.
+                using (TransactionGroup tg = new TransactionGroup(doc, "调整单个弯头"))
+                {
+                    tg.Start();
+                    new MepCurveCorn_Single().getStart(doc, uidoc, ModelessForm_Main.angle, dGaocha);
+                    tg.Assimilate();
+                }
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                Common.alert("失败：" + ex.Message);
+            }
         }
     }
 }

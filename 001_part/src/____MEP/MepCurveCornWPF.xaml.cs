@@ -11,6 +11,8 @@ namespace 快速弹夹MEP
         public MepCurveCornWPF()
         {
             InitializeComponent();
+            // The MepCurveCorn_Single command closes the window through this reference.
+            ModelessForm_Main.ModelessFormRef = this;
             //ios确认按钮
             enter3.Click += Button_Click;
         }

@@ -183,7 +183,7 @@ namespace 快速弹夹MEP
         /// Only Line curves are changed. When the pipe's current start is higher than its end, the
         /// new line is written reversed.
         /// </summary>
-        private void ChangeLine(Element elem, Line line)
+        internal static void ChangeLine(Element elem, Line line)
         {
             LocationCurve curve2 = elem.Location as LocationCurve;
             if (curve2.Curve is Line)

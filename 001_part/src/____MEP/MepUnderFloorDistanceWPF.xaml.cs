@@ -119,5 +119,64 @@ namespace 快速弹夹MEP
             _externalEvent = null;
             _executeEventHandler = null;
         }
+
+        /// <summary>
+        /// 选择线管：交给外部事件
+        /// </summary>
+        private void rb_pick_Click(object sender, RoutedEventArgs e)
+        {
+            _externalEvent?.Raise();
+        }
+
+        private void rb_close_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// 外部事件：在三维视图中点选（IsPick）或框选线管，按顶部/中心/底部、上层/下层楼板、mm/cm 标注
+        /// 到楼板的距离
+        /// </summary>
+        private void OnExecute(UIApplication app)
+        {
+            UIDocument uidoc = app.ActiveUIDocument;
+            Document doc = uidoc.Document;
+            if (!(doc.ActiveView is View3D view))
+            {
+                TaskDialog.Show("提示", "只能在三维视图下才能使用！");
+                return;
+            }
+            try
+            {
+                var meps = new System.Collections.Generic.List<MEPCurve>();
+                if (IsPick)
+                {
+                    meps.Add(doc.GetElement(uidoc.Selection.PickObject(Autodesk.Revit.UI.Selection.ObjectType.Element, new 快速弹夹.MepCurveSelectFilter_quick(), "请选择线管")) as MEPCurve);
+                }
+                else
+                {
+                    foreach (Element elem in uidoc.Selection.PickElementsByRectangle(new 快速弹夹.MepCurveSelectFilter_quick(), "请框选线管"))
+                    {
+                        meps.Add(elem as MEPCurve);
+                    }
+                }
+                // The transaction is held by TransactionManager: committed when all are marked, and
+                // rolled back in finally when an error stopped the run.
+                TransactionManager.Instance.EnsureInTransaction(doc, "MEP尺寸标记");
+                foreach (MEPCurve mep in meps)
+                {
+                    if (mep == null) continue;
+                    快速弹夹.cmdMepUnderFloorDistance.Start(doc, mep, view, tb_paramName.Text, intDir, intDirction, intSetting);
+                }
+                TransactionManager.Instance.TransactionTaskDone();
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+            finally
+            {
+                TransactionManager.Instance.ForceCloseTransaction();
+            }
+        }
     }
 }

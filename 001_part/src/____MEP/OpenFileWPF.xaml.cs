@@ -34,6 +34,7 @@ namespace 快速弹夹MEP
 
             // The external event is created once per window, and every Revit call from the dialog
             // goes through it.
+            _executeEventHandler = new ExecuteEventHandler("打开文件");
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
         private void OpenFileWPF_KeyDown(object sender, KeyEventArgs e)
@@ -109,6 +110,31 @@ namespace 快速弹夹MEP
             {
             }
 
+        }
+
+        /// <summary>
+        /// 获取所有已载入的链接文档
+        /// </summary>
+        private void getAllLinkDocs(Document doc)
+        {
+            list_linkDocments = new List<Document>();
+            foreach (RevitLinkInstance item in new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)))
+            {
+                // An unloaded link has no document; one model linked twice is listed once.
+                var linkDoc = item.GetLinkDocument();
+                if (linkDoc != null && !list_linkDocments.Contains(linkDoc))
+                {
+                    list_linkDocments.Add(linkDoc);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 获取所有链接CAD
+        /// </summary>
+        private void getAllCADlink(Document doc)
+        {
+            list_linkCads = new FilteredElementCollector(doc).OfClass(typeof(CADLinkType)).Cast<CADLinkType>().ToList();
         }
     }
 }

@@ -62,6 +62,20 @@ namespace 快速弹夹MEP
         {
         }
 
+        /// <summary>
+        /// The external event must exist before Button_Click raises it.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            _executeEventHandler = new ExecuteEventHandler(ca);
+            _externalEvent = ExternalEvent.Create(_executeEventHandler);
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            _externalEvent.Raise();
+        }
+
         void ca(UIApplication app)
         {
 

@@ -1,0 +1,55 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace 快速弹夹MEP
+{
+    /// <summary>
+    /// 管线对齐到墙: the picked MEP curves are moved at right angles to the picked wall, in plan,
+    /// until their centre line (isCenter) or their near edge lies on the wall face on their side.
+    /// </summary>
+    public class Alighn_A1
+    {
+        public bool isCenter = false;//false:按边线对齐 true:按中线对齐
+
+        public void Execute(UIDocument uidoc)
+        {
+            Document doc = uidoc.Document;
+            try
+            {
+                Wall wall = doc.GetElement(uidoc.Selection.PickObject(ObjectType.Element, "请选择墙")) as Wall;
+                if (wall == null || !((wall.Location as LocationCurve)?.Curve is Line wallLine))
+                {
+                    TaskDialog.Show("提示", "请选择直墙");
+                    return;
+                }
+                var meps = uidoc.Selection.PickObjects(ObjectType.Element, "请选择管线").Select(r => doc.GetElement(r)).OfType<MEPCurve>().ToList();
+
+                using (Transaction trans = new Transaction(doc, "管线对齐到墙"))
+                {
+                    trans.Start();
+                    foreach (MEPCurve mep in meps)
+                    {
+                        XYZ mid = (mep.Location as LocationCurve).Curve.Evaluate(0.5, true);
+                        // Plan distance from the wall's centre line, measured on the level of the pipe.
+                        XYZ origin = new XYZ(wallLine.GetEndPoint(0).X, wallLine.GetEndPoint(0).Y, mid.Z);
+                        XYZ dir = new XYZ(wallLine.Direction.X, wallLine.Direction.Y, 0).Normalize();
+                        XYZ onWall = origin.Add(dir.Multiply(mid.Subtract(origin).DotProduct(dir)));
+                        XYZ side = mid.Subtract(onWall);
+                        double distance = side.GetLength();
+                        // Round curves have a diameter (Revit refuses it on the others); rectangular ones a width.
+                        bool round = mep.ConnectorManager.Lookup(0)?.Shape == ConnectorProfileType.Round;
+                        double half = round ? mep.Diameter / 2 : mep.Width / 2;
+                        double target = wall.Width / 2 + (isCenter ? 0 : half);
+                        ElementTransformUtils.MoveElement(doc, mep.Id, side.Normalize().Multiply(target - distance));
+                    }
+                    trans.Commit();
+                }
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+        }
+    }
+}
