@@ -53,11 +53,11 @@ namespace Autodesk.Revit.UI
 
     public class UIDocument
     {
-        public UIDocument(Document document) { Document = document; }
+        public UIDocument(Document document) { Document = document; Selection = new Selection.Selection { Document = document }; }
         public Document Document { get; }
         public View ActiveView { get => Document.ActiveView; set => Document.ActiveView = value; }
         public View ActiveGraphicalView => Document.ActiveView;
-        public Selection.Selection Selection { get; } = new Selection.Selection();
+        public Selection.Selection Selection { get; }
         public void RefreshActiveView() { }
         public IList<UIView> GetOpenUIViews() => new List<UIView> { new UIView(ActiveView.Id) };
         public void ShowElements(ICollection<ElementId> ids) { }
@@ -139,39 +139,37 @@ namespace Autodesk.Revit.UI.Selection
         private ICollection<ElementId> selected = new List<ElementId>();
         internal Document Document { get; set; }
 
-        private Reference Next(ISelectionFilter filter, Document doc)
+        private Reference Next(ISelectionFilter filter)
         {
             while (Answers.Count > 0)
             {
                 Reference r = Answers.Dequeue();
-                Element e = doc?.GetElement(r);
+                Element e = Document.GetElement(r);
                 if (filter == null || (e != null && filter.AllowElement(e) && filter.AllowReference(r, r.GlobalPoint))) return r;
             }
             throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
         }
 
-        private Document Doc => UIApplication.Current?.ActiveUIDocument?.Document;
-
-        public Reference PickObject(ObjectType objectType) => Next(null, Doc);
-        public Reference PickObject(ObjectType objectType, string statusPrompt) => Next(null, Doc);
-        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => Next(selectionFilter, Doc);
-        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => Next(selectionFilter, Doc);
+        public Reference PickObject(ObjectType objectType) => Next(null);
+        public Reference PickObject(ObjectType objectType, string statusPrompt) => Next(null);
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => Next(selectionFilter);
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => Next(selectionFilter);
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
-            var list = new List<Reference> { Next(selectionFilter, Doc) };
-            while (Answers.Count > 0) list.Add(Next(selectionFilter, Doc));
+            var list = new List<Reference> { Next(selectionFilter) };
+            while (Answers.Count > 0) list.Add(Next(selectionFilter));
             return list;
         }
         public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, null);
 
         public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt) =>
-            PickObjects(ObjectType.Element, selectionFilter, statusPrompt).Select(r => Doc.GetElement(r)).ToList();
+            PickObjects(ObjectType.Element, selectionFilter, statusPrompt).Select(r => Document.GetElement(r)).ToList();
         public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
         public IList<Element> PickElementsByRectangle() => PickElementsByRectangle(null, null);
 
-        public XYZ PickPoint() => Next(null, null).GlobalPoint;
+        public XYZ PickPoint() => Next(null).GlobalPoint;
         public XYZ PickPoint(string statusPrompt) => PickPoint();
         public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint();
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();

@@ -8,6 +8,8 @@ using Autodesk.Revit.UI;
 using Example;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace 快速弹夹.Tests
 {
     /// <summary>The add-in as Revit starts it: through its manifest, on the example's model.</summary>

@@ -88,6 +88,11 @@ namespace 快速弹夹MEP
 
         }
 
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            _externalEvent.Raise();
+        }
+
         private void Window_Closed(object sender, EventArgs e)
         {
 
