@@ -19,7 +19,6 @@ namespace Autodesk.Revit.DB
         public string Title { get; set; }
         public string PathName { get; set; } = "";
         public bool IsFamilyDocument { get; set; }
-        public bool IsLinked { get; set; }
         public bool IsModified { get; set; }
         public bool IsModifiable => OpenTransactions > 0;
         public bool IsReadOnly => false;
@@ -80,7 +79,6 @@ namespace Autodesk.Revit.DB
         public Family LoadFamily(Document targetDocument, IFamilyLoadOptions familyLoadOptions) => null;
         public bool ExportImage(ImageExportOptions options) => false;
 
-        public void Regenerate() { }
         public bool Close(bool saveModified) => true;
         public void Save() { }
         public void Dispose() { }
@@ -96,9 +94,7 @@ namespace Autodesk.Revit.DB
         public Transaction(Document document, string name) { this.document = document; Name = name; }
         public string Name { get; set; }
         public bool HasStarted() => status == TransactionStatus.Started;
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
         public TransactionStatus GetStatus() => status;
-        public void SetName(string name) => Name = name;
         public TransactionStatus Start(string name) { Name = name; return Start(); }
         public TransactionStatus Start()
         {
@@ -114,8 +110,6 @@ namespace Autodesk.Revit.DB
             document.OpenTransactions--;
             return status = to;
         }
-        public FailureHandlingOptions GetFailureHandlingOptions() => new FailureHandlingOptions();
-        public void SetFailureHandlingOptions(FailureHandlingOptions options) { }
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
@@ -153,12 +147,6 @@ namespace Autodesk.Revit.DB
         public void Dispose() { if (status == TransactionStatus.Started) status = TransactionStatus.RolledBack; }
     }
 
-    public class FailureHandlingOptions
-    {
-        public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor) => this;
-        public FailureHandlingOptions SetClearAfterRollback(bool clear) => this;
-    }
-
     public interface IFailuresPreprocessor
     {
         FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
@@ -176,7 +164,6 @@ namespace Autodesk.Revit.DB
     {
         public IList<FailureMessageAccessor> GetFailureMessages() => new List<FailureMessageAccessor>();
         public void DeleteWarning(FailureMessageAccessor failure) { }
-        public void DeleteAllWarnings() { }
     }
 
     public abstract class ElementFilter
@@ -232,15 +219,10 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector WherePasses(ElementFilter filter) { items = items.Where(filter.PassesFilter); return this; }
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
         public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
-        public FilteredElementCollector OfCategoryId(ElementId categoryId) { items = items.Where(e => e.Category?.Id == categoryId); return this; }
         public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
-        public FilteredElementCollector WhereElementIsElementType() => WherePasses(new ElementIsElementTypeFilter());
-        public FilteredElementCollector Excluding(ICollection<ElementId> ids) { items = items.Where(e => !ids.Contains(e.Id)); return this; }
         public IList<Element> ToElements() => items.ToList();
         public ICollection<ElementId> ToElementIds() => items.Select(e => e.Id).ToList();
         public Element FirstElement() => items.FirstOrDefault();
-        public ElementId FirstElementId() => items.FirstOrDefault()?.Id;
-        public int GetElementCount() => items.Count();
         public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -31,7 +31,6 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; set; }
         public BuiltInCategory BuiltInCategory => (BuiltInCategory)Id.IntegerValue;
-        public static Category GetCategory(Document doc, BuiltInCategory category) => new Category(category, category.ToString());
     }
 
     public class Reference
@@ -40,7 +39,6 @@ namespace Autodesk.Revit.DB
         public ElementId ElementId { get; set; }
         public ElementId LinkedElementId { get; set; } = ElementId.InvalidElementId;
         public XYZ GlobalPoint { get; set; }
-        public string ConvertToStableRepresentation(Document doc) => ElementId.ToString();
     }
 
     public class Element
@@ -54,16 +52,13 @@ namespace Autodesk.Revit.DB
         public virtual Location Location { get; set; }
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
         public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
-        public bool Pinned { get; set; }
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
         public ElementId GetTypeId() => TypeId;
-        public bool CanHaveTypeAssigned() => true;
         public ElementId ChangeTypeId(ElementId typeId) { TypeId = typeId; return Id; }
         public ParameterSet Parameters => new ParameterSet(parameters.Values);
 
         public Parameter LookupParameter(string name) => parameters.TryGetValue(name, out Parameter p) ? p : null;
         public Parameter get_Parameter(BuiltInParameter parameter) => LookupParameter(parameter.ToString());
-        public IList<Parameter> GetParameters(string name) => parameters.Values.Where(p => p.Definition.Name == name).ToList();
 
         /// <summary>Adds or returns the parameter of that name (a built-in one by its enum name).</summary>
         public Parameter AddParameter(string name, StorageType storageType)
@@ -104,7 +99,6 @@ namespace Autodesk.Revit.DB
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; set; }
-        public bool HasValue => value != null;
         public bool Set(double v) { Element.Document?.EnsureModifiable(); value = v; return true; }
         public bool Set(int v) { Element.Document?.EnsureModifiable(); value = v; return true; }
         public bool Set(string v) { Element.Document?.EnsureModifiable(); value = v; return true; }
@@ -144,9 +138,7 @@ namespace Autodesk.Revit.DB
         private XYZ point;
         public LocationPoint(XYZ point) { this.point = point; }
         public XYZ Point { get => point; set { Owner?.Document?.EnsureModifiable(); point = value; } }
-        public double Rotation { get; set; }
         public override bool Move(XYZ translation) { Point = point + translation; return true; }
-        public bool Rotate(Line axis, double angle) { Rotation += angle; return true; }
     }
 
     public class LocationCurve : Location
@@ -167,25 +159,19 @@ namespace Autodesk.Revit.DB
     public class Options
     {
         public bool ComputeReferences { get; set; }
-        public ViewDetailLevel DetailLevel { get; set; }
         public View View { get; set; }
-        public bool IncludeNonVisibleObjects { get; set; }
     }
-
-    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public class BoundingBoxXYZ
     {
         public XYZ Min { get; set; } = XYZ.Zero;
         public XYZ Max { get; set; } = XYZ.Zero;
         public Transform Transform { get; set; } = Transform.Identity;
-        public bool Enabled { get; set; } = true;
     }
 
     public class Level : Element
     {
         public double Elevation { get; set; }
-        public double ProjectElevation => Elevation;
 
         public static Level Create(Document document, double elevation)
         {

@@ -25,19 +25,12 @@ namespace Autodesk.Revit.DB
 namespace Autodesk.Revit.Attributes
 {
     public enum TransactionMode { Manual, ReadOnly }
-    public enum RegenerationOption { Manual }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TransactionAttribute : Attribute
     {
         public TransactionAttribute(TransactionMode mode) { Mode = mode; }
         public TransactionMode Mode { get; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class RegenerationAttribute : Attribute
-    {
-        public RegenerationAttribute(RegenerationOption option) { }
     }
 }
 
@@ -75,8 +68,6 @@ namespace Autodesk.Revit.ApplicationServices
 
     public class Application
     {
-        public string VersionNumber { get; set; } = "2022";
-        public string Username { get; set; } = "";
         public DB.Document OpenDocumentFile(string fileName) => new DB.Document(System.IO.Path.GetFileName(fileName)) { PathName = fileName };
         public DB.Document OpenDocumentFile(DB.ModelPath modelPath, DB.OpenOptions openOptions) => OpenDocumentFile(modelPath.Path);
     }

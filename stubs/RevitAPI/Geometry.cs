@@ -31,16 +31,6 @@ namespace Autodesk.Revit.DB
         public bool IsAlmostEqualTo(XYZ o) => IsAlmostEqualTo(o, 1e-9);
         public bool IsAlmostEqualTo(XYZ o, double tolerance) => DistanceTo(o) <= tolerance;
         public bool IsZeroLength() => GetLength() < 1e-9;
-        public double AngleTo(XYZ o)
-        {
-            double c = DotProduct(o) / (GetLength() * o.GetLength());
-            return Math.Acos(Math.Max(-1, Math.Min(1, c)));
-        }
-        public double AngleOnPlaneTo(XYZ right, XYZ normal)
-        {
-            double a = Math.Atan2(normal.DotProduct(CrossProduct(right)), DotProduct(right));
-            return a < 0 ? a + 2 * Math.PI : a;
-        }
         public static XYZ operator +(XYZ a, XYZ b) => a.Add(b);
         public static XYZ operator -(XYZ a, XYZ b) => a.Subtract(b);
         public static XYZ operator -(XYZ a) => a.Negate();
@@ -52,21 +42,13 @@ namespace Autodesk.Revit.DB
         public override string ToString() => $"({X:0.###}, {Y:0.###}, {Z:0.###})";
     }
 
-    public class UV
-    {
-        public UV(double u, double v) { U = u; V = v; }
-        public double U { get; }
-        public double V { get; }
-    }
-
-    public enum SetComparisonResult { Disjoint, Overlap, Subset, Superset, Equal, LeftEmpty, RightEmpty, BothEmpty }
+    public enum SetComparisonResult { Disjoint, Overlap, Equal }
 
     public class IntersectionResult
     {
         public XYZ XYZPoint { get; set; }
         public double Parameter { get; set; }
         public double Distance { get; set; }
-        public UV UVPoint { get; set; }
     }
 
     public class IntersectionResultArray : IEnumerable
@@ -86,7 +68,6 @@ namespace Autodesk.Revit.DB
         public bool IsBound { get; protected set; } = true;
         public abstract XYZ GetEndPoint(int index);
         public abstract double Length { get; }
-        public double ApproximateLength => Length;
         public abstract XYZ Evaluate(double parameter, bool normalized);
         public abstract IntersectionResult Project(XYZ point);
         public double Distance(XYZ point) => Project(point).Distance;
@@ -121,7 +102,6 @@ namespace Autodesk.Revit.DB
         public XYZ Direction => (p1 - p0).Normalize();
         public override double Length => p0.DistanceTo(p1);
         public override XYZ GetEndPoint(int index) => index == 0 ? p0 : p1;
-        public void MakeUnbound() { }
         public override Curve Clone() => new Line(p0, p1, IsBound);
 
         public override XYZ Evaluate(double parameter, bool normalized)
@@ -197,6 +177,5 @@ namespace Autodesk.Revit.DB
         public static Transform CreateTranslation(XYZ v) => new Transform { Origin = v };
         public XYZ OfPoint(XYZ p) => Origin + OfVector(p);
         public XYZ OfVector(XYZ v) => BasisX * v.X + BasisY * v.Y + BasisZ * v.Z;
-        public Transform Inverse => new Transform { Origin = -Origin };
     }
 }

@@ -129,7 +129,6 @@ namespace Autodesk.Revit.DB
         }
 
         internal void ResetConnectors() => manager = null;
-        public ElementId ReferenceLevelId => LevelId;
         public MEPSystem MEPSystem { get; set; }
         public double Diameter { get; set; } = 100 / 304.8;
         public double Width { get; set; }
@@ -156,8 +155,6 @@ namespace Autodesk.Revit.DB
     public class FamilySymbol : ElementType
     {
         public Family Family { get; set; }
-        public bool IsActive { get; private set; } = true;
-        public void Activate() => IsActive = true;
     }
 
     public class Family : Element
@@ -165,7 +162,6 @@ namespace Autodesk.Revit.DB
         public bool IsEditable { get; set; } = true;
         public bool IsInPlace { get; set; }
         public Category FamilyCategory { get; set; }
-        public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>();
     }
 
     public class FamilyInstance : Element
@@ -173,10 +169,8 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol { get; set; } = new FamilySymbol();
         public MEPModel MEPModel { get; set; }
         public Element Host { get; set; }
-        public Element SuperComponent { get; set; }
-        public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
-        public Transform GetTransform() => Transform.CreateTranslation((Location as LocationPoint)?.Point ?? XYZ.Zero);
+        public Element SuperComponent { get; set; }
     }
 
     /// <summary>What the stand-in needs to find the connectors of any element.</summary>
@@ -251,8 +245,6 @@ namespace Autodesk.Revit.DB.Plumbing
 {
     public class Pipe : MEPCurve
     {
-        public PipingSystemType PipingSystemType { get; set; }
-        public PipeType PipeType { get; set; }
 
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
@@ -261,8 +253,6 @@ namespace Autodesk.Revit.DB.Plumbing
         }
     }
 
-    public class PipeType : ElementType { }
-    public class PipingSystemType : ElementType { }
 
     public static class PlumbingUtils
     {
@@ -275,7 +265,6 @@ namespace Autodesk.Revit.DB.Mechanical
     public class Duct : MEPCurve
     {
         protected override Domain Domain => Domain.DomainHvac;
-        public DuctType DuctType { get; set; }
 
         public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
@@ -284,8 +273,6 @@ namespace Autodesk.Revit.DB.Mechanical
         }
     }
 
-    public class DuctType : ElementType { }
-    public class MechanicalSystemType : ElementType { }
 
     public static class MechanicalUtils
     {
@@ -338,9 +325,6 @@ namespace Autodesk.Revit.Creation
             var instance = new FamilyInstance { Symbol = symbol, Name = symbol.Name, Location = new LocationPoint(location) };
             return document.AddElement(instance);
         }
-
-        public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2) =>
-            MEPElements.NewFitting(document, "活接头", (connector1.Origin + connector2.Origin) / 2, connector1, connector2);
 
         public ModelText NewModelText(string text, ModelTextType modelTextType, SketchPlane sketchPlane, XYZ position, HorizontalAlign horizontalAlign, double depth) =>
             document.AddElement(new ModelText { Text = text, TypeId = modelTextType.Id, Location = new LocationPoint(position) });

@@ -8,7 +8,6 @@ namespace Autodesk.Revit.DB
     public class View : Element
     {
         public ViewType ViewType { get; set; }
-        public bool IsTemplate { get; set; }
         public Level GenLevel { get; set; }
         public int Scale { get; set; } = 100;
         public XYZ RightDirection { get; set; } = XYZ.BasisX;
@@ -21,7 +20,6 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
-        public bool IsPerspective { get; set; }
 
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
         {

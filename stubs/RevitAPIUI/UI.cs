@@ -35,7 +35,6 @@ namespace Autodesk.Revit.UI
     {
         public UIApplication Application { get; set; }
         public View View { get; set; }
-        public IDictionary<string, string> JournalData { get; } = new Dictionary<string, string>();
     }
 
     public class UIControlledApplication
@@ -60,8 +59,6 @@ namespace Autodesk.Revit.UI
         public Selection.Selection Selection { get; }
         public void RefreshActiveView() { }
         public IList<UIView> GetOpenUIViews() => new List<UIView> { new UIView(ActiveView.Id) };
-        public void ShowElements(ICollection<ElementId> ids) { }
-        public void ShowElements(ElementId id) { }
     }
 
     public class UIView
@@ -82,7 +79,6 @@ namespace Autodesk.Revit.UI
         private ExternalEvent(IExternalEventHandler handler) { this.handler = handler; }
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
         public ExternalEventRequest Raise() { handler.Execute(UIApplication.Current); return ExternalEventRequest.Accepted; }
-        public bool IsPending => false;
         public void Dispose() { }
     }
 
@@ -174,7 +170,6 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint();
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();
 
-        public ICollection<ElementId> GetElementIds() => selected;
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
     }
 }
