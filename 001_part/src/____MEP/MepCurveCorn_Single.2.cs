@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Plumbing;
 
 [assembly: InternalsVisibleTo("快速弹夹.Tests")]
 
@@ -201,23 +199,17 @@ namespace 快速弹夹MEP
         public static IList<Element> SliceMEPCurve(Document doc, ElementId id, XYZ point)
         {
             MEPCurve curve = doc.GetElement(id) as MEPCurve;
-            ElementId newId;
-            if (curve is Duct)
+            if (!(curve is Conduit))
             {
-                newId = MechanicalUtils.BreakCurve(doc, id, point);
+                // Pipes and ducts break as MepCurveSplit breaks them.
+                IList<MEPCurve> two = new 快速弹夹.MepCurveSplit().SliceMEPCurveIntoTwo(curve, point, doc);
+                return new List<Element> { two[1], two[0] };
             }
-            else if (curve is Conduit)
-            {
-                LocationCurve lc = curve.Location as LocationCurve;
-                XYZ start = lc.Curve.GetEndPoint(0), end = lc.Curve.GetEndPoint(1);
-                newId = ElementTransformUtils.CopyElement(doc, id, XYZ.Zero).First();
-                lc.Curve = Line.CreateBound(start, point);
-                (doc.GetElement(newId).Location as LocationCurve).Curve = Line.CreateBound(point, end);
-            }
-            else
-            {
-                newId = PlumbingUtils.BreakCurve(doc, id, point);
-            }
+            LocationCurve lc = curve.Location as LocationCurve;
+            XYZ start = lc.Curve.GetEndPoint(0), end = lc.Curve.GetEndPoint(1);
+            ElementId newId = ElementTransformUtils.CopyElement(doc, id, XYZ.Zero).First();
+            lc.Curve = Line.CreateBound(start, point);
+            (doc.GetElement(newId).Location as LocationCurve).Curve = Line.CreateBound(point, end);
             return new List<Element> { doc.GetElement(newId), curve };
         }
     }
