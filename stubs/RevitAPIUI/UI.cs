@@ -171,6 +171,7 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();
 
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
+        public ICollection<ElementId> GetElementIds() => new List<ElementId>(selected);
     }
 }
 

@@ -11,10 +11,14 @@ namespace 快速弹夹
     class About : IExternalCommand
     {
         /// <summary>
-        /// Returns success without changing the model.
+        /// Shows the about window (user account and licence end date) without changing the model.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            AboutWPF aboutWindow = new AboutWPF();
+            var handle = new System.Windows.Interop.WindowInteropHelper(aboutWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            aboutWindow.ShowDialog();
             return Result.Succeeded;
         }
     }

@@ -8,13 +8,19 @@ namespace 快速弹夹
         public AboutWPF()
         {
             InitializeComponent();
+            tb_userName.Text = WebAPI.GetValue("天牛_用户账号");
+            tb_endDate.Text = WebAPI.getEndDate();
         }
 
         /// <summary>
-        /// Key handler for the about window, which currently does nothing.
+        /// Escape closes the about window.
         /// </summary>
         private void AboutWPF_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            if (e.Key == System.Windows.Input.Key.Escape)
+            {
+                this.Close();
+            }
         }
 
         private void Hyperlink_Click(object sender, System.Windows.RoutedEventArgs e)

@@ -12,10 +12,14 @@ namespace 快速弹夹
     class AutoShowElementsByLevel : IExternalCommand
     {
         /// <summary>
-        /// Returns success without showing or filtering anything.
+        /// Opens the level window modeless: its OK runs the level change through an external event.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            AutoShowElementsByLevelWPF levelWindow = new AutoShowElementsByLevelWPF(commandData.Application.ActiveUIDocument.Document);
+            var handle = new System.Windows.Interop.WindowInteropHelper(levelWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            levelWindow.Show();
             return Result.Succeeded;
         }
     }

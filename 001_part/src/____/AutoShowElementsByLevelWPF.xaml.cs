@@ -39,6 +39,9 @@ namespace 快速弹夹
                         .Cast<Level>().OrderBy(q => q.Elevation).ToList();
 
             myLV.ItemsSource = _aryLevels;
+
+            _executeEventHandler = new ExecuteEventHandler(RevitHandlerExecuted);
+            _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
 
         private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -47,14 +50,22 @@ namespace 快速弹夹
             if (button == null)
                 return;
 
-            // Any pending external event is released before either button's action, so both
-            // buttons drop it.
-            _externalEvent?.Dispose();
-            _externalEvent = null;
-
             // Throws if a button has no Tag.
             if (button.Tag.ToString() == "Cancel")
+            {
+                _externalEvent?.Dispose();
+                _externalEvent = null;
                 this.Close();
+                return;
+            }
+
+            // The lowest chosen level becomes the base, the highest the top.
+            List<Level> chosen = myLV.SelectedItems.Cast<Level>().OrderBy(q => q.Elevation).ToList();
+            if (chosen.Count == 0)
+                return;
+            _baseLevelID = chosen.First().Id;
+            _targetLevelId = chosen.Last().Id;
+            _externalEvent.Raise();
         }
 
         /// <summary>
@@ -69,16 +80,7 @@ namespace 快速弹夹
 
             string key = e.Key.ToString();
 
-            string sRegex;
-
-            // Only a box named m_baseLevel accepts a leading minus; others accept an optional
-            // plus.
-            if (textBox.Name == "m_baseLevel")
-                sRegex = "^-?\\d+(\\.\\d+|\\d*)$";
-            else
-            {
-                sRegex = "^\\+?\\d+(\\.\\d+|\\d*)$";
-            }
+            string sRegex = "^\\+?\\d+(\\.\\d+|\\d*)$";
 
             // The pattern is tested against the key name, not the box text.
             if (Regex.IsMatch(key, sRegex))
@@ -102,6 +104,7 @@ namespace 快速弹夹
         private void RevitHandlerExecuted(UIApplication app)
         {
             Document doc = app.ActiveUIDocument.Document;
+            _elementIds = app.ActiveUIDocument.Selection.GetElementIds().ToList();
 
             // Every element change sits in one transaction, so all edits commit together.
             using (Transaction ts = new Transaction(doc, "Changing"))
@@ -146,10 +149,6 @@ namespace 快速弹夹
                         //顶部标高
 
                         levelId = elem.LookupParameter("标高") ?? elem.LookupParameter("无连接高度");
-
-                        // Shows a dialog for each such element inside the open transaction; it
-                        // dereferences before the null check below.
-                        TaskDialog.Show("1", levelId.Definition.Name);
 
                         if (levelId != null)
                             levelId.Set(_targetLevelId);

@@ -17,7 +17,7 @@ namespace 快速弹夹
             InitializeComponent();
         }
         /// <summary>
-        /// Pressing OK sets bContinue and closes the window; it does not read the path and tag fields.
+        /// Pressing OK sets bContinue and closes the window; the caller then reads the path and tag fields.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {

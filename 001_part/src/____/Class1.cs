@@ -36,13 +36,15 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// Feet text to metres. Item1 says whether the text parsed; when it did not, Item2 is 0.
+        /// Metre text to feet (Revit internal units), for the window's second unit (m), as
+        /// SetRvtUnit's index 1 sets metres. Item1 says whether the text parsed; when it did not,
+        /// Item2 is 0.
         /// </summary>
         public static Tuple<bool, double> feetToMetres(string text)
         {
-            double feet;
-            bool isParsed = double.TryParse(text, out feet);
-            return new Tuple<bool, double>(isParsed, feet * 0.3048);
+            double metres;
+            bool isParsed = double.TryParse(text, out metres);
+            return new Tuple<bool, double>(isParsed, metres / 0.3048);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
@@ -18,23 +19,51 @@ namespace 快速弹夹
 	[Transaction(TransactionMode.Manual)]
 	class OpenFloorView : IExternalCommand
 	{
+		/// <summary>
+		/// Makes the floor plan (else the ceiling plan) of the picked element's level the active view.
+		/// </summary>
 		public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
 		{
+			UIDocument uidoc = commandData.Application.ActiveUIDocument;
+			Document doc = uidoc.Document;
+			Element elem;
+			try
+			{
+				elem = doc.GetElement(uidoc.Selection.PickObject(ObjectType.Element, "请选择构件"));
+			}
+			catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+			{
+				return Result.Cancelled;
+			}
+			View v = Main(doc, elem) ?? Main(doc, elem, false);
+			if (v == null)
+			{
+				TaskDialog.Show("提示", "未找到构件所在楼层的平面视图或天花板平面视图");
+				return Result.Cancelled;
+			}
+			uidoc.ActiveView = v;
 			return Result.Succeeded;
 		}
 		/// <summary>
+		/// The floor plan (ceiling plan when isFloorPlan is false) of the element's level, or null.
 		/// isFloorPlan defaults to true, so callers that omit it get the floor-plan case.
 		/// </summary>
 		private View Main(Document doc, Element elem, bool isFloorPlan = true)
 		{
-			View v=null;
+			string floorName = GetFloorName(doc, elem);
+			ViewType viewType = isFloorPlan ? ViewType.FloorPlan : ViewType.CeilingPlan;
+			View v = new FilteredElementCollector(doc).OfClass(typeof(ViewPlan)).Cast<ViewPlan>()
+				.FirstOrDefault(p => p.ViewType == viewType && p.GenLevel != null && p.GenLevel.Name == floorName);
             return v;
 
 		}
+		/// <summary>
+		/// The name of the element's level, or null when it has none.
+		/// </summary>
 		private string GetFloorName(Document doc, Element elem)
 		{
-
-			return null;
+			Level level = doc.GetElement(elem.LevelId) as Level;
+			return level?.Name;
 
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -12,10 +13,38 @@ namespace 快速弹夹
     {
         private Document _doc;
         DataTable dt;
+        /// <summary>
+        /// Gives every .rvt of the folder chosen in the window its units and base point/survey
+        /// point values, saves it and lists it.
+        /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            return Result.Succeeded;
+            BasePointSetterWPF setterWindow = new BasePointSetterWPF();
+            var handle = new System.Windows.Interop.WindowInteropHelper(setterWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            setterWindow.ShowDialog();
+            if (!setterWindow.isContinue)
+            {
+                return Result.Cancelled;
+            }
 
+            //文件、序号、结果
+            dt = new DataTable();
+            dt.Columns.Add("文件");
+            dt.Columns.Add("序号", typeof(int));
+            dt.Columns.Add("结果");
+            int fileNo = 0;
+            foreach (string strFilePath in Directory.GetFiles(setterWindow.strProjectFilePath, "*.rvt"))
+            {
+                OpenRvtFile(commandData.Application.Application, strFilePath);
+                SetRvtUnit(_doc, setterWindow.cb_Unit.SelectedIndex);
+                SetRvtPosition(_doc, setterWindow.bpc, true, true, false, false);
+                _doc.Save();
+                CloseRvtFile();
+                addCheckRow(dt, ++fileNo, "已设置", Path.GetFileName(strFilePath));
+            }
+            FitDatatable();
+            return Result.Succeeded;
         }
 
         /// <summary>
@@ -88,7 +117,7 @@ namespace 快速弹夹
                 }
                 if (b2 == true)
                 {
-                    Element PBPElement = BasePoint.GetProjectBasePoint(doc);
+                    Element PBPElement = BasePoint.GetSurveyPoint(doc);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM).Set(vecPBP.X);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM).Set(vecPBP.Y);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM).Set(vecPBP.Z);
@@ -100,8 +129,15 @@ namespace 快速弹夹
 
         }
 
+        /// <summary>
+        /// Shows the rows of dt in the grid window.
+        /// </summary>
         private void FitDatatable()
         {
+            CheckSZ_IFCWPF_DG dgWindow = new CheckSZ_IFCWPF_DG(dt);
+            var handle = new System.Windows.Interop.WindowInteropHelper(dgWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            dgWindow.ShowDialog();
         }
 
         public void OpenRvtFile(Autodesk.Revit.ApplicationServices.Application app, string strFilePath)
