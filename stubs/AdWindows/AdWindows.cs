@@ -11,11 +11,10 @@ namespace Autodesk.Windows
     {
         private readonly System.Collections.Generic.Dictionary<string, RibbonItem> items = new System.Collections.Generic.Dictionary<string, RibbonItem>();
 
-        /// <summary>Finds the ribbon item with that id; the stand-in's ribbon makes it on first use.</summary>
+        /// <summary>Finds the ribbon item with that id among the items made; null when none was made.</summary>
         public RibbonItem FindItem(string itemId, bool useCache, bool searchPanels)
         {
-            if (!items.TryGetValue(itemId, out RibbonItem item)) items[itemId] = item = new RibbonItem { Id = itemId };
-            return item;
+            return items.TryGetValue(itemId, out RibbonItem item) ? item : null;
         }
     }
 

@@ -306,17 +306,17 @@ namespace Autodesk.Revit.Creation
         private readonly DB.Document document;
         internal Document(DB.Document document) { this.document = document; }
 
-        /// <summary>An elbow at the meeting point of the two curves, connected to both connectors.</summary>
+        /// <summary>An elbow at the meeting point of the two curves, connected to both connectors; throws where their lines do not meet.</summary>
         public FamilyInstance NewElbowFitting(Connector connector1, Connector connector2)
         {
-            XYZ at = MeetingPoint(connector1, connector2) ?? (connector1.Origin + connector2.Origin) / 2;
+            XYZ at = MeetingPoint(connector1, connector2) ?? throw new Exceptions.InvalidOperationException("failed to insert elbow.");
             return MEPElements.NewFitting(document, "弯头", at, connector1, connector2);
         }
 
-        /// <summary>A tee where the branch meets the main, connected to the three connectors.</summary>
+        /// <summary>A tee where the branch meets the main, connected to the three connectors; throws where their lines do not meet.</summary>
         public FamilyInstance NewTeeFitting(Connector connector1, Connector connector2, Connector connector3)
         {
-            XYZ at = MeetingPoint(connector1, connector3) ?? (connector1.Origin + connector2.Origin) / 2;
+            XYZ at = MeetingPoint(connector1, connector3) ?? throw new Exceptions.InvalidOperationException("failed to insert tee.");
             return MEPElements.NewFitting(document, "三通", at, connector1, connector2, connector3);
         }
 

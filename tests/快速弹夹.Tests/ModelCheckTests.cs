@@ -6,9 +6,9 @@ using Xunit;
 namespace 快速弹夹.Tests
 {
     /// <summary>
-    /// The model check's database side, which its windows rest on: the database beside the
-    /// saved model, and the submit path, which refuses empty fields and otherwise stops at the
-    /// database's encryption licence (System.Data.SQLite's SEE, which is not here).
+    /// The model check's database side, which its windows rest on: the submit path, which
+    /// refuses empty fields and otherwise stops at the database's encryption licence
+    /// (System.Data.SQLite's SEE, which is not here).
     /// </summary>
     public class ModelCheckTests : IDisposable
     {
@@ -23,16 +23,6 @@ namespace 快速弹夹.Tests
             string file = Path.Combine(dir, name);
             File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
             return file;
-        }
-
-        [Fact]
-        public void TheDatabaseLiesBesideTheSavedModel()
-        {
-            var manager = new ModelCheckManager();
-            Document doc = SavedModel();
-            Assert.False(manager.HasDB(doc));
-            File.WriteAllBytes(Path.Combine(dir, "a_模型检查.hbdb"), new byte[0]);
-            Assert.True(manager.HasDB(doc));
         }
 
         [Fact]

@@ -258,24 +258,16 @@ namespace 快速弹夹
 
         /// <summary>
         /// 创建线管三通
-        /// The first two curves (after sorting, the two parallel ones) are the main, the third
-        /// the branch. The tee goes where the branch line meets the main line, joined to the
-        /// end of each curve nearest that point. Throws when the lines do not meet.
         /// </summary>
         public void createTee(Document doc, MEPCurve curve1, MEPCurve curve2, MEPCurve curve3, bool needToSort = true)
         {
+            //排序后前两根为平行的主管，第三根为支管
             List<MEPCurve> curves = needToSort ? sortMepCurve(curve1, curve2, curve3) : new List<MEPCurve> { curve1, curve2, curve3 };
-            XYZ centerP = getMeetPoint(fenroniaUsed.GetCurve(curves[0]), fenroniaUsed.GetCurve(curves[2]));
-            if (centerP == null)
-            {
-                throw new InvalidOperationException("支管与主管不相交，无法创建三通");
-            }
+            XYZ centerP = getCenterPoint(curves[0], curves[1], curves[2]);
             doc.Create.NewTeeFitting(getConnector(curves[0], centerP), getConnector(curves[1], centerP), getConnector(curves[2], centerP));
         }
         /// <summary>
         /// 对线管进行排序
-        /// The two parallel curves come first, in their given order, then the third. Without a
-        /// parallel pair the given order stays.
         /// </summary>
         public List<MEPCurve> sortMepCurve(MEPCurve curve1, MEPCurve curve2, MEPCurve curve3)
         {
@@ -295,16 +287,10 @@ namespace 快速弹夹
 
         /// <summary>
         /// 创建弯头
-        /// The elbow goes where the two curve lines meet, joined to the end of each curve
-        /// nearest that point. Throws when the lines do not meet.
         /// </summary>
         public void createFit(Document doc, MEPCurve curve1, MEPCurve curve2)
         {
-            XYZ centerP = getMeetPoint(fenroniaUsed.GetCurve(curve1), fenroniaUsed.GetCurve(curve2));
-            if (centerP == null)
-            {
-                throw new InvalidOperationException("两根线管不相交，无法创建弯头");
-            }
+            XYZ centerP = getCenterPoint(curve1, curve2);
             doc.Create.NewElbowFitting(getConnector(curve1, centerP), getConnector(curve2, centerP));
         }
 
@@ -312,20 +298,6 @@ namespace 快速弹夹
         {
             Curve c = fenroniaUsed.GetCurve(curve);
             return (c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize();
-        }
-
-        /// <summary>
-        /// Where the unbounded lines of the two curves cross, or null when they do not.
-        /// </summary>
-        private XYZ getMeetPoint(Curve c1, Curve c2)
-        {
-            Line l1 = Line.CreateUnbound(c1.GetEndPoint(0), c1.GetEndPoint(1) - c1.GetEndPoint(0));
-            Line l2 = Line.CreateUnbound(c2.GetEndPoint(0), c2.GetEndPoint(1) - c2.GetEndPoint(0));
-            if (l1.Intersect(l2, out IntersectionResultArray array) == SetComparisonResult.Overlap && array.Size == 1)
-            {
-                return array.get_Item(0).XYZPoint;
-            }
-            return null;
         }
         /// <summary>
         /// 判断两管道是否有交点，内部要求管道平行
@@ -396,7 +368,6 @@ namespace 快速弹夹
 
         /// <summary>
         /// 计算两个管道进行连接的接头
-        /// The free end connector of the curve nearest centerP; null when both ends are joined.
         /// </summary>
         public Connector getConnector(MEPCurve curve, XYZ centerP)
         {

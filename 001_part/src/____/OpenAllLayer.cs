@@ -9,7 +9,6 @@ using Autodesk.Revit.DB.Structure.StructuralSections;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using System.Windows;
-using System.Threading.Tasks;
 
 namespace 快速弹夹
 {
@@ -35,15 +34,10 @@ namespace 快速弹夹
             }
 
             System.Windows.MessageBox.Show(@"是否开启srart结尾标记项?如果是的话，说明模型开头结尾有标记查询参数的直线标记，转换之后会将其删除,最后文件会存储在记事本中");
-            // The work runs on a background Task, so Execute returns Succeeded before it finishes.
             // Layers are shown both before and after the file monitoring step.
-            var startClassification = new Task(() =>
-            {
-                OpenTopolyDgAutoCheck.SetAllLayerShow(doc);
-                OpenTopolyDgAutoCheck.CreateTextLineFileMonitoring(doc);
-                OpenTopolyDgAutoCheck.SetAllLayerShow(doc);
-            });
-            startClassification.Start();
+            OpenTopolyDgAutoCheck.SetAllLayerShow(doc);
+            OpenTopolyDgAutoCheck.CreateTextLineFileMonitoring(doc);
+            OpenTopolyDgAutoCheck.SetAllLayerShow(doc);
             return Result.Succeeded;
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -19,10 +18,15 @@ namespace 快速弹夹
         public static bool LinkMepCableBest = false;
 
         /// <summary>
-        /// Set once a run has written its measuring line to the debug output, so each run logs
-        /// once; cmdMepUnderFloorDistance.Start sets it back to false.
+        /// A debug flag; cmdMepUnderFloorDistance.Start sets it back to false after each run.
         /// </summary>
         public static bool closedLogDebuger1 = false;
+
+        /// <summary>
+        /// Whether the last alignment compared the bottoms of the insulation layers, so that
+        /// BackMessage reports the bottom that was aligned.
+        /// </summary>
+        internal static bool lastWithInsulation = false;
 
         /// <summary>
         /// True once the licence that WebAPI holds has run out, or when its end date cannot be
@@ -109,6 +113,7 @@ namespace 快速弹夹
         internal static void AlignMepBottom(UIDocument uidoc, Document doc, Reference reference, Element elem, bool withInsulation, out bool? changed)
         {
             changed = false;
+            lastWithInsulation = withInsulation;
             XYZ pickPoint = reference?.GlobalPoint;
             Element target = null;
             double nearest = double.MaxValue;
@@ -248,11 +253,11 @@ namespace 快速弹夹
         public static bool? freeGoOn { get; private set; }
 
         /// <summary>
-        /// True only when the licence that WebAPI holds is in force and the file has a name.
+        /// True only when the licence that WebAPI holds is in force.
         /// </summary>
         public static bool ReturnExec(string fileName)
         {
-            freeGoOn = !string.IsNullOrEmpty(fileName) && !construction.closedTimeEdition();
+            freeGoOn = !construction.closedTimeEdition();
             return freeGoOn == true;
         }
     }
@@ -289,13 +294,14 @@ namespace 快速弹夹
     public class BackMessage
     {
         /// <summary>
-        /// Selects the aligned element and shows its bottom height above its level in mm.
+        /// Selects the aligned element and shows its bottom height above its level in mm: the
+        /// bottom of its insulation when the last alignment counted the insulation.
         /// </summary>
         public void MepCurveAlignChangeMessage(UIDocument uidoc, Document doc, Reference reference, Element elem)
         {
             uidoc.Selection.SetElementIds(new List<ElementId> { elem.Id });
             Level level = doc.GetElement(elem.LevelId) as Level;
-            double bottom = construction.getBottom(doc, elem, false) - (level == null ? 0 : level.Elevation);
+            double bottom = construction.getBottom(doc, elem, construction.lastWithInsulation) - (level == null ? 0 : level.Elevation);
             double bottomMm = UnitUtils.ConvertFromInternalUnits(bottom, UnitTypeId.Millimeters);
             TaskDialog.Show("提示", "管线底部距标高：" + Math.Round(bottomMm) + " mm");
         }
@@ -321,11 +327,6 @@ namespace 快速弹夹
                 return;
             }
             double distanceMm = Math.Round(UnitUtils.ConvertFromInternalUnits(upper.Elevation - top, UnitTypeId.Millimeters));
-            if (!construction.closedLogDebuger1)
-            {
-                Debug.WriteLine($"{view.Name}: {mep.Id} 距 {upper.Name} {distanceMm} mm");
-                construction.closedLogDebuger1 = true;
-            }
             Parameter mark = mep.LookupParameter("注释");
             if (mark != null && !mark.IsReadOnly)
             {
