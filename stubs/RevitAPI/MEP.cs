@@ -306,14 +306,14 @@ namespace Autodesk.Revit.Creation
         private readonly DB.Document document;
         internal Document(DB.Document document) { this.document = document; }
 
-        /// <summary>An elbow at the meeting point of the two curves, connected to both connectors; throws where their lines do not meet.</summary>
+        /// <summary>An elbow where the two curves' lines meet, connected to both connectors; throws where they do not, as Revit does.</summary>
         public FamilyInstance NewElbowFitting(Connector connector1, Connector connector2)
         {
             XYZ at = MeetingPoint(connector1, connector2) ?? throw new Exceptions.InvalidOperationException("failed to insert elbow.");
             return MEPElements.NewFitting(document, "弯头", at, connector1, connector2);
         }
 
-        /// <summary>A tee where the branch meets the main, connected to the three connectors; throws where their lines do not meet.</summary>
+        /// <summary>A tee where the branch meets the main, connected to the three connectors; throws where they do not, as Revit does.</summary>
         public FamilyInstance NewTeeFitting(Connector connector1, Connector connector2, Connector connector3)
         {
             XYZ at = MeetingPoint(connector1, connector3) ?? throw new Exceptions.InvalidOperationException("failed to insert tee.");
