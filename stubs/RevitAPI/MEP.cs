@@ -320,6 +320,13 @@ namespace Autodesk.Revit.Creation
             return MEPElements.NewFitting(document, "三通", at, connector1, connector2, connector3);
         }
 
+        /// <summary>A union where the two connectors meet, connected to both instead of to each other.</summary>
+        public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2)
+        {
+            if (connector1.IsConnectedTo(connector2)) connector1.DisconnectFrom(connector2);
+            return MEPElements.NewFitting(document, "管接头", connector1.Origin, connector1, connector2);
+        }
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, DB.Structure.StructuralType structuralType)
         {
             var instance = new FamilyInstance { Symbol = symbol, Name = symbol.Name, Location = new LocationPoint(location) };

@@ -34,6 +34,7 @@ namespace 快速弹夹MEP
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            TextboxStandardLength.Focus();
         }
         private void TextboxHight_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -51,7 +52,7 @@ namespace 快速弹夹MEP
 
         private void TextboxMinLength_GotFocus(object sender, RoutedEventArgs e)
         {
-           
+            TextboxMinLength.SelectAll();
         }
         #endregion
     }

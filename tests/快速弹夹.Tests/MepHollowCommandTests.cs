@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace 快速弹夹.Tests
+{
+    /// <summary>
+    /// The model work behind the windows of AutoSplitMepByLength, AutoCreateFloorCmd and
+    /// PlaceInstanceAndNumbering (their Execute opens a WPF window, so the tests start past it).
+    /// </summary>
+    public class MepHollowCommandTests
+    {
+        private static readonly Assembly Addin = Assembly.Load("快速弹夹");
+
+        private static object Invoke(object target, string typeName, string method, params object[] args) =>
+            Addin.GetType(typeName).GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target, args);
+
+        private static object New(string typeName) => System.Activator.CreateInstance(Addin.GetType(typeName), true);
+
+        [Fact]
+        public void GetStartBreaksEveryStandardLengthWithUnionsAndKeepsAShortLastPieceWhole()
+        {
+            var doc = new Document("t");
+            object command = New("快速弹夹MEP.AutoSplitMepByLength");
+            using (var t = new Transaction(doc, "m"))
+            {
+                t.Start();
+                Pipe fromStart = Pipe.Create(doc, ElementId.InvalidElementId, ElementId.InvalidElementId, ElementId.InvalidElementId, new XYZ(0, 0, 0), new XYZ(20, 0, 0));
+                Pipe fromEnd = Pipe.Create(doc, ElementId.InvalidElementId, ElementId.InvalidElementId, ElementId.InvalidElementId, new XYZ(0, 5, 0), new XYZ(20, 5, 0));
+                // Standard 6, minimum 3: the cut that would leave 2 at the far end is not made.
+                Invoke(command, "快速弹夹MEP.AutoSplitMepByLength", "GetStart", fromStart, 6.0, 3.0, doc, true, true);
+                Invoke(command, "快速弹夹MEP.AutoSplitMepByLength", "GetStart", fromEnd, 6.0, 3.0, doc, false, true);
+                t.Commit();
+            }
+
+            List<Curve> pieces = new FilteredElementCollector(doc).OfClass(typeof(Pipe))
+                .Select(p => ((LocationCurve)p.Location).Curve).ToList();
+            string Spans(double y) => string.Join(" ", pieces.Where(c => c.GetEndPoint(0).Y == y)
+                .Select(c => $"{System.Math.Min(c.GetEndPoint(0).X, c.GetEndPoint(1).X):0.###}-{System.Math.Max(c.GetEndPoint(0).X, c.GetEndPoint(1).X):0.###}")
+                .OrderBy(s => double.Parse(s.Split('-')[0])));
+            Assert.Equal("0-6 6-12 12-20", Spans(0));
+            Assert.Equal("0-8 8-14 14-20", Spans(5));
+
+            // Each break is joined by a union between the two pieces, not piece to piece.
+            List<FamilyInstance> unions = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.Equal(4, unions.Count);
+            foreach (FamilyInstance union in unions)
+            {
+                var joined = union.MEPModel.ConnectorManager.Connectors.Cast<Connector>().Select(c => c.AllRefs.Cast<Connector>().Single().Owner).ToList();
+                Assert.True(joined.All(e => e is Pipe) && joined.Distinct().Count() == 2);
+            }
+        }
+    }
+}
