@@ -327,6 +327,14 @@ namespace Autodesk.Revit.Creation
             return MEPElements.NewFitting(document, "管接头", connector1.Origin, connector1, connector2);
         }
 
+        /// <summary>A floor of the type on the level, with its offset from the level at 0.</summary>
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural)
+        {
+            var floor = document.AddElement(new Floor { TypeId = floorType.Id, LevelId = level.Id, Name = floorType.Name });
+            floor.AddParameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM.ToString(), StorageType.Double).Set(0.0);
+            return floor;
+        }
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, DB.Structure.StructuralType structuralType)
         {
             var instance = new FamilyInstance { Symbol = symbol, Name = symbol.Name, Location = new LocationPoint(location) };

@@ -171,6 +171,17 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();
 
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
+
+        /// <summary>The box between the next two queued points.</summary>
+        public PickedBox PickBox(PickBoxStyle style, string statusPrompt) => new PickedBox { Min = PickPoint(), Max = PickPoint() };
+    }
+
+    public enum PickBoxStyle { Crossing, Enclosing, Directional }
+
+    public class PickedBox
+    {
+        public XYZ Min { get; set; }
+        public XYZ Max { get; set; }
     }
 }
 

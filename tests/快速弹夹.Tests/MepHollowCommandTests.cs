@@ -55,5 +55,28 @@ namespace 快速弹夹.Tests
                 Assert.True(joined.All(e => e is Pipe) && joined.Distinct().Count() == 2);
             }
         }
+
+        [Fact]
+        public void CreateFloorOrSlabCreatesTheFloorOfTheTypeOnTheLevelWithTheOffsetInFeet()
+        {
+            var doc = new Document("t");
+            using (var t = new Transaction(doc, "m"))
+            {
+                t.Start();
+                Level level = Level.Create(doc, 10);
+                FloorType type = doc.AddElement(new FloorType { Name = "常规 - 150mm" });
+                var loop = new CurveArray();
+                loop.Append(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(10, 0, 0)));
+                loop.Append(Line.CreateBound(new XYZ(10, 0, 0), new XYZ(0, 10, 0)));
+                loop.Append(Line.CreateBound(new XYZ(0, 10, 0), new XYZ(0, 0, 0)));
+                Invoke(New("快速弹夹.AutoCreateFloorCmd"), "快速弹夹.AutoCreateFloorCmd", "CreateFloorOrSlab", doc, loop, type, level, true, 500 / 304.8);
+                t.Commit();
+
+                Floor floor = new FilteredElementCollector(doc).OfClass(typeof(Floor)).Cast<Floor>().Single();
+                Assert.Equal(level.Id, floor.LevelId);
+                Assert.Equal(type.Id, floor.GetTypeId());
+                Assert.Equal(500 / 304.8, floor.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble(), 9);
+            }
+        }
     }
 }

@@ -40,14 +40,34 @@ namespace 快速弹夹MEP
 
         private void AutoCreateFloorWpf_KeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Escape)
+            {
+                Close();
+            }
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            cbb_floorType.ItemsSource = new FilteredElementCollector(m_doc).OfClass(typeof(FloorType)).ToElements();
+            cbb_floorType.DisplayMemberPath = "Name";
+            cbb_floorType.SelectedIndex = 0;
+            cbb_level.ItemsSource = new FilteredElementCollector(m_doc).OfClass(typeof(Level)).ToElements();
+            cbb_level.DisplayMemberPath = "Name";
+            cbb_level.SelectedIndex = 0;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            m_floorType = cbb_floorType.SelectedItem as FloorType;
+            m_level = cbb_level.SelectedItem as Level;
+            isStructure = cb_isStructure.IsChecked == true;
+            // 偏移以毫米输入，空白为0
+            double.TryParse(tb_offset.Text, out dOffsetH);
+            isPick = rb_pick.IsChecked == true;
+            isRect = rb_rect.IsChecked == true;
+            isCad = rb_cad.IsChecked == true;
+            isContinue = true;
+            Close();
         }
     }
 }
