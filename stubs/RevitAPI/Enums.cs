@@ -68,6 +68,7 @@ namespace Autodesk.Revit.ApplicationServices
 
     public class Application
     {
+        public event EventHandler<DB.Events.DocumentChangedEventArgs> DocumentChanged { add { } remove { } }
         public DB.Document OpenDocumentFile(string fileName) => new DB.Document(System.IO.Path.GetFileName(fileName)) { PathName = fileName };
         public DB.Document OpenDocumentFile(DB.ModelPath modelPath, DB.OpenOptions openOptions) => OpenDocumentFile(modelPath.Path);
     }

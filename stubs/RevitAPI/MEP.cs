@@ -162,6 +162,7 @@ namespace Autodesk.Revit.DB
         public bool IsEditable { get; set; } = true;
         public bool IsInPlace { get; set; }
         public Category FamilyCategory { get; set; }
+        public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>();
     }
 
     public class FamilyInstance : Element

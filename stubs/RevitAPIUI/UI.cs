@@ -48,6 +48,7 @@ namespace Autodesk.Revit.UI
         internal static UIApplication Current { get; private set; }
         public UIDocument ActiveUIDocument { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
+        public event EventHandler<Events.IdlingEventArgs> Idling { add { } remove { } }
     }
 
     public class UIDocument
@@ -58,6 +59,7 @@ namespace Autodesk.Revit.UI
         public View ActiveGraphicalView => Document.ActiveView;
         public Selection.Selection Selection { get; }
         public void RefreshActiveView() { }
+        public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol) { }
         public IList<UIView> GetOpenUIViews() => new List<UIView> { new UIView(ActiveView.Id) };
     }
 

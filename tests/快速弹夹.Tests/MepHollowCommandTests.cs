@@ -78,5 +78,35 @@ namespace 快速弹夹.Tests
                 Assert.Equal(500 / 304.8, floor.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble(), 9);
             }
         }
+
+        [Fact]
+        public void NumberingGivesInstancesPickedInOrderConsecutiveFormattedNumbers()
+        {
+            const string command = "快速弹夹MEP.PlaceInstanceAndNumbering";
+            System.Type type = Addin.GetType(command);
+            // What the window's fields give the command: parameter, prefix, start number, suffix, digits.
+            foreach (var (name, value) in new (string, object)[] { ("paramName", "编号"), ("str_front", "P-"), ("No", 9.0), ("str_back", "A"), ("NoCount", 3), ("isSameNo", false) })
+                type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+
+            var doc = new Document("t");
+            var uiApp = new UIApplication(new UIDocument(doc));
+            var picked = new List<FamilyInstance>();
+            using (var t = new Transaction(doc, "m"))
+            {
+                t.Start();
+                for (int i = 0; i < 3; i++)
+                {
+                    FamilyInstance instance = doc.AddElement(new FamilyInstance());
+                    instance.AddParameter("编号", StorageType.String);
+                    picked.Add(instance);
+                }
+                t.Commit();
+            }
+            // Each pick is numbered as it comes.
+            foreach (FamilyInstance instance in picked)
+                Invoke(null, command + "+ExecuteIdlingHandler", "Execute", uiApp, new List<FamilyInstance> { instance });
+
+            Assert.Equal(new[] { "P-009A", "P-010A", "P-011A" }, picked.Select(i => i.LookupParameter("编号").AsString()));
+        }
     }
 }
