@@ -13,8 +13,14 @@ namespace 快速弹夹MEP
     [Transaction(TransactionMode.Manual)]
     class ColorSetter : IExternalCommand
     {
+        /// <summary>
+        /// Opens the colour window modeless: its picks and overrides run through its external event.
+        /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            ColorWpf colorWindow = new ColorWpf();
+            new System.Windows.Interop.WindowInteropHelper(colorWindow).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            colorWindow.Show();
             // Every run reports success to Revit, so the command never rolls anything back.
             return Result.Succeeded;
         }
