@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
         INVALID = -1,
         ELEM_TYPE_PARAM = -1002052, WALL_HEIGHT_TYPE = -1001103, WALL_USER_HEIGHT_PARAM = -1001300,
         BASEPOINT_EASTWEST_PARAM = -1001400, BASEPOINT_NORTHSOUTH_PARAM, BASEPOINT_ELEVATION_PARAM, BASEPOINT_ANGLETON_PARAM,
-        VIEWER_BOUND_ACTIVE_TOP_LEVEL = -1002000, RBS_PIPE_DIAMETER_PARAM = -1003000,
+        VIEWER_BOUND_ACTIVE_TOP_LEVEL = -1002000, RBS_PIPE_DIAMETER_PARAM = -1003000, FLOOR_HEIGHTABOVELEVEL_PARAM = -1004000,
         FAMILY_LEVEL_PARAM = -1002063, INSTANCE_ELEVATION_PARAM = -1001360, RBS_START_LEVEL_PARAM = -1114000,
         RBS_OFFSET_PARAM = -1114001, WALL_BASE_CONSTRAINT = -1001107, WALL_BASE_OFFSET = -1001105,
     }
@@ -70,6 +70,7 @@ namespace Autodesk.Revit.ApplicationServices
 
     public class Application
     {
+        public event EventHandler<DB.Events.DocumentChangedEventArgs> DocumentChanged { add { } remove { } }
         public DB.Document OpenDocumentFile(string fileName) => new DB.Document(System.IO.Path.GetFileName(fileName)) { PathName = fileName };
         public DB.Document OpenDocumentFile(DB.ModelPath modelPath, DB.OpenOptions openOptions) => OpenDocumentFile(modelPath.Path);
     }

@@ -162,6 +162,7 @@ namespace Autodesk.Revit.DB
         public bool IsEditable { get; set; } = true;
         public bool IsInPlace { get; set; }
         public Category FamilyCategory { get; set; }
+        public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>();
     }
 
     public class FamilyInstance : Element
@@ -318,6 +319,21 @@ namespace Autodesk.Revit.Creation
         {
             XYZ at = MeetingPoint(connector1, connector3) ?? throw new Exceptions.InvalidOperationException("failed to insert tee.");
             return MEPElements.NewFitting(document, "三通", at, connector1, connector2, connector3);
+        }
+
+        /// <summary>A union where the two connectors meet, connected to both instead of to each other.</summary>
+        public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2)
+        {
+            if (connector1.IsConnectedTo(connector2)) connector1.DisconnectFrom(connector2);
+            return MEPElements.NewFitting(document, "管接头", connector1.Origin, connector1, connector2);
+        }
+
+        /// <summary>A floor of the type on the level, with its offset from the level at 0.</summary>
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural)
+        {
+            var floor = document.AddElement(new Floor { TypeId = floorType.Id, LevelId = level.Id, Name = floorType.Name });
+            floor.AddParameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM.ToString(), StorageType.Double).Set(0.0);
+            return floor;
         }
 
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, DB.Structure.StructuralType structuralType)

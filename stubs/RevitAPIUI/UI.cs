@@ -48,6 +48,7 @@ namespace Autodesk.Revit.UI
         internal static UIApplication Current { get; private set; }
         public UIDocument ActiveUIDocument { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
+        public event EventHandler<Events.IdlingEventArgs> Idling { add { } remove { } }
     }
 
     public class UIDocument
@@ -58,6 +59,7 @@ namespace Autodesk.Revit.UI
         public View ActiveGraphicalView => Document.ActiveView;
         public Selection.Selection Selection { get; }
         public void RefreshActiveView() { }
+        public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol) { }
         public IList<UIView> GetOpenUIViews() => new List<UIView> { new UIView(ActiveView.Id) };
     }
 
@@ -172,6 +174,17 @@ namespace Autodesk.Revit.UI.Selection
 
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
         public ICollection<ElementId> GetElementIds() => new List<ElementId>(selected);
+
+        /// <summary>The box between the next two queued points.</summary>
+        public PickedBox PickBox(PickBoxStyle style, string statusPrompt) => new PickedBox { Min = PickPoint(), Max = PickPoint() };
+    }
+
+    public enum PickBoxStyle { Crossing, Enclosing, Directional }
+
+    public class PickedBox
+    {
+        public XYZ Min { get; set; }
+        public XYZ Max { get; set; }
     }
 }
 
