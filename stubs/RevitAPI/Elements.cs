@@ -159,6 +159,7 @@ namespace Autodesk.Revit.DB
     public class Options
     {
         public bool ComputeReferences { get; set; }
+        public bool IncludeNonVisibleObjects { get; set; }
         public View View { get; set; }
     }
 

@@ -77,6 +77,9 @@ namespace Autodesk.Revit.DB
         public abstract Curve Clone();
         public virtual IList<XYZ> Tessellate() => new List<XYZ> { GetEndPoint(0), GetEndPoint(1) };
         public Reference Reference { get; set; }
+        /// <summary>The element whose geometry holds the curve (set by that element).</summary>
+        internal Element Owner { get; set; }
+        public Reference GetEndPointReference(int index) => Owner == null ? null : new Reference(Owner) { GlobalPoint = GetEndPoint(index) };
     }
 
     /// <summary>A straight line; unbound lines run 1e6 feet each way for the computations here.</summary>

@@ -129,6 +129,16 @@ namespace Autodesk.Revit.DB
         }
 
         internal void ResetConnectors() => manager = null;
+
+        /// <summary>The centre line, whose end references a dimension can take.</summary>
+        public override GeometryElement get_Geometry(Options options)
+        {
+            var geometry = new GeometryElement();
+            Curve centreLine = ((LocationCurve)Location).Curve.Clone();
+            centreLine.Owner = this;
+            geometry.Objects.Add(centreLine);
+            return geometry;
+        }
         public MEPSystem MEPSystem { get; set; }
         public double Diameter { get; set; } = 100 / 304.8;
         public double Width { get; set; }
@@ -328,6 +338,9 @@ namespace Autodesk.Revit.Creation
 
         public ModelText NewModelText(string text, ModelTextType modelTextType, SketchPlane sketchPlane, XYZ position, HorizontalAlign horizontalAlign, double depth) =>
             document.AddElement(new ModelText { Text = text, TypeId = modelTextType.Id, Location = new LocationPoint(position) });
+
+        public Dimension NewDimension(View view, Line line, ReferenceArray references) => document.AddElement(new Dimension());
+        public DetailCurve NewDetailCurve(View view, Curve geometryCurve) => document.AddElement(new DetailCurve { GeometryCurve = geometryCurve });
 
         private static XYZ MeetingPoint(Connector a, Connector b)
         {

@@ -16,6 +16,35 @@ namespace Autodesk.Revit.DB
         public void UnhideElements(ICollection<ElementId> elementIdSet) { }
         public bool GetCategoryHidden(ElementId categoryId) => false;
         public void SetCategoryHidden(ElementId categoryId, bool hide) { }
+        public XYZ ViewDirection => RightDirection.CrossProduct(UpDirection);
+        public DisplayStyle DisplayStyle { get; set; } = DisplayStyle.HLR;
+        public void SetBackground(ViewDisplayBackground background) { }
+    }
+
+    public enum DisplayStyle { Undefined, Wireframe, HLR, Shading, ShadingWithEdges, Rendering, Realistic, FlatColors, RealisticWithEdges }
+
+    public class ViewDisplayBackground
+    {
+        public static ViewDisplayBackground CreateGradient(Color skyColor, Color horizonColor, Color groundColor) => new ViewDisplayBackground();
+    }
+
+    /// <summary>A tag whose box in the view spans HalfSize each way around its head.</summary>
+    public class IndependentTag : Element
+    {
+        private XYZ head = XYZ.Zero;
+        public XYZ HalfSize { get; set; } = new XYZ(1, 0.5, 0);
+        public XYZ TagHeadPosition { get => head; set { Document?.EnsureModifiable(); head = value; } }
+        public override BoundingBoxXYZ get_BoundingBox(View view) => new BoundingBoxXYZ { Min = head - HalfSize, Max = head + HalfSize };
+    }
+
+    public enum PlanViewPlane { TopClipPlane, CutPlane, BottomClipPlane, UnderlayBottom, ViewDepthPlane }
+
+    public class PlanViewRange
+    {
+        public ElementId GetLevelId(PlanViewPlane plane) => ElementId.InvalidElementId;
+        public double GetOffset(PlanViewPlane plane) => 0;
+        public void SetLevelId(PlanViewPlane plane, ElementId levelId) { }
+        public void SetOffset(PlanViewPlane plane, double offset) { }
     }
 
     public class View3D : View
@@ -31,6 +60,7 @@ namespace Autodesk.Revit.DB
     public class ViewPlan : View
     {
         public PlanViewRange GetViewRange() => new PlanViewRange();
+        public void SetViewRange(PlanViewRange newViewRange) { }
         public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
         {
             var view = new ViewPlan { ViewType = ViewType.FloorPlan, Category = new Category(BuiltInCategory.OST_Views, "视图") };

@@ -11,9 +11,11 @@ namespace 快速弹夹
         public int selectIndex;
         public bool isContinue;
 
-        public CheckMsgHubWpf()
+        public CheckMsgHubWpf(DataTable dtCheckMsg)
         {
             InitializeComponent();
+            this.dtCheckMsg = dtCheckMsg;
+            dg_checkMsg.ItemsSource = dtCheckMsg.DefaultView;
         }
 
         private void CheckMsgHubWpf_KeyDown(object sender, KeyEventArgs e)

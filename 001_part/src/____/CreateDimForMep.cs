@@ -14,8 +14,8 @@ using static 快速弹夹.CreateDimensionWithByFake;
 namespace 快速弹夹
 {
     /// <summary>
-    /// Picks one pipe, duct or family instance. Every accepted type returns Succeeded without
-    /// changes.
+    /// Picks one pipe or duct and dimensions its length in the active view, from end to end or,
+    /// when asked, over the fittings at its ends.
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     class CreateDimForMep : IExternalCommand
@@ -39,12 +39,39 @@ namespace 快速弹夹
                 MessageBox.Show("请重新选择构件"); return Result.Failed;
                 }
 
-                if (e1 is Duct)
+                if (e1 is Duct || e1 is Pipe)
                 {
-                    return Result.Succeeded;
-                }
-                else if (e1 is Pipe)
-                {
+                    CreateDimForMepWpf dimWindow = new CreateDimForMepWpf();
+                    var handle = new System.Windows.Interop.WindowInteropHelper(dimWindow);
+                    handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+                    dimWindow.ShowDialog();
+                    if (!dimWindow.isContinue)
+                    {
+                        return Result.Cancelled;
+                    }
+                    double length;
+                    double.TryParse(dimWindow.tb_length.Text, out length);
+
+                    MEPCurve mepCurve = e1 as MEPCurve;
+                    Line line = (mepCurve.Location as LocationCurve).Curve as Line;
+                    XYZ dir = line.Direction;
+                    ReferenceArray references = new ReferenceArray();
+                    // 勾选管件时取两端管件的外侧链接点，没有管件的一端取管线端点
+                    Reference ref0 = dimWindow.isHasFitting ? getFittingReference(mepCurve, line.GetEndPoint(0), dir.Negate()) : null;
+                    Reference ref1 = dimWindow.isHasFitting ? getFittingReference(mepCurve, line.GetEndPoint(1), dir) : null;
+                    references.Append(ref0 ?? GetReference(mepCurve, dir.Negate()));
+                    references.Append(ref1 ?? GetReference(mepCurve, dir));
+
+                    // 尺寸线在视图平面内离开管线 length 毫米
+                    View view = doc.ActiveView;
+                    XYZ offset = dir.CrossProduct(view.ViewDirection).Normalize() * (length / 304.8);
+                    Line dimLine = Line.CreateBound(line.GetEndPoint(0) + offset, line.GetEndPoint(1) + offset);
+                    using (Transaction t = new Transaction(doc, "管线标注"))
+                    {
+                        t.Start();
+                        doc.Create.NewDimension(view, dimLine, references);
+                        t.Commit();
+                    }
                     return Result.Succeeded;
                 }
                 else if (e1 is FamilyInstance)
@@ -69,7 +96,9 @@ namespace 快速弹夹
         /// </summary>
         private Autodesk.Revit.DB.Reference getFittingReference(MEPCurve mepCurve, XYZ endPoint, XYZ dir)
         {
-            return null;
+            Connector connector = BackPipeNearConnectors(mepCurve, endPoint);
+            FamilyInstance fitting = connector == null ? null : BackAlrefsConnectors(connector) as FamilyInstance;
+            return fitting == null ? null : GetReference(fitting, dir);
         }
 
         /// <summary>
@@ -111,6 +140,30 @@ namespace 快速弹夹
         /// </summary>
         private Reference GetReference(FamilyInstance fl, XYZ dir)
         {
+            // 管件在 dir 方向最远的链接点
+            XYZ farPoint = null;
+            foreach (Connector c in fl.MEPModel.ConnectorManager.Connectors)
+            {
+                if (farPoint == null || c.Origin.DotProduct(dir) > farPoint.DotProduct(dir))
+                    farPoint = c.Origin;
+            }
+            // 族的中心线端点参照取自族的符号几何
+            Options options = new Options { ComputeReferences = true, IncludeNonVisibleObjects = true, View = fl.Document.ActiveView };
+            foreach (GeometryObject obj in fl.get_Geometry(options))
+            {
+                GeometryInstance instance = obj as GeometryInstance;
+                if (instance == null || farPoint == null)
+                    continue;
+                foreach (GeometryObject symbolObj in instance.GetSymbolGeometry())
+                {
+                    Curve curve = symbolObj as Curve;
+                    for (int i = 0; curve != null && i < 2; i++)
+                    {
+                        if (instance.Transform.OfPoint(curve.GetEndPoint(i)).DistanceTo(farPoint) < 1e-4)
+                            return curve.GetEndPointReference(i);
+                    }
+                }
+            }
             return null;
         }
 
@@ -119,6 +172,16 @@ namespace 快速弹夹
         /// </summary>
         private Reference GetReference(MEPCurve mepCurve, XYZ dir)
         {
+            // 管线的中心线在 dir 方向的端点
+            Options options = new Options { ComputeReferences = true, IncludeNonVisibleObjects = true, View = mepCurve.Document.ActiveView };
+            foreach (GeometryObject obj in mepCurve.get_Geometry(options))
+            {
+                Line line = obj as Line;
+                if (line == null)
+                    continue;
+                int end = (line.GetEndPoint(1) - line.GetEndPoint(0)).DotProduct(dir) > 0 ? 1 : 0;
+                return line.GetEndPointReference(end);
+            }
             return null;
         }
     }

@@ -11,8 +11,9 @@ using Autodesk.Revit.DB.IFC;
 namespace 快速弹夹
 {
     /// <summary>
-    /// Runs only in plan views. Picks a fitting twice and stops at the first check that fails. This
-    /// command creates nothing.
+    /// Runs only in plan views. Picks a fitting twice and stops at the first check that fails,
+    /// then picks a wall or column of a linked model and dimensions the fitting's distance to it
+    /// between two short detail lines (the fake references).
     /// </summary>
     [TransactionAttribute(TransactionMode.Manual)]
     class CreateDimensionWithByFake : IExternalCommand
@@ -184,6 +185,38 @@ namespace 快速弹夹
                 if (typeNameTemp.Contains("开始标记") || typeNameTemp.Contains("结束标记"))
                 {
                     TaskDialog.Show("提示", "暂不支持该类型，正在制作中，请选择弯头，管件，异径管，过渡件继续");
+                    return Result.Succeeded;
+                }
+
+                //选择链接模型的墙或柱，过滤器在授权期外拒绝一切参照
+                RevitLinkInstance linkInstance = new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).FirstElement() as RevitLinkInstance;
+                if (linkInstance == null) { TaskDialog.Show("提示", "没有链接模型"); return Result.Cancelled; }
+                Reference refHost;
+                try
+                {
+                    refHost = uidoc.Selection.PickObject(ObjectType.LinkedElement, new LinkWallColumnSelectFilter { instance = linkInstance }, "请选择墙或柱");
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                    return Result.Cancelled;
+                }
+                RevitLinkInstance link = doc.GetElement(refHost.ElementId) as RevitLinkInstance;
+                Element hostElem = link.GetLinkDocument().GetElement(refHost.LinkedElementId);
+                XYZ p1 = (fitting1.Location as LocationPoint).Point;
+                Line c1 = Line.CreateBound(p1, new XYZ(refHost.GlobalPoint.X, refHost.GlobalPoint.Y, p1.Z));
+                // 柱取离管件最近的柱面点，墙取点选的位置
+                XYZ p2 = hostElem is FamilyInstance column ? GetPointOnColumn(column, c1, p1) : c1.GetEndPoint(1);
+                XYZ normal = c1.Direction.CrossProduct(XYZ.BasisZ) * 0.5;
+                using (Transaction t = new Transaction(doc, "管件到墙柱标注"))
+                {
+                    t.Start();
+                    DetailCurve fake1 = doc.Create.NewDetailCurve(doc.ActiveView, Line.CreateBound(p1 - normal, p1 + normal));
+                    DetailCurve fake2 = doc.Create.NewDetailCurve(doc.ActiveView, Line.CreateBound(p2 - normal, p2 + normal));
+                    ReferenceArray references = new ReferenceArray();
+                    references.Append(fake1.GeometryCurve.Reference);
+                    references.Append(fake2.GeometryCurve.Reference);
+                    doc.Create.NewDimension(doc.ActiveView, Line.CreateBound(p1, p2), references);
+                    t.Commit();
                 }
                 return Result.Succeeded;
             }
@@ -196,9 +229,16 @@ namespace 快速弹夹
 
         }
 
+        /// <summary>
+        /// 柱中心投影到 c1 上，再向 p1 退回半个柱宽，即柱面上对着 p1 的点
+        /// </summary>
         private Autodesk.Revit.DB.XYZ GetPointOnColumn(Autodesk.Revit.DB.FamilyInstance fi, Autodesk.Revit.DB.Curve c1, Autodesk.Revit.DB.XYZ p1)
         {
-            return null;
+            BoundingBoxXYZ box = fi.get_BoundingBox(null);
+            XYZ dir = (c1.GetEndPoint(1) - c1.GetEndPoint(0)).Normalize();
+            XYZ onLine = p1 + dir * ((box.Min + box.Max) / 2 - p1).DotProduct(dir);
+            double half = Math.Abs((box.Max - box.Min).DotProduct(dir)) / 2;
+            return onLine - dir * half;
         }
 
         /// <summary>

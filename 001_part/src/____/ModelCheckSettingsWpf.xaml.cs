@@ -21,23 +21,17 @@ namespace 快速弹夹
         string dbPath;
         DataTable dtMsgType, dtSubject, dtChecker, dtCheckMsg;
         /// <summary>
-        /// If any of the checks below fails, the grids stay unbound and the window opens empty.
+        /// Without the model's check database the grids stay unbound and the window opens empty.
         /// </summary>
-        public ModelCheckSettingsWpf()
+        public ModelCheckSettingsWpf(Document doc)
         {
             InitializeComponent();
 
-            // These checks test the table-name strings as file paths relative to the working
-            // directory.
-            if (!File.Exists(ModelCheckManager.tMsgType))
+            ModelCheckManager modelCheckManager = new ModelCheckManager();
+            if (!modelCheckManager.HasDB(doc))
                 return;
-            if (!File.Exists(ModelCheckManager.tSubjectType))
-                return;
-            if (!File.Exists(ModelCheckManager.tChecker))
-                return;
+            dbPath = modelCheckManager.GetDBFath(doc);
 
-            // dbPath is never assigned in this class, so these reads are given the field's default
-            // value.
             dtMsgType = ModelCheckWpfHelper.FetchDB(dbPath, "select * from " + ModelCheckManager.tMsgType);
             dtSubject = ModelCheckWpfHelper.FetchDB(dbPath, "select * from " + ModelCheckManager.tSubjectType);
             dtChecker = ModelCheckWpfHelper.FetchDB(dbPath, "select * from " + ModelCheckManager.tChecker);

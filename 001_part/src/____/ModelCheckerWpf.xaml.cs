@@ -423,6 +423,18 @@ namespace 快速弹夹
 
         }
 
+        /// <summary>
+        /// 从常用问题中选一条填入问题描述
+        /// </summary>
+        private void tb_checkMsgHub_Click(object sender, RoutedEventArgs e)
+        {
+            CheckMsgHubWpf checkMsgHub = new CheckMsgHubWpf(dtCheckMsg);
+            checkMsgHub.Owner = this;
+            checkMsgHub.ShowDialog();
+            if (checkMsgHub.isContinue && checkMsgHub.selectIndex >= 0)
+                tb_checkMsg.Text = dtCheckMsg.DefaultView[checkMsgHub.selectIndex]["checkMsg"].ToString();
+        }
+
         private int getRowByValue(DataTable dt,string value)
         {
             int refCount = 0;

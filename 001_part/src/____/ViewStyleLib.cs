@@ -15,7 +15,10 @@ namespace 快速弹夹
     {
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
-
+            ViewStyleLibwpf viewStyleWindow = new ViewStyleLibwpf();
+            var handle = new WindowInteropHelper(viewStyleWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            viewStyleWindow.Show();
             return Result.Succeeded;
         }
 
@@ -31,6 +34,10 @@ namespace 快速弹夹
         /// </summary>
         public static void SetViewStyle_Realy(Document doc, View view)
         {
+            view.DisplayStyle = DisplayStyle.Realistic;
+            // 白底：只有三维视图有自己的背景
+            Color white = new Color(255, 255, 255);
+            if (view is View3D) view.SetBackground(ViewDisplayBackground.CreateGradient(white, white, white));
         }
 
 
@@ -39,6 +46,10 @@ namespace 快速弹夹
         /// </summary>
         public static void SetViewStyle_Technology(Document doc, View view)
         {
+            view.DisplayStyle = DisplayStyle.FlatColors;
+            // 白底：只有三维视图有自己的背景
+            Color white = new Color(255, 255, 255);
+            if (view is View3D) view.SetBackground(ViewDisplayBackground.CreateGradient(white, white, white));
         }
 
 
@@ -56,6 +67,7 @@ namespace 快速弹夹
         /// </summary>
         public static void SetViewStyle_reset(Document doc, View view)
         {
+            view.DisplayStyle = DisplayStyle.HLR;
         }
     }
 

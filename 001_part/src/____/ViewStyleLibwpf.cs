@@ -26,7 +26,8 @@ namespace 快速弹夹
         public ViewStyleLibwpf()
         {
             InitializeComponent();
-
+            _executeEventHandler = new ExecuteEventHandler(ApplyStyle);
+            _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
         /// <summary>
         /// This is attached through TreeViewItem.Selected on the TreeView, so it fires for every
@@ -34,16 +35,37 @@ namespace 快速弹夹
         /// </summary>
         private void TreeViewItem_Selected(object sender, RoutedEventArgs e)
         {
+            selectStyle = (e.OriginalSource as System.Windows.Controls.TreeViewItem)?.Header as string;
         }
         #region 外部事件函数
         private void ApplyStyle(UIApplication app)
         {
+            Document doc = app.ActiveUIDocument.Document;
+            View view = doc.ActiveView;
+            using (Transaction t = new Transaction(doc, "应用视图样式"))
+            {
+                t.Start();
+                // 样式名称：默认样式、白底-写实-*、白底-科普-*
+                if (selectStyle == "默认样式")
+                    ViewStyleLib.SetViewStyle_reset(doc, view);
+                else if (selectStyle.Contains("写实"))
+                    ViewStyleLib.SetViewStyle_Realy(doc, view);
+                else if (selectStyle.Contains("科普"))
+                    ViewStyleLib.SetViewStyle_Technology(doc, view);
+                t.Commit();
+            }
         }
         #endregion
 
         #region 应用样式
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            if (selectStyle == null)
+            {
+                MessageBox.Show("请先在左侧选择样式");
+                return;
+            }
+            _externalEvent.Raise();
         }
 
         #endregion

@@ -54,8 +54,16 @@ namespace 快速弹夹
             {
 
 
-                ModelCheckSettingsWpf mcProcess = new ModelCheckSettingsWpf();
-                mcProcess.ShowDialog();
+                // 线程里未处理的异常会结束 Revit，读库失败（如数据库加密）只提示原因
+                try
+                {
+                    ModelCheckSettingsWpf mcProcess = new ModelCheckSettingsWpf(doc);
+                    mcProcess.ShowDialog();
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
             );
             classificationCategoryCheckTask.SetApartmentState(ApartmentState.STA);

@@ -1,6 +1,7 @@
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using System.Linq;
 
 namespace 快速弹夹
 {
@@ -12,6 +13,17 @@ namespace 快速弹夹
     {
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
+            Document doc = commandData.Application.ActiveUIDocument.Document;
+            // 只能在平面视图中调整视图范围
+            if (!(doc.ActiveView is ViewPlan plan))
+            {
+                TaskDialog.Show("提示", "请在平面视图中使用该功能");
+                return Result.Cancelled;
+            }
+            快速弹夹MEP.ViewRangeWpf viewRangeWindow = new 快速弹夹MEP.ViewRangeWpf(doc, plan);
+            var handle = new System.Windows.Interop.WindowInteropHelper(viewRangeWindow);
+            handle.Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            viewRangeWindow.Show();
             return Result.Succeeded;
         }
 
@@ -24,7 +36,9 @@ namespace 快速弹夹
         {
             // This can return null, so every caller must check the result before reading the
             // level.
-            return null;
+            return new FilteredElementCollector(doc).OfClass(typeof(Level)).Cast<Level>()
+                .Where(l => l.Elevation > activeLevel.Elevation + 1e-6)
+                .OrderBy(l => l.Elevation).FirstOrDefault();
         }
 
 
