@@ -586,9 +586,10 @@ namespace 快速弹夹MEP
         {
             return MepCurveCorn_Single.getNearestConnector(mm.ConnectorManager.Connectors, point);
         }
+        //管道改为该线
         private void ChangeLine(Element elem, Line line)
         {
-            MepCurveCorn_Single.ChangeLine(elem, line);
+            (elem.Location as LocationCurve).Curve = line;
         }
         /// <summary>
         /// The id again while the element is still in the document; null for a deleted one or a

@@ -20,6 +20,7 @@ namespace 快速弹夹MEP
         //窗关闭时
         private void Window_Closed(object sender, EventArgs e)
         {
+            ModelessForm_Main.ModelessFormRef = null;
             // Moves every id from ids3 to idsss in order. ids3 is always empty afterwards.
             while (ModelessForm_Main.ids3.Count > 0)
             {
@@ -48,6 +49,8 @@ namespace 快速弹夹MEP
                     ModelessForm_Main.angle = 90;
                     break;
             }
+            //确认后关闭窗口
+            DialogResult = true;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

@@ -25,8 +25,9 @@ namespace 快速弹夹MEP
         private Line line3;
 
         /// <summary>
-        /// On any exception the group is disposed without Assimilate, which rolls back all of its
-        /// transactions, and the command returns Cancelled.
+        /// With passList empty the elbows are picked; MepCurveCornWPF gives the angle, and closing it
+        /// without confirming returns Cancelled. On any exception the group is disposed without
+        /// Assimilate, which rolls back all of its transactions, and the command returns Cancelled.
         /// </summary>
         Result IExternalCommand.Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -35,6 +36,18 @@ namespace 快速弹夹MEP
 
             try
             {
+                //未传入弯头时，点选弯头
+                if (ModelessForm_Main.passList.Count == 0)
+                {
+                    foreach (Reference r in uidoc.Selection.PickObjects(ObjectType.Element, new DuctSelectionFilter(), "请选择弯头"))
+                    {
+                        ModelessForm_Main.passList.Add(r.ElementId);
+                    }
+                }
+                //选择角度，确认按钮关闭窗口
+                MepCurveCornWPF w = new MepCurveCornWPF();
+                new System.Windows.Interop.WindowInteropHelper(w).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+                if (w.ShowDialog() != true) return Result.Cancelled;
                 using (TransactionGroup tg = new TransactionGroup(doc, "调整单个弯头"))
                 {
                     tg.Start();
@@ -43,7 +56,7 @@ namespace 快速弹夹MEP
                     tg.Assimilate(); // Commit the group now
 
                     //关闭对话框
-                    ModelessForm_Main.ModelessFormRef.Close();
+                    ModelessForm_Main.ModelessFormRef?.Close();
                     return Result.Succeeded;
                 }
             }
@@ -52,13 +65,18 @@ namespace 快速弹夹MEP
                 ShowDialog("失败");
                 return Result.Cancelled;
             }
+            finally
+            {
+                //弯头只调整一次，下次重新点选
+                ModelessForm_Main.passList.Clear();
+            }
 
         }
 
         /// <summary>
         /// Elbows from passList are handled in pairs. i alternates 1,2, so odd positions go through
-        /// case 1 and even positions through case 2. Case 2 reuses the new_P set by the preceding
-        /// case 1.
+        /// case 1 and even positions through case 2. Each pipe keeps its far end and ends joined to
+        /// the elbow; case 2 first moves its pipe by one unit and sets the elbow's angle to h.
         /// </summary>
         public void getStart(Document doc, UIDocument uidoc, double h, double angleH)
         {
@@ -92,10 +110,13 @@ namespace 快速弹夹MEP
                     case 1:
                         //提示pick the search direction
                         child = doc.GetElement(ids.ElementAt(0));
-                        // Slices the first attached pipe at P. The midpoint of piece 0 gives line1
-                        // a direction away from P, and that piece is then deleted.
-                        IList<MEPCurve> twoSplitPipe = SliceMEPCurveIntoTwo(child as MEPCurve, P, P, XYZ.Zero, doc);
+                        // Slices the first attached pipe at its middle (it ends at the elbow's
+                        // connector, so P is not on it). Piece 0 is the piece nearer P; its midpoint
+                        // gives line1, and that piece is then deleted.
+                        IList<MEPCurve> twoSplitPipe = SliceMEPCurveIntoTwo(child as MEPCurve, (child.Location as LocationCurve).Curve.Evaluate(0.5, true), P, XYZ.Zero, doc);
                         line1 = Line.CreateBound(P, (twoSplitPipe[0].Location as LocationCurve).Curve.Evaluate(0.5, true));
+                        //余下的一段
+                        child = twoSplitPipe[1];
 
                         //选择方向
                         Transaction trans = new Transaction(doc, "移动元素");
@@ -109,7 +130,7 @@ namespace 快速弹夹MEP
                         trans.Commit();
 
                         trans.Start();
-                        Element ids1 = doc.GetElement(ids.ElementAt(0));
+                        Element ids1 = child;
                         new_line = adjustLine(doc, elbow, ids1, line1, new_P);
                         trans.Commit();
                         i++;
@@ -117,8 +138,10 @@ namespace 快速弹夹MEP
                     case 2:
                         //提示pick the search direction
                         child = doc.GetElement(ids.ElementAt(0));
-                        IList<MEPCurve> twoSplitPipe2 = SliceMEPCurveIntoTwo(child as MEPCurve, new_P, new_P, XYZ.Zero, doc);
+                        IList<MEPCurve> twoSplitPipe2 = SliceMEPCurveIntoTwo(child as MEPCurve, (child.Location as LocationCurve).Curve.Evaluate(0.5, true), P, XYZ.Zero, doc);
                         line2 = Line.CreateBound(P, (twoSplitPipe2[0].Location as LocationCurve).Curve.Evaluate(0.5, true));
+                        //余下的一段
+                        child = twoSplitPipe2[1];
 
                         //选择方向
                         using (Transaction trans1 = new Transaction(doc, "移动元素"))
@@ -142,7 +165,7 @@ namespace 快速弹夹MEP
                             // The move uses the unit direction from new_P to new_P_1, so the pipe
                             // shifts by exactly one unit.
                             XYZ translationVector = geomLine.Direction;
-                            doc.GetElement(ids.ElementAt(0)).Location.Move(translationVector);
+                            child.Location.Move(translationVector);
                             //棕留位置管道,生成粽元素（与余下管道连接）
                             trans2.Commit();
                         }
@@ -150,7 +173,7 @@ namespace 快速弹夹MEP
                         using (Transaction trans1 = new Transaction(doc, "调弯头"))
                         {
                             trans1.Start();
-                            Element ids2 = doc.GetElement(ids.ElementAt(0));
+                            Element ids2 = child;
                             adjustLine2(doc, elbow, ids2, line2, h, true);
                             trans1.Commit();
                         }
@@ -183,7 +206,7 @@ namespace 快速弹夹MEP
         /// Only Line curves are changed. When the pipe's current start is higher than its end, the
         /// new line is written reversed.
         /// </summary>
-        internal static void ChangeLine(Element elem, Line line)
+        private void ChangeLine(Element elem, Line line)
         {
             LocationCurve curve2 = elem.Location as LocationCurve;
             if (curve2.Curve is Line)
@@ -228,8 +251,8 @@ namespace 快速弹夹MEP
         }
 
         /// <summary>
-        /// Only pipe and conduit instances are sliced; anything else returns an empty list. The
-        /// location must be a Line.
+        /// Only pipe and conduit instances are sliced at FirstPoint; anything else returns an empty
+        /// list. The location must be a Line. The piece nearer SecondPoint comes first.
         /// </summary>
         private IList<MEPCurve> SliceMEPCurveIntoTwo(MEPCurve pipe, XYZ FirstPoint, XYZ SecondPoint, XYZ temp_P, Document document)
         {
@@ -248,7 +271,7 @@ namespace 快速弹夹MEP
                 ElementId directorSizesParam2 = GetDirectorSizesParam(document, pipe);
                 //利用管道上打断点
                 IList<Element> source = TransactionUtils.ExecuteInTransaction(document, () => ProcessingUtils.SliceMEPCurve(document, SpaceManagementUtils.GetMEPCurveId(pipe), intersectionPoint));
-                result = source.ToList().Cast<MEPCurve>().ToList();
+                result = source.Cast<MEPCurve>().OrderBy(m => (m.Location as LocationCurve).Curve.Distance(SecondPoint)).ToList();
                 // The second type id wins when it differs and is valid. Pieces that keep the
                 // original system classification but have another type are switched to it, each in
                 // its own transaction.
