@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 
 using Autodesk;
@@ -154,9 +155,25 @@ namespace 快速弹夹
             }
         }
 
+        /// <summary>
+        /// Writes the distance from the pipe's point (dirH: 0 top, 1 centre, 2 bottom) to the floor
+        /// (dirction: 0 the floor above, any other value the floor below) into strParamName, or
+        /// into "注释" when it is empty, in cm when setting is 1 and otherwise in mm. Without a
+        /// floor there, nothing more is written.
+        /// </summary>
         public static void Start(Document doc, MEPCurve mep, View3D view, string strParamName, double dirH, double dirction, double setting)
         {
             BackMessage.setThinBaseOption1OK(doc, mep, view);
+            //管线中点的顶部、中心或底部
+            Curve curve = fenroniaUsed.GetCurve(mep);
+            XYZ midpoint = fenroniaUsed.getMid(curve.GetEndPoint(0), curve.GetEndPoint(1)).Add(new XYZ(0, 0, (1 - dirH) * construction.getHalfSize(mep)));
+            double distance = getDistance(doc, mep, view, midpoint, dirction == 0 ? XYZ.BasisZ : XYZ.BasisZ.Negate());
+            double value = Math.Round(UnitUtils.ConvertFromInternalUnits(distance, UnitTypeId.Millimeters)) / (setting == 1 ? 10 : 1);
+            Parameter mark = mep.LookupParameter(strParamName == "" ? "注释" : strParamName);
+            if (distance > 0 && mark != null && !mark.IsReadOnly)
+            {
+                mark.Set(value.ToString());
+            }
             // Clears the shared layer list and resets the debug flag after each run, so the next
             // run starts fresh.
             DimensionHelper.layerList.Clear();
@@ -168,7 +185,13 @@ namespace 快速弹夹
         /// </summary>
         private static double getDistance(Document doc, MEPCurve mep, View3D view, XYZ midpoint, XYZ dirction)
         {
-            return 0;
+            //射线沿dirction，取最近的楼板；没有楼板为0
+            ReferenceIntersector intersector = new ReferenceIntersector(view);
+            return intersector.Find(midpoint, dirction)
+                              .Where(x => doc.GetElement(x.GetReference()) is Floor)
+                              .Select(x => x.Proximity)
+                              .DefaultIfEmpty(0)
+                              .Min();
         }
     }
 }

@@ -1,0 +1,37 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using Xunit;
+
+namespace 快速弹夹.Tests
+{
+    /// <summary>The non-WPF work behind the MEP windows (the windows cannot run here).</summary>
+    public class MepWindowTests
+    {
+        private static Floor NewFloor(Document doc, double bottom, double top) =>
+            doc.AddElement(new Floor { Box = new BoundingBoxXYZ { Min = new XYZ(-5, -5, bottom), Max = new XYZ(15, 5, top) } });
+
+        [Fact]
+        public void UnderFloorDistanceStartWritesTheDistanceFromTheChosenPointToTheChosenFloor()
+        {
+            var doc = new Document("t");
+            using (var t = new Transaction(doc, "m"))
+            {
+                t.Start();
+                View3D view = View3D.CreateIsometric(doc, ElementId.InvalidElementId);
+                NewFloor(doc, 3, 3.5);
+                NewFloor(doc, -2.5, -2);
+                Pipe pipe = Pipe.Create(doc, ElementId.InvalidElementId, new ElementId(7), ElementId.InvalidElementId, new XYZ(0, 0, 0), new XYZ(10, 0, 0));
+                Parameter p = pipe.AddParameter("距楼板", StorageType.String);
+
+                // Top of the pipe (half of 100 mm above its axis) up to the floor above, in cm.
+                cmdMepUnderFloorDistance.Start(doc, pipe, view, "距楼板", 0, 0, 1);
+                Assert.Equal((System.Math.Round(3 * 304.8 - 50) / 10).ToString(), p.AsString());
+
+                // Bottom of the pipe down to the floor below, in mm.
+                cmdMepUnderFloorDistance.Start(doc, pipe, view, "距楼板", 2, 1, 0);
+                Assert.Equal(System.Math.Round(2 * 304.8 - 50).ToString(), p.AsString());
+                t.Commit();
+            }
+        }
+    }
+}
