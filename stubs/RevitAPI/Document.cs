@@ -22,6 +22,8 @@ namespace Autodesk.Revit.DB
         public bool IsModified { get; set; }
         public bool IsModifiable => OpenTransactions > 0;
         public bool IsReadOnly => false;
+        public bool IsWorkshared { get; set; }
+        public ModelPath GetWorksharingCentralModelPath() => new ModelPath { Path = "" };
         public View ActiveView { get; set; }
         public Creation.Document Create { get; }
         public ApplicationServices.Application Application { get; set; }

@@ -48,6 +48,7 @@ namespace Autodesk.Revit.UI
         internal static UIApplication Current { get; private set; }
         public UIDocument ActiveUIDocument { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
+        public UIDocument OpenAndActivateDocument(string fileName) => new UIDocument(Application.OpenDocumentFile(fileName));
     }
 
     public class UIDocument

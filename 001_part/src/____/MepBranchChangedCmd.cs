@@ -15,10 +15,13 @@ namespace 快速弹夹
     class MepBranchChangedCmd : IExternalCommand
     {
         /// <summary>
-        /// Returns Succeeded without reading or changing the model.
+        /// Opens MepBranchChangedWpf modeless; its external event does the work.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
+            快速弹夹MEP.MepBranchChangedWpf w = new 快速弹夹MEP.MepBranchChangedWpf();
+            new System.Windows.Interop.WindowInteropHelper(w).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            w.Show();
             return Result.Succeeded;
         }
     }

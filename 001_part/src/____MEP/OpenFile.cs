@@ -8,13 +8,16 @@ namespace 快速弹夹MEP
 {
     /// <summary>
     /// Manual transaction mode: the command itself has to wrap any document change in a
-    /// Transaction.
+    /// Transaction. Opens OpenFileWPF modeless; its external event opens the linked models.
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     class OpenFile : IExternalCommand
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            OpenFileWPF w = new OpenFileWPF(commandData);
+            new System.Windows.Interop.WindowInteropHelper(w).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            w.Show();
             return Result.Succeeded;
         }
     }

@@ -39,27 +39,60 @@ namespace 快速弹夹MEP
         }
         private void OpenFileWPF_KeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Escape)
+            {
+                Close();
+            }
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
         }
 
+        //打开中心文件所在文件夹
         private void btn_centerPath_Click(object sender, RoutedEventArgs e)
         {
+            Document doc = _commandData.Application.ActiveUIDocument.Document;
+            openFolder(doc.IsWorkshared ? ModelPathUtils.ConvertModelPathToUserVisiblePath(doc.GetWorksharingCentralModelPath()) : "");
         }
 
+        //打开本地文件所在文件夹
         private void btn_localPath_Click(object sender, RoutedEventArgs e)
         {
+            openFolder(_commandData.Application.ActiveUIDocument.Document.PathName);
         }
 
+        private void openFolder(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                MessageBox.Show("文件未保存或不是中心文件");
+                return;
+            }
+            System.Diagnostics.Process.Start(Path.GetDirectoryName(path));
+        }
 
+        /// <summary>
+        /// 双击打开链接模型（由外部事件打开；“无链接”不在列表中）
+        /// </summary>
         private void lb_linkDoc_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            int i = lb_linkDoc.SelectedIndex;
+            if (list_linkDocments == null || i < 0 || i >= list_linkDocments.Count) return;
+            string path = list_linkDocments[i].PathName;
+            _executeEventHandler.ExecuteAction = app => app.OpenAndActivateDocument(path);
+            _externalEvent.Raise();
         }
 
+        /// <summary>
+        /// 双击打开链接CAD的文件
+        /// </summary>
         private void lb_linkCad_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            int i = lb_linkCad.SelectedIndex;
+            if (list_linkCads == null || i < 0 || i >= list_linkCads.Count) return;
+            Document doc = _commandData.Application.ActiveUIDocument.Document;
+            System.Diagnostics.Process.Start(ModelPathUtils.ConvertModelPathToUserVisiblePath(ExternalFileUtils.GetExternalFileReference(doc, list_linkCads[i].Id).GetAbsolutePath()));
         }
 
         private void Window_Loaded_1(object sender, RoutedEventArgs e)
