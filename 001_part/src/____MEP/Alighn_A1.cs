@@ -7,22 +7,32 @@ namespace 快速弹夹MEP
 {
     /// <summary>
     /// 管线对齐到墙: the picked MEP curves are moved at right angles to the picked wall, in plan,
-    /// until their centre line (isCenter) or their near edge lies on the wall face on their side.
+    /// until their centre line (isCenter) or their near edge lies distance away from the wall face
+    /// on their side. With isLink the wall is picked in a linked model.
     /// </summary>
     public class Alighn_A1
     {
         public bool isCenter = false;//false:按边线对齐 true:按中线对齐
+        public bool isLink = false;//false:本项目  true:链接项目
+        public double distance = 0;//距墙面的距离（英尺）
 
         public void Execute(UIDocument uidoc)
         {
             Document doc = uidoc.Document;
             try
             {
-                Wall wall = doc.GetElement(uidoc.Selection.PickObject(ObjectType.Element, "请选择墙")) as Wall;
+                Reference picked = uidoc.Selection.PickObject(isLink ? ObjectType.LinkedElement : ObjectType.Element, isLink ? "请选择链接墙" : "请选择墙");
+                //链接墙：取链接文档中的墙，定位线换到本项目坐标
+                RevitLinkInstance link = isLink ? doc.GetElement(picked) as RevitLinkInstance : null;
+                Wall wall = (link == null ? doc.GetElement(picked) : link.GetLinkDocument()?.GetElement(picked.LinkedElementId)) as Wall;
                 if (wall == null || !((wall.Location as LocationCurve)?.Curve is Line wallLine))
                 {
                     TaskDialog.Show("提示", "请选择直墙");
                     return;
+                }
+                if (link != null)
+                {
+                    wallLine = (Line)wallLine.CreateTransformed(link.GetTotalTransform());
                 }
                 var meps = uidoc.Selection.PickObjects(ObjectType.Element, "请选择管线").Select(r => doc.GetElement(r)).OfType<MEPCurve>().ToList();
 
@@ -41,7 +51,7 @@ namespace 快速弹夹MEP
                         // Round curves have a diameter (Revit refuses it on the others); rectangular ones a width.
                         bool round = mep.ConnectorManager.Lookup(0)?.Shape == ConnectorProfileType.Round;
                         double half = round ? mep.Diameter / 2 : mep.Width / 2;
-                        double target = wall.Width / 2 + (isCenter ? 0 : half);
+                        double target = wall.Width / 2 + (isCenter ? 0 : half) + distance;
                         ElementTransformUtils.MoveElement(doc, mep.Id, side.Normalize().Multiply(target - distance));
                     }
                     trans.Commit();

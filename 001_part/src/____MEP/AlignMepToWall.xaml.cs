@@ -95,31 +95,45 @@ namespace 快速弹夹MEP
 
         private void RadioButton_Click(object sender, RoutedEventArgs e)
         {
+            isCenter = rb_center.IsChecked == true;
         }
 
         private void RadioButton_Unchecked_1(object sender, RoutedEventArgs e)
         {
+            isCenter = rb_center.IsChecked == true;
         }
 
+        /// <summary>
+        /// cb_1 and cb_linkWall share these: the distance box is open only while cb_1 is checked,
+        /// and isLink follows cb_linkWall.
+        /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-
+            tb_length.IsEnabled = cb_1.IsChecked == true;
+            isLink = cb_linkWall.IsChecked == true;
         }
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-
+            tb_length.IsEnabled = cb_1.IsChecked == true;
+            isLink = cb_linkWall.IsChecked == true;
         }
 
         private void Window_Closed(object sender, EventArgs e)
         {
+            _externalEvent?.Dispose();
+            _externalEvent = null;
+            _executeEventHandler = null;
         }
 
         void cb(UIApplication app)
         {
-            // A new Alighn_A1 is made for each run and receives only isCenter.
+            // A new Alighn_A1 is made for each run. The distance is typed in mm; without cb_1, or
+            // with text that is not a number, it is 0.
             Alighn_A1 alighn_A1 = new Alighn_A1();
             alighn_A1.isCenter = isCenter;
+            alighn_A1.isLink = isLink;
+            alighn_A1.distance = cb_1.IsChecked == true && double.TryParse(tb_length.Text, out double mm) ? mm / 304.8 : 0;
             alighn_A1.Execute(app.ActiveUIDocument);
         }
     }
