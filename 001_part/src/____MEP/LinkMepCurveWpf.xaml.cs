@@ -45,12 +45,12 @@ namespace 快速弹夹MEP
 
         private void rb_two_Checked(object sender, RoutedEventArgs e)
         {
-
+            isTee = false;
         }
 
         private void rb_tee_Checked(object sender, RoutedEventArgs e)
         {
-
+            isTee = true;
         }
 
         private void rb_pick_Checked(object sender, RoutedEventArgs e)
@@ -95,13 +95,15 @@ namespace 快速弹夹MEP
 
         private void Window_Closed(object sender, EventArgs e)
         {
-
+            _externalEvent?.Dispose();
+            _externalEvent = null;
+            _executeEventHandler = null;
         }
 
         void cc(UIApplication app)
         {
             // The radio buttons are read again here because cc runs later through the external
-            // event, and rb_two_Checked and rb_tee_Checked store nothing.
+            // event.
             if (rb_two.IsChecked==true)
             {
                 isTee = false;

@@ -388,9 +388,10 @@ namespace 快速弹夹MEP
 
                 var line1 = Line.CreateBound(pt1, pt2);//竖向管
                 var line2 = Line.CreateBound(pt3, pt4);//下方管
-                // Runs once on all three pipes before the per-pipe loop, which then works on the
-                // adjusted pipes.
-                adjustMepCorn(list, fittingsId, line1, line2, false);
+                // Runs once before the per-pipe loop and moves only the branch, the pipe that leans
+                // least along HandOrientation; the loop then works on the adjusted pipes.
+                var dots = new[] { dot1, dot2, dot3 };
+                adjustMepCorn(list, new List<ElementId> { fittingsId[Array.IndexOf(dots, dots.OrderBy(Math.Abs).First())] }, line1, line2, false);
                 for (int i = 0; i < list.Count; i++)
                 {
                     Line line, line2_1;
@@ -418,6 +419,14 @@ namespace 快速弹夹MEP
                             getExtLine(m1, fl2, out line);
                             break;
                     }
+                    //管件副本连到管道最近的一端（先断开原管件）
+                    var at = (fl2.Location as LocationPoint).Point;
+                    var end = getBrancheConnector2(m1, at);
+                    foreach (Connector c in end.AllRefs.Cast<Connector>().Where(x => x.Owner is FamilyInstance).ToList())
+                    {
+                        end.DisconnectFrom(c);
+                    }
+                    end.ConnectTo(MepCurveCorn_Single.getNearestConnector(fl2.MEPModel.ConnectorManager.Connectors, at));
                 }//all end
                 trans.Commit();
             }
