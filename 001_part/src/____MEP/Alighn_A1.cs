@@ -6,9 +6,9 @@ using Autodesk.Revit.UI.Selection;
 namespace 快速弹夹MEP
 {
     /// <summary>
-    /// 管线对齐到墙: the picked MEP curves are moved at right angles to the picked wall, in plan,
-    /// until their centre line (isCenter) or their near edge lies distance away from the wall face
-    /// on their side. With isLink the wall is picked in a linked model.
+    /// Aligns MEP curves to a wall: the picked MEP curves are moved at right angles to the picked
+    /// wall, in plan, until their centre line (isCenter) or their near edge lies distance away
+    /// from the wall face on their side. With isLink the wall is picked in a linked model.
     /// </summary>
     public class Alighn_A1
     {

@@ -108,7 +108,7 @@ namespace 快速弹夹MEP
                 switch (i)
                 {
                     case 1:
-                        //提示pick the search direction
+                        //提示选择搜索方向
                         child = doc.GetElement(ids.ElementAt(0));
                         // Slices the first attached pipe at its middle (it ends at the elbow's
                         // connector, so P is not on it). Piece 0 is the piece nearer P; its midpoint
@@ -136,7 +136,7 @@ namespace 快速弹夹MEP
                         i++;
                         break;
                     case 2:
-                        //提示pick the search direction
+                        //提示选择搜索方向
                         child = doc.GetElement(ids.ElementAt(0));
                         IList<MEPCurve> twoSplitPipe2 = SliceMEPCurveIntoTwo(child as MEPCurve, (child.Location as LocationCurve).Curve.Evaluate(0.5, true), P, XYZ.Zero, doc);
                         line2 = Line.CreateBound(P, (twoSplitPipe2[0].Location as LocationCurve).Curve.Evaluate(0.5, true));

@@ -7,8 +7,8 @@ using Autodesk.Revit.UI.Selection;
 namespace 快速弹夹MEP
 {
     /// <summary>
-    /// 墙对齐到板或梁: each picked wall gets an unconnected height that ends at the underside of
-    /// the lowest floor or beam above it whose plan box overlaps the wall's.
+    /// Aligns walls to a floor or beam: each picked wall gets an unconnected height that ends at
+    /// the underside of the lowest floor or beam above it whose plan box overlaps the wall's.
     /// </summary>
     public class WallAlignToFloorOrBeam
     {
