@@ -49,6 +49,7 @@ namespace Autodesk.Revit.UI
         public UIDocument ActiveUIDocument { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
         public event EventHandler<Events.IdlingEventArgs> Idling { add { } remove { } }
+        public UIDocument OpenAndActivateDocument(string fileName) => new UIDocument(Application.OpenDocumentFile(fileName));
     }
 
     public class UIDocument
