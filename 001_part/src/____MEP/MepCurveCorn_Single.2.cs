@@ -152,7 +152,8 @@ namespace 快速弹夹MEP
         public static List<ElementId> passList = new List<ElementId>();
         public static List<ElementId> ids3 = new List<ElementId>();
         public static List<ElementId> idsss = new List<ElementId>();
-        public static MepCurveCornWPF ModelessFormRef;
+        //打开的 MepCurveCornWPF 窗口，关闭后为 null
+        public static object ModelessFormRef;
     }
 
     public static class TransactionUtils

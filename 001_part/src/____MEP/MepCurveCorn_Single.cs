@@ -56,7 +56,7 @@ namespace 快速弹夹MEP
                     tg.Assimilate(); // Commit the group now
 
                     //关闭对话框
-                    ModelessForm_Main.ModelessFormRef?.Close();
+                    (ModelessForm_Main.ModelessFormRef as MepCurveCornWPF)?.Close();
                     return Result.Succeeded;
                 }
             }
