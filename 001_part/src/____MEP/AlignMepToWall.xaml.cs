@@ -137,4 +137,17 @@ namespace 快速弹夹MEP
             alighn_A1.Execute(app.ActiveUIDocument);
         }
     }
+
+    /// <summary>
+    /// Opens AlignMepToWallWpf modeless; its external event does the work.
+    /// </summary>
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class AlignMepToWall : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Common.showModeless(new AlignMepToWallWpf());
+            return Result.Succeeded;
+        }
+    }
 }

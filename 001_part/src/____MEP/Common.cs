@@ -10,6 +10,13 @@ namespace 快速弹夹MEP
         {
             System.Windows.Forms.MessageBox.Show(msg, "提示");
         }
+
+        //以 Revit 主窗口为父窗口打开非模态窗口
+        public static void showModeless(System.Windows.Window w)
+        {
+            new System.Windows.Interop.WindowInteropHelper(w).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+            w.Show();
+        }
     }
 
     /// <summary>

@@ -146,4 +146,17 @@ namespace 快速弹夹MEP
             }
         }
     }
+
+    /// <summary>
+    /// Opens LinkMepCurveWpf modeless; its external event does the work.
+    /// </summary>
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class LinkMepCurveCmd : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Common.showModeless(new LinkMepCurveWpf());
+            return Result.Succeeded;
+        }
+    }
 }

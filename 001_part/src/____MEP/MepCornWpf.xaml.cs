@@ -118,4 +118,17 @@ namespace 快速弹夹MEP
             }
         }
     }
+
+    /// <summary>
+    /// Opens MepCornWpf modeless; its external event does the work.
+    /// </summary>
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class MepCorn : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Common.showModeless(new MepCornWpf());
+            return Result.Succeeded;
+        }
+    }
 }

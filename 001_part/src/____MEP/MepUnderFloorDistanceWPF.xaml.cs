@@ -179,4 +179,17 @@ namespace 快速弹夹MEP
             }
         }
     }
+
+    /// <summary>
+    /// Opens MepUnderFloorDistanceWPF modeless; its external event does the work.
+    /// </summary>
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class MepUnderFloorDistance : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Common.showModeless(new MepUnderFloorDistanceWPF());
+            return Result.Succeeded;
+        }
+    }
 }

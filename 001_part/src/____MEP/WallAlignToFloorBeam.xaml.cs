@@ -92,4 +92,17 @@ namespace 快速弹夹MEP
 
         }
     }
+
+    /// <summary>
+    /// Opens WallAlignToFloorOrBeamWPF modeless; its external event does the work.
+    /// </summary>
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class WallAlignToFloorOrBeamCmd : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Common.showModeless(new WallAlignToFloorOrBeamWPF());
+            return Result.Succeeded;
+        }
+    }
 }
