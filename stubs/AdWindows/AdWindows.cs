@@ -3,7 +3,6 @@ namespace Autodesk.Windows
 {
     public class RibbonItem
     {
-        public string Id { get; set; }
         public bool IsChecked { get; set; }
     }
 

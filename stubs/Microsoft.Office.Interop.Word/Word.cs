@@ -8,14 +8,12 @@ namespace Microsoft.Office.Interop.Word
     {
         public Documents Documents { get; } = new Documents();
         public Selection Selection { get; } = new Selection();
-        public bool Visible { get; set; }
         public void Quit() { }
     }
 
     public class Documents
     {
         private readonly List<Document> open = new List<Document>();
-        public int Count => open.Count;
         /// <summary>Word's collection counts from 1.</summary>
         public Document this[object index] => open[(int)index - 1];
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles,
@@ -23,7 +21,7 @@ namespace Microsoft.Office.Interop.Word
             ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible,
             ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog)
         {
-            var doc = new Document { FullName = FileName as string };
+            var doc = new Document();
             open.Add(doc);
             return doc;
         }
@@ -31,7 +29,6 @@ namespace Microsoft.Office.Interop.Word
 
     public class Document
     {
-        public string FullName { get; set; }
         public void SaveAs(object FileName) { }
         public void Close() { }
     }

@@ -19,9 +19,7 @@ namespace Autodesk.Revit.DB
         public string Title { get; set; }
         public string PathName { get; set; } = "";
         public bool IsFamilyDocument { get; set; }
-        public bool IsModified { get; set; }
         public bool IsModifiable => OpenTransactions > 0;
-        public bool IsReadOnly => false;
         public bool IsWorkshared { get; set; }
         public ModelPath GetWorksharingCentralModelPath() => new ModelPath { Path = "" };
         public View ActiveView { get; set; }
@@ -44,14 +42,12 @@ namespace Autodesk.Revit.DB
         {
             if (OpenTransactions == 0)
                 throw new Exceptions.ModificationOutsideTransactionException("Attempt to modify the model outside of transaction.");
-            IsModified = true;
         }
 
         internal IEnumerable<Element> AllElements => elements.Values;
 
         public Element GetElement(ElementId id) => id != null && elements.TryGetValue(id.IntegerValue, out Element e) ? e : null;
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
-        public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.Id.ToString() == uniqueId);
 
         public ICollection<ElementId> Delete(ElementId id)
         {
@@ -95,9 +91,7 @@ namespace Autodesk.Revit.DB
         public Transaction(Document document) : this(document, "") { }
         public Transaction(Document document, string name) { this.document = document; Name = name; }
         public string Name { get; set; }
-        public bool HasStarted() => status == TransactionStatus.Started;
         public TransactionStatus GetStatus() => status;
-        public TransactionStatus Start(string name) { Name = name; return Start(); }
         public TransactionStatus Start()
         {
             if (status == TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has already been started.");
@@ -115,23 +109,11 @@ namespace Autodesk.Revit.DB
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
-    public class SubTransaction : IDisposable
-    {
-        private readonly Transaction inner;
-        public SubTransaction(Document document) { inner = new Transaction(document); }
-        public bool HasStarted() => inner.HasStarted();
-        public TransactionStatus Start() => inner.Start();
-        public TransactionStatus Commit() => inner.Commit();
-        public TransactionStatus RollBack() => inner.RollBack();
-        public void Dispose() => inner.Dispose();
-    }
-
     public class TransactionGroup : IDisposable
     {
         private TransactionStatus status = TransactionStatus.Uninitialized;
         public TransactionGroup(Document document) { }
         public TransactionGroup(Document document, string name) { }
-        public bool HasStarted() => status == TransactionStatus.Started;
         public TransactionStatus GetStatus() => status;
         public TransactionStatus Start()
         {
@@ -233,8 +215,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Element> items = new List<Element>();
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
-        public void Insert(Element element) => items.Add(element);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -242,7 +222,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Category> items = new List<Category>();
         public int Size => items.Count;
-        public void Insert(Category category) => items.Add(category);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -286,7 +265,6 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Millimeters => new ForgeTypeId("autodesk.unit.unit:millimeters");
         public static ForgeTypeId Centimeters => new ForgeTypeId("autodesk.unit.unit:centimeters");
         public static ForgeTypeId Meters => new ForgeTypeId("autodesk.unit.unit:meters");
-        public static ForgeTypeId Feet => new ForgeTypeId("autodesk.unit.unit:feet");
     }
 
     public static class SpecTypeId

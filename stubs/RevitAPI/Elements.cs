@@ -10,11 +10,8 @@ namespace Autodesk.Revit.DB
     public class ElementId : IComparable<ElementId>
     {
         public ElementId(int id) { IntegerValue = id; }
-        public ElementId(long id) { IntegerValue = (int)id; }
         public ElementId(BuiltInCategory category) { IntegerValue = (int)category; }
-        public ElementId(BuiltInParameter parameter) { IntegerValue = (int)parameter; }
         public int IntegerValue { get; }
-        public long Value => IntegerValue;
         public static ElementId InvalidElementId => new ElementId(-1);
         public bool IsValidObject => true;
         public int CompareTo(ElementId other) => IntegerValue.CompareTo(other.IntegerValue);

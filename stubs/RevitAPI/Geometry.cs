@@ -55,7 +55,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<IntersectionResult> items = new List<IntersectionResult>();
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public IntersectionResult get_Item(int index) => items[index];
         public void Append(IntersectionResult r) => items.Add(r);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
@@ -155,19 +154,6 @@ namespace Autodesk.Revit.DB
 
         public override Curve CreateTransformed(Transform transform) =>
             new Line(transform.OfPoint(p0), transform.OfPoint(p1), IsBound);
-    }
-
-    public class Arc : Curve
-    {
-        public XYZ Center { get; set; }
-        public double Radius { get; set; }
-        public override double Length => 0;
-        public override XYZ GetEndPoint(int index) => Center;
-        public override XYZ Evaluate(double parameter, bool normalized) => Center;
-        public override IntersectionResult Project(XYZ point) => new IntersectionResult { XYZPoint = Center, Distance = point.DistanceTo(Center) };
-        public override SetComparisonResult Intersect(Curve curve, out IntersectionResultArray resultArray) { resultArray = new IntersectionResultArray(); return SetComparisonResult.Disjoint; }
-        public override Curve CreateTransformed(Transform transform) => this;
-        public override Curve Clone() => this;
     }
 
     public class Transform

@@ -85,8 +85,6 @@ namespace Autodesk.Revit.DB
         public ConnectorSet() { items = new List<Connector>(); }
         internal ConnectorSet(IEnumerable<Connector> connectors) { items = connectors.ToList(); }
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
-        public void Insert(Connector connector) => items.Add(connector);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
         public ConnectorSetIterator ForwardIterator() => new ConnectorSetIterator(items);
     }
@@ -179,7 +177,6 @@ namespace Autodesk.Revit.DB
     {
         public FamilySymbol Symbol { get; set; } = new FamilySymbol();
         public MEPModel MEPModel { get; set; }
-        public Element Host { get; set; }
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
         public Element SuperComponent { get; set; }
     }
@@ -294,10 +291,6 @@ namespace Autodesk.Revit.DB.Mechanical
 namespace Autodesk.Revit.DB.Electrical
 {
     public class Conduit : MEPCurve
-    {
-        protected override Domain Domain => Domain.DomainCableTrayConduit;
-    }
-    public class CableTray : MEPCurve
     {
         protected override Domain Domain => Domain.DomainCableTrayConduit;
     }

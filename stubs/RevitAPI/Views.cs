@@ -61,11 +61,5 @@ namespace Autodesk.Revit.DB
     {
         public PlanViewRange GetViewRange() => new PlanViewRange();
         public void SetViewRange(PlanViewRange newViewRange) { }
-        public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
-        {
-            var view = new ViewPlan { ViewType = ViewType.FloorPlan, Category = new Category(BuiltInCategory.OST_Views, "视图") };
-            view.GenLevel = document.GetElement(levelId) as Level;
-            return document.AddElement(view);
-        }
     }
 }

@@ -68,7 +68,6 @@ namespace Autodesk.Revit.UI
     {
         internal UIView(ElementId viewId) { ViewId = viewId; }
         public ElementId ViewId { get; }
-        public void ZoomToFit() { }
         public IList<XYZ> GetZoomCorners() => new List<XYZ> { XYZ.Zero, XYZ.Zero };
         public void ZoomAndCenterRectangle(XYZ viewCorner1, XYZ viewCorner2) { }
     }
@@ -169,9 +168,7 @@ namespace Autodesk.Revit.UI.Selection
         public IList<Element> PickElementsByRectangle() => PickElementsByRectangle(null, null);
 
         public XYZ PickPoint() => Next(null).GlobalPoint;
-        public XYZ PickPoint(string statusPrompt) => PickPoint();
         public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint();
-        public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint();
 
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
         public ICollection<ElementId> GetElementIds() => new List<ElementId>(selected);
