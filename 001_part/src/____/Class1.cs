@@ -36,15 +36,13 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// Metre text to feet (Revit internal units), for the window's second unit (m), as
-        /// SetRvtUnit's index 1 sets metres. Item1 says whether the text parsed; when it did not,
-        /// Item2 is 0.
+        /// Feet text to metres. Item1 says whether the text parsed; when it did not, Item2 is 0.
         /// </summary>
         public static Tuple<bool, double> feetToMetres(string text)
         {
-            double metres;
-            bool isParsed = double.TryParse(text, out metres);
-            return new Tuple<bool, double>(isParsed, metres / 0.3048);
+            double feet;
+            bool isParsed = double.TryParse(text, out feet);
+            return new Tuple<bool, double>(isParsed, feet * 0.3048);
         }
     }
 }
