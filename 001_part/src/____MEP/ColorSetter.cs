@@ -18,9 +18,7 @@ namespace 快速弹夹MEP
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            ColorWpf colorWindow = new ColorWpf();
-            new System.Windows.Interop.WindowInteropHelper(colorWindow).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
-            colorWindow.Show();
+            Common.showModeless(new ColorWpf());
             // Every run reports success to Revit, so the command never rolls anything back.
             return Result.Succeeded;
         }

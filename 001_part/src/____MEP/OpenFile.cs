@@ -15,9 +15,7 @@ namespace 快速弹夹MEP
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            OpenFileWPF w = new OpenFileWPF(commandData);
-            new System.Windows.Interop.WindowInteropHelper(w).Owner = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
-            w.Show();
+            Common.showModeless(new OpenFileWPF(commandData));
             return Result.Succeeded;
         }
     }
