@@ -1,5 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using 快速弹夹MEP;
 using Xunit;
 
 namespace 快速弹夹.Tests
@@ -32,6 +34,31 @@ namespace 快速弹夹.Tests
                 Assert.Equal(System.Math.Round(2 * 304.8 - 50).ToString(), p.AsString());
                 t.Commit();
             }
+        }
+
+        [Fact]
+        public void AlignToWallPutsThePipesEdgeTheChosenDistanceFromTheWallFace()
+        {
+            var doc = new Document("t");
+            Wall wall;
+            Pipe pipe;
+            using (var t = new Transaction(doc, "m"))
+            {
+                t.Start();
+                // A wall 1 ft thick along X; a 100 mm pipe 5 ft off its centre line.
+                wall = doc.AddElement(new Wall { Width = 1, Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(20, 0, 0))) });
+                pipe = Pipe.Create(doc, ElementId.InvalidElementId, new ElementId(7), ElementId.InvalidElementId, new XYZ(0, 5, 3), new XYZ(10, 5, 3));
+                t.Commit();
+            }
+            var uidoc = new UIDocument(doc);
+            uidoc.Selection.Answers.Enqueue(new Reference(wall));
+            uidoc.Selection.Answers.Enqueue(new Reference(pipe));
+
+            new Alighn_A1 { distance = 1 }.Execute(uidoc);
+
+            // Wall face at 0.5, then 1 ft, then half of the pipe.
+            double y = ((LocationCurve)pipe.Location).Curve.GetEndPoint(0).Y;
+            Assert.Equal(0.5 + 1 + pipe.Diameter / 2, y, 6);
         }
     }
 }

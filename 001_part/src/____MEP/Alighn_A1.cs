@@ -47,12 +47,12 @@ namespace 快速弹夹MEP
                         XYZ dir = new XYZ(wallLine.Direction.X, wallLine.Direction.Y, 0).Normalize();
                         XYZ onWall = origin.Add(dir.Multiply(mid.Subtract(origin).DotProduct(dir)));
                         XYZ side = mid.Subtract(onWall);
-                        double distance = side.GetLength();
+                        double fromCentre = side.GetLength();
                         // Round curves have a diameter (Revit refuses it on the others); rectangular ones a width.
                         bool round = mep.ConnectorManager.Lookup(0)?.Shape == ConnectorProfileType.Round;
                         double half = round ? mep.Diameter / 2 : mep.Width / 2;
                         double target = wall.Width / 2 + (isCenter ? 0 : half) + distance;
-                        ElementTransformUtils.MoveElement(doc, mep.Id, side.Normalize().Multiply(target - distance));
+                        ElementTransformUtils.MoveElement(doc, mep.Id, side.Normalize().Multiply(target - fromCentre));
                     }
                     trans.Commit();
                 }
