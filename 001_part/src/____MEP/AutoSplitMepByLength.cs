@@ -93,7 +93,7 @@ namespace 快速弹夹MEP
                 Curve curve = (mepcurve.Location as LocationCurve).Curve;
                 XYZ farPoint = curve.GetEndPoint(0).IsAlmostEqualTo(FirstPoint, 1e-6) ? curve.GetEndPoint(1) : curve.GetEndPoint(0);
                 // 剩余不足一段，或打断后最后一段短于最小长度时不再打断
-                if (curve.Length <= StandardL || curve.Length - StandardL < MinL)
+                if (curve.Length <= StandardL + 1e-6 || curve.Length - StandardL < MinL)
                 {
                     return;
                 }
