@@ -426,7 +426,7 @@ namespace 快速弹夹MEP
                     {
                         end.DisconnectFrom(c);
                     }
-                    end.ConnectTo(MepCurveCorn_Single.getNearestConnector(fl2.MEPModel.ConnectorManager.Connectors, at));
+                    end.ConnectTo(MepCurveCorn_Single.getNearestConnector(fl2.MEPModel.ConnectorManager.Connectors, end.Origin));
                 }//all end
                 trans.Commit();
             }

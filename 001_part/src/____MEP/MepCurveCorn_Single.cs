@@ -152,11 +152,12 @@ namespace 快速弹夹MEP
                         }
 
                         // When the Y of line2.Direction is positive the direction is negated, so
-                        // direction2 never has positive Y. A Y of 0 keeps it as is.
+                        // direction2 never has positive Y; new_P and new_P_1 lie one unit on either
+                        // side of the remaining pipe's midpoint, new_P on the side of direction2.
                         int num = Math.Sign(line2.Direction.Y);
                         XYZ direction2 = num > 0 ? line2.Direction.Negate() : line2.Direction;
                         new_P = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(direction2);
-                        new_P_1 = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(line2.Direction);
+                        new_P_1 = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(direction2.Negate());
 
                         using (Transaction trans2 = new Transaction(doc, "移动元素"))
                         {
