@@ -41,6 +41,7 @@ namespace Autodesk.Revit.DB
 
     public class PlanViewRange
     {
+        public static ElementId LevelAbove => new ElementId(-4);
         public ElementId GetLevelId(PlanViewPlane plane) => ElementId.InvalidElementId;
         public double GetOffset(PlanViewPlane plane) => 0;
         public void SetLevelId(PlanViewPlane plane, ElementId levelId) { }

@@ -77,10 +77,12 @@ namespace 快速弹夹MEP
         #region 页面重载
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // 各平面相对当前标高的高度（毫米）
+            Level upperLevel = new ViewRangeCmd().getUpperLevel(_doc, _activeLevel);
+            // 各平面相对当前标高的高度（毫米），“上层标高”取上层标高
             double height(PlanViewPlane plane)
             {
-                Level level = _doc.GetElement(_pvr.GetLevelId(plane)) as Level ?? _activeLevel;
+                ElementId levelId = _pvr.GetLevelId(plane);
+                Level level = (levelId == PlanViewRange.LevelAbove ? upperLevel : _doc.GetElement(levelId) as Level) ?? _activeLevel;
                 return Math.Round((level.Elevation + _pvr.GetOffset(plane) - _activeLevel.Elevation) * 304.8);
             }
             tb_top.Text = height(PlanViewPlane.TopClipPlane).ToString();
@@ -88,7 +90,6 @@ namespace 快速弹夹MEP
             tb_buttom.Text = height(PlanViewPlane.BottomClipPlane).ToString();
             tb_buttonRange.Text = height(PlanViewPlane.ViewDepthPlane).ToString();
             // 上层标高只作参照，显示层高
-            Level upperLevel = new ViewRangeCmd().getUpperLevel(_doc, _activeLevel);
             tb_topRange.IsReadOnly = true;
             tb_topRange.Text = upperLevel == null ? "" : Math.Round((upperLevel.Elevation - _activeLevel.Elevation) * 304.8).ToString();
             tb_UplevelName.Text = upperLevel == null ? "无上层标高" : upperLevel.Name;
