@@ -253,14 +253,12 @@ namespace Autodesk.Revit.DB.Plumbing
 {
     public class Pipe : MEPCurve
     {
-
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
             var pipe = new Pipe { Category = new Category(BuiltInCategory.OST_PipeCurves, "管道"), Name = "管道" };
             return Place(pipe, document, pipeTypeId, levelId, startPoint, endPoint);
         }
     }
-
 
     public static class PlumbingUtils
     {
@@ -280,7 +278,6 @@ namespace Autodesk.Revit.DB.Mechanical
             return Place(duct, document, ductTypeId, levelId, startPoint, endPoint);
         }
     }
-
 
     public static class MechanicalUtils
     {

@@ -50,7 +50,6 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
-
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
         {
             var view = new View3D { ViewType = ViewType.ThreeD, Name = "{三维}", Category = new Category(BuiltInCategory.OST_Views, "视图") };

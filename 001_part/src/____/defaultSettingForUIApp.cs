@@ -29,10 +29,17 @@ namespace 快速弹夹
         public static string OpreateName;
 
         /// <summary>
-        /// Called once for each use of OpreateName; nothing is recorded.
+        /// 各功能的使用次数，按功能名称
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, int> ValueTimes = new System.Collections.Generic.Dictionary<string, int>();
+
+        /// <summary>
+        /// Counts one more use of OpreateName.
         /// </summary>
         public static void addValueTimes()
         {
+            ValueTimes.TryGetValue(OpreateName, out int times);
+            ValueTimes[OpreateName] = times + 1;
         }
     }
 }

@@ -27,6 +27,7 @@ namespace 快速弹夹MEP
         public AlignMepToWallWpf()
         {
             InitializeComponent();
+            active = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
         }
         private void AlignMepToWallWpf_KeyDown(object sender, KeyEventArgs e)
         {
@@ -87,10 +88,13 @@ namespace 快速弹夹MEP
 
         private void Window_MouseLeave(object sender, MouseEventArgs e)
         {
+            // 鼠标移出时激活Revit主窗口，便于直接选择
+            快速弹夹.Win32Helper.SetActiveWindow(active);
         }
 
         private void Window_MouseEnter(object sender, MouseEventArgs e)
         {
+            Activate();
         }
 
         private void RadioButton_Click(object sender, RoutedEventArgs e)

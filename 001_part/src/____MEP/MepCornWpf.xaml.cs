@@ -25,6 +25,7 @@ namespace 快速弹夹MEP
         public MepCornWpf()
         {
             InitializeComponent();
+            active = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
         }
 
         private void MepCornWpf_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -39,6 +40,8 @@ namespace 快速弹夹MEP
             // strAngel is refreshed on Loaded and whenever the pointer leaves the window, so it
             // holds the selection from that moment. It is "0" when nothing is checked.
             strAngel = getAngel().ToString();
+            // 鼠标移出时激活Revit主窗口，便于直接选择
+            快速弹夹.Win32Helper.SetActiveWindow(active);
         }
         private double getAngel()
         {
@@ -50,6 +53,7 @@ namespace 快速弹夹MEP
         }
         private void Window_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
+            Activate();
         }
         //确定：交给外部事件
         private void btn_ok_Click(object sender, RoutedEventArgs e)

@@ -28,6 +28,7 @@ namespace 快速弹夹MEP
         public MepUnderFloorDistanceWPF()
         {
             InitializeComponent();
+            active = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
         }
 
         private void MepUnderFloorDistanceWPF_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -44,10 +45,13 @@ namespace 快速弹夹MEP
         }
         private void Window_MouseEnter(object sender, MouseEventArgs e)
         {
+            Activate();
         }
 
         private void Window_MouseLeave(object sender, MouseEventArgs e)
         {
+            // 鼠标移出时激活Revit主窗口，便于直接选择
+            快速弹夹.Win32Helper.SetActiveWindow(active);
         }
 
         /// <summary>

@@ -28,6 +28,7 @@ namespace 快速弹夹MEP
         public WallAlignToFloorOrBeamWPF()
         {
             InitializeComponent();
+            active = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
         }
 
         private void WallAlignToFloorOrBeamWPF_KeyDown(object sender, KeyEventArgs e)
@@ -56,10 +57,13 @@ namespace 快速弹夹MEP
 
         private void Window_MouseEnter(object sender, MouseEventArgs e)
         {
+            Activate();
         }
 
         private void Window_MouseLeave(object sender, MouseEventArgs e)
         {
+            // 鼠标移出时激活Revit主窗口，便于直接选择
+            快速弹夹.Win32Helper.SetActiveWindow(active);
         }
 
         /// <summary>
