@@ -131,6 +131,11 @@ namespace Example
 
             string message = "";
             Result result;
+            // A window that the command opens on its own thread loads WPF there.
+            AppDomain.CurrentDomain.UnhandledException += (s, e) =>
+            {
+                if (e.ExceptionObject is Exception ex && NeedsWpf(ex)) Environment.Exit(SayNeedsWpf(command, ex));
+            };
             try
             {
                 var cmd = (IExternalCommand)Activator.CreateInstance(command.Type, true);
@@ -138,8 +143,7 @@ namespace Example
             }
             catch (Exception ex) when (NeedsWpf(ex))
             {
-                Console.WriteLine($"{command.FullClassName} needs WPF, which Mono cannot load: {ex.GetType().Name}: {ex.Message}");
-                return 3;
+                return SayNeedsWpf(command, ex);
             }
 
             Console.WriteLine($"Result: {result}");
@@ -148,6 +152,13 @@ namespace Example
             Console.WriteLine("Model after:");
             Host.PrintModel(doc, Console.Out);
             return 0;
+        }
+
+        /// <summary>Says that the command needs WPF; gives the exit code for it.</summary>
+        private static int SayNeedsWpf(AddinEntry command, Exception ex)
+        {
+            Console.WriteLine($"{command.FullClassName} needs WPF, which Mono cannot load: {ex.GetType().Name}: {ex.Message}");
+            return 3;
         }
 
         /// <summary>The WPF assemblies (PresentationFramework, PresentationCore) are not part of Mono.</summary>

@@ -8,13 +8,8 @@ namespace Autodesk.Windows
 
     public class RibbonControl
     {
-        private readonly System.Collections.Generic.Dictionary<string, RibbonItem> items = new System.Collections.Generic.Dictionary<string, RibbonItem>();
-
-        /// <summary>Finds the ribbon item with that id among the items made; null when none was made.</summary>
-        public RibbonItem FindItem(string itemId, bool useCache, bool searchPanels)
-        {
-            return items.TryGetValue(itemId, out RibbonItem item) ? item : null;
-        }
+        /// <summary>No ribbon item is made here, so none is found.</summary>
+        public RibbonItem FindItem(string itemId, bool useCache, bool searchPanels) => null;
     }
 
     public static class ComponentManager

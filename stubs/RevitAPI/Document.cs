@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Document : IDisposable
+    public class Document
     {
         private readonly SortedDictionary<int, Element> elements = new SortedDictionary<int, Element>();
         private int nextId = 100000;
@@ -24,7 +24,6 @@ namespace Autodesk.Revit.DB
         public ModelPath GetWorksharingCentralModelPath() => new ModelPath { Path = "" };
         public View ActiveView { get; set; }
         public Creation.Document Create { get; }
-        public ApplicationServices.Application Application { get; set; }
 
         /// <summary>Gives the element the next free id and stores it.</summary>
         public T AddElement<T>(T element) where T : Element
@@ -66,7 +65,7 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> Delete(ICollection<ElementId> ids) => ids.ToList().SelectMany(Delete).ToList();
 
-        public ElementId ChangeTypeId(ElementId elementId, ElementId typeId) => GetElement(elementId).ChangeTypeId(typeId);
+        public ElementId ChangeTypeId(ElementId elementId, ElementId typeId) { GetElement(elementId).TypeId = typeId; return elementId; }
 
         private Units units = new Units();
         public Units GetUnits() => units;
@@ -79,18 +78,15 @@ namespace Autodesk.Revit.DB
 
         public bool Close(bool saveModified) => true;
         public void Save() { }
-        public void Dispose() { }
     }
 
-    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
+    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed }
 
     public class Transaction : IDisposable
     {
         private readonly Document document;
         private TransactionStatus status = TransactionStatus.Uninitialized;
-        public Transaction(Document document) : this(document, "") { }
-        public Transaction(Document document, string name) { this.document = document; Name = name; }
-        public string Name { get; set; }
+        public Transaction(Document document, string name) { this.document = document; }
         public TransactionStatus GetStatus() => status;
         public TransactionStatus Start()
         {
@@ -112,21 +108,16 @@ namespace Autodesk.Revit.DB
     public class TransactionGroup : IDisposable
     {
         private TransactionStatus status = TransactionStatus.Uninitialized;
-        public TransactionGroup(Document document) { }
         public TransactionGroup(Document document, string name) { }
-        public TransactionStatus GetStatus() => status;
         public TransactionStatus Start()
         {
             if (status == TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The group has already been started.");
             return status = TransactionStatus.Started;
         }
-        public TransactionStatus Assimilate() => End(TransactionStatus.Committed);
-        public TransactionStatus Commit() => End(TransactionStatus.Committed);
-        public TransactionStatus RollBack() => End(TransactionStatus.RolledBack);
-        private TransactionStatus End(TransactionStatus to)
+        public TransactionStatus Assimilate()
         {
             if (status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The group has not been started.");
-            return status = to;
+            return status = TransactionStatus.Committed;
         }
         public void Dispose() { if (status == TransactionStatus.Started) status = TransactionStatus.RolledBack; }
     }
@@ -136,8 +127,8 @@ namespace Autodesk.Revit.DB
         FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
     }
 
-    public enum FailureProcessingResult { Continue, ProceedWithCommit, ProceedWithRollBack, WaitForUserInput }
-    public enum FailureSeverity { None, Warning, Error, DocumentCorruption }
+    public enum FailureProcessingResult { Continue }
+    public enum FailureSeverity { Warning }
 
     public class FailureMessageAccessor
     {
@@ -153,16 +144,13 @@ namespace Autodesk.Revit.DB
     public abstract class ElementFilter
     {
         public abstract bool PassesFilter(Element element);
-        public bool PassesFilter(Document document, ElementId id) => PassesFilter(document.GetElement(id));
     }
 
     public class ElementCategoryFilter : ElementFilter
     {
         private readonly int category;
-        private readonly bool inverted;
-        public ElementCategoryFilter(BuiltInCategory category) : this(category, false) { }
-        public ElementCategoryFilter(BuiltInCategory category, bool inverted) { this.category = (int)category; this.inverted = inverted; }
-        public override bool PassesFilter(Element element) => (element.Category?.Id.IntegerValue == category) != inverted;
+        public ElementCategoryFilter(BuiltInCategory category) { this.category = (int)category; }
+        public override bool PassesFilter(Element element) => element.Category?.Id.IntegerValue == category;
     }
 
     public class ElementClassFilter : ElementFilter
@@ -175,7 +163,6 @@ namespace Autodesk.Revit.DB
     public class ElementIsElementTypeFilter : ElementFilter
     {
         private readonly bool inverted;
-        public ElementIsElementTypeFilter() : this(false) { }
         public ElementIsElementTypeFilter(bool inverted) { this.inverted = inverted; }
         public override bool PassesFilter(Element element) => (element is ElementType) != inverted;
     }
@@ -199,31 +186,19 @@ namespace Autodesk.Revit.DB
         private IEnumerable<Element> items;
         public FilteredElementCollector(Document document) { items = document.AllElements.ToList(); }
         public FilteredElementCollector(Document document, ElementId viewId) : this(document) { }
-        public FilteredElementCollector(Document document, ICollection<ElementId> ids) { items = ids.Select(document.GetElement).Where(e => e != null).ToList(); }
         public FilteredElementCollector WherePasses(ElementFilter filter) { items = items.Where(filter.PassesFilter); return this; }
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
         public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
         public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
         public IList<Element> ToElements() => items.ToList();
-        public ICollection<ElementId> ToElementIds() => items.Select(e => e.Id).ToList();
         public Element FirstElement() => items.FirstOrDefault();
         public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class ElementSet : IEnumerable
-    {
-        private readonly List<Element> items = new List<Element>();
-        public int Size => items.Count;
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
-    }
+    public class ElementSet { }
 
-    public class CategorySet : IEnumerable
-    {
-        private readonly List<Category> items = new List<Category>();
-        public int Size => items.Count;
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
-    }
+    public class CategorySet { }
 
     public static class ElementTransformUtils
     {
@@ -245,7 +220,7 @@ namespace Autodesk.Revit.DB
     public static class UnitUtils
     {
         private static double Factor(ForgeTypeId unit) =>
-            unit == UnitTypeId.Millimeters ? 304.8 : unit == UnitTypeId.Centimeters ? 30.48 : unit == UnitTypeId.Meters ? 0.3048 : 1;
+            unit == UnitTypeId.Millimeters ? 304.8 : unit == UnitTypeId.Meters ? 0.3048 : 1;
         public static double ConvertToInternalUnits(double value, ForgeTypeId unit) => value / Factor(unit);
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unit) => value * Factor(unit);
     }
@@ -263,7 +238,6 @@ namespace Autodesk.Revit.DB
     public static class UnitTypeId
     {
         public static ForgeTypeId Millimeters => new ForgeTypeId("autodesk.unit.unit:millimeters");
-        public static ForgeTypeId Centimeters => new ForgeTypeId("autodesk.unit.unit:centimeters");
         public static ForgeTypeId Meters => new ForgeTypeId("autodesk.unit.unit:meters");
     }
 

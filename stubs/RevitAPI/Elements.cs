@@ -7,14 +7,13 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class ElementId : IComparable<ElementId>
+    public class ElementId
     {
         public ElementId(int id) { IntegerValue = id; }
         public ElementId(BuiltInCategory category) { IntegerValue = (int)category; }
         public int IntegerValue { get; }
         public static ElementId InvalidElementId => new ElementId(-1);
         public bool IsValidObject => true;
-        public int CompareTo(ElementId other) => IntegerValue.CompareTo(other.IntegerValue);
         public override bool Equals(object obj) => obj is ElementId o && o.IntegerValue == IntegerValue;
         public override int GetHashCode() => IntegerValue;
         public override string ToString() => IntegerValue.ToString();
@@ -27,7 +26,6 @@ namespace Autodesk.Revit.DB
         public Category(BuiltInCategory builtIn, string name) { Id = new ElementId(builtIn); Name = name; }
         public ElementId Id { get; }
         public string Name { get; set; }
-        public BuiltInCategory BuiltInCategory => (BuiltInCategory)Id.IntegerValue;
     }
 
     public class Reference
@@ -51,7 +49,7 @@ namespace Autodesk.Revit.DB
         public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
         public ElementId GetTypeId() => TypeId;
-        public ElementId ChangeTypeId(ElementId typeId) { TypeId = typeId; return Id; }
+        public bool IsExternalFileReference() => false;
         public ParameterSet Parameters => new ParameterSet(parameters.Values);
 
         public Parameter LookupParameter(string name) => parameters.TryGetValue(name, out Parameter p) ? p : null;
@@ -76,7 +74,7 @@ namespace Autodesk.Revit.DB
         public string FamilyName { get; set; } = "";
     }
 
-    public enum StorageType { None, Integer, Double, String, ElementId }
+    public enum StorageType { Double, String }
 
     public class Definition
     {
@@ -101,7 +99,6 @@ namespace Autodesk.Revit.DB
         public bool Set(string v) { Element.Document?.EnsureModifiable(); value = v; return true; }
         public bool Set(ElementId v) { Element.Document?.EnsureModifiable(); value = v; return true; }
         public double AsDouble() => value is double d ? d : value is int i ? i : 0;
-        public int AsInteger() => value is int i ? i : 0;
         public string AsString() => value as string;
         public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
         /// <summary>Lengths (feet) are shown in millimetres, as a project in millimetres does.</summary>
@@ -120,7 +117,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Parameter> items;
         public ParameterSet(IEnumerable<Parameter> parameters) { items = parameters.ToList(); }
-        public int Size => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 

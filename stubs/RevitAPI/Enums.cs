@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
     {
-        INVALID = -1,
         OST_PipeCurves = -2008044, OST_DuctCurves = -2008000, OST_PipeFitting = -2008049, OST_DuctFitting = -2008010,
         OST_Conduit = -2008132, OST_Walls = -2000011, OST_Levels = -2000240, OST_Views = -2000279,
         OST_VolumeOfInterest = -2000180, OST_StructuralColumns = -2001330, OST_StructuralFraming = -2001320,
@@ -15,10 +14,9 @@ namespace Autodesk.Revit.DB
 
     public enum BuiltInParameter
     {
-        INVALID = -1,
         ELEM_TYPE_PARAM = -1002052, WALL_HEIGHT_TYPE = -1001103, WALL_USER_HEIGHT_PARAM = -1001300,
         BASEPOINT_EASTWEST_PARAM = -1001400, BASEPOINT_NORTHSOUTH_PARAM, BASEPOINT_ELEVATION_PARAM, BASEPOINT_ANGLETON_PARAM,
-        VIEWER_BOUND_ACTIVE_TOP_LEVEL = -1002000, RBS_PIPE_DIAMETER_PARAM = -1003000, FLOOR_HEIGHTABOVELEVEL_PARAM = -1004000,
+        VIEWER_BOUND_ACTIVE_TOP_LEVEL = -1002000, FLOOR_HEIGHTABOVELEVEL_PARAM = -1004000,
         FAMILY_LEVEL_PARAM = -1002063, INSTANCE_ELEVATION_PARAM = -1001360, RBS_START_LEVEL_PARAM = -1114000,
         RBS_OFFSET_PARAM = -1114001, WALL_BASE_CONSTRAINT = -1001107, WALL_BASE_OFFSET = -1001105,
     }
@@ -26,13 +24,12 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.Attributes
 {
-    public enum TransactionMode { Manual, ReadOnly }
+    public enum TransactionMode { Manual }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TransactionAttribute : Attribute
     {
-        public TransactionAttribute(TransactionMode mode) { Mode = mode; }
-        public TransactionMode Mode { get; }
+        public TransactionAttribute(TransactionMode mode) { }
     }
 }
 
@@ -66,8 +63,6 @@ namespace Autodesk.Revit.Exceptions
 
 namespace Autodesk.Revit.ApplicationServices
 {
-    public class ControlledApplication { }
-
     public class Application
     {
         public event EventHandler<DB.Events.DocumentChangedEventArgs> DocumentChanged { add { } remove { } }

@@ -1,19 +1,16 @@
 // Stand-in for Revit API (RevitAPI.dll), a host program that cannot run here: the geometry types,
 // computed for real so that the add-in's own geometry runs under test. Lengths are in feet.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
     public class XYZ
     {
-        public XYZ() { }
         public XYZ(double x, double y, double z) { X = x; Y = y; Z = z; }
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
-        public double this[int i] => i == 0 ? X : i == 1 ? Y : Z;
         public static XYZ Zero => new XYZ(0, 0, 0);
         public static XYZ BasisX => new XYZ(1, 0, 0);
         public static XYZ BasisY => new XYZ(0, 1, 0);
@@ -33,7 +30,6 @@ namespace Autodesk.Revit.DB
         public bool IsZeroLength() => GetLength() < 1e-9;
         public static XYZ operator +(XYZ a, XYZ b) => a.Add(b);
         public static XYZ operator -(XYZ a, XYZ b) => a.Subtract(b);
-        public static XYZ operator -(XYZ a) => a.Negate();
         public static XYZ operator *(XYZ a, double d) => a.Multiply(d);
         public static XYZ operator *(double d, XYZ a) => a.Multiply(d);
         public static XYZ operator /(XYZ a, double d) => a.Divide(d);
@@ -47,17 +43,15 @@ namespace Autodesk.Revit.DB
     public class IntersectionResult
     {
         public XYZ XYZPoint { get; set; }
-        public double Parameter { get; set; }
         public double Distance { get; set; }
     }
 
-    public class IntersectionResultArray : IEnumerable
+    public class IntersectionResultArray
     {
         private readonly List<IntersectionResult> items = new List<IntersectionResult>();
         public int Size => items.Count;
         public IntersectionResult get_Item(int index) => items[index];
         public void Append(IntersectionResult r) => items.Add(r);
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public abstract class GeometryObject { }
@@ -100,7 +94,6 @@ namespace Autodesk.Revit.DB
             return new Line(origin - 1e6 * d, origin + 1e6 * d, false);
         }
 
-        public XYZ Origin => IsBound ? p0 : (p0 + p1) / 2;
         public XYZ Direction => (p1 - p0).Normalize();
         public override double Length => p0.DistanceTo(p1);
         public override XYZ GetEndPoint(int index) => index == 0 ? p0 : p1;
@@ -117,7 +110,7 @@ namespace Autodesk.Revit.DB
             double t = (point - p0).DotProduct(Direction);
             if (IsBound) t = Math.Max(0, Math.Min(Length, t));
             XYZ onLine = p0 + Direction * t;
-            return new IntersectionResult { XYZPoint = onLine, Parameter = t, Distance = onLine.DistanceTo(point) };
+            return new IntersectionResult { XYZPoint = onLine, Distance = onLine.DistanceTo(point) };
         }
 
         /// <summary>
@@ -140,15 +133,15 @@ namespace Autodesk.Revit.DB
                 if (lo > hi + tol) return SetComparisonResult.Disjoint;
                 if (Math.Abs(lo) < tol && Math.Abs(hi - Length) < tol && Math.Abs(Length - other.Length) < tol)
                     return SetComparisonResult.Equal;
-                resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * lo, Parameter = lo });
-                if (hi - lo > tol) resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * hi, Parameter = hi });
+                resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * lo });
+                if (hi - lo > tol) resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * hi });
                 return SetComparisonResult.Overlap;
             }
             if (Math.Abs(w.DotProduct(n)) / n.GetLength() > tol) return SetComparisonResult.Disjoint;
             double t = w.CrossProduct(d2).DotProduct(n) / n.DotProduct(n);
             double s = w.CrossProduct(d1).DotProduct(n) / n.DotProduct(n);
             if (t < -tol || t > Length + tol || s < -tol || s > other.Length + tol) return SetComparisonResult.Disjoint;
-            resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * t, Parameter = t });
+            resultArray.Append(new IntersectionResult { XYZPoint = p0 + d1 * t });
             return SetComparisonResult.Overlap;
         }
 

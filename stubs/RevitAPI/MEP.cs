@@ -7,9 +7,9 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public enum Domain { DomainUndefined, DomainHvac, DomainElectrical, DomainPiping, DomainCableTrayConduit }
-    public enum ConnectorType { Invalid = 0, End = 1, Curve = 2, Physical = 3, Reference = 4, Logical = 8 }
-    public enum ConnectorProfileType { Invalid, Round, Rectangular, Oval }
+    public enum Domain { DomainHvac, DomainPiping }
+    public enum ConnectorType { End = 1, Curve = 2 }
+    public enum ConnectorProfileType { Round }
 
     public class Connector
     {
@@ -35,9 +35,7 @@ namespace Autodesk.Revit.DB
         public ConnectorType ConnectorType { get; set; } = ConnectorType.End;
         public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
         public double Radius { get; set; }
-        public double Width { get; set; }
         public double Height { get; set; }
-        public ConnectorManager ConnectorManager => MEPElements.ManagerOf(Owner);
 
         public XYZ Origin
         {
@@ -82,7 +80,6 @@ namespace Autodesk.Revit.DB
     public class ConnectorSet : IEnumerable
     {
         private readonly List<Connector> items;
-        public ConnectorSet() { items = new List<Connector>(); }
         internal ConnectorSet(IEnumerable<Connector> connectors) { items = connectors.ToList(); }
         public int Size => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
@@ -101,7 +98,6 @@ namespace Autodesk.Revit.DB
     public class ConnectorManager
     {
         internal readonly List<Connector> List = new List<Connector>();
-        public Element Owner { get; internal set; }
         public ConnectorSet Connectors => new ConnectorSet(List);
         public ConnectorSet UnusedConnectors => new ConnectorSet(List.Where(c => !c.IsConnected));
         public Connector Lookup(int index) => List.FirstOrDefault(c => c.Id == index);
@@ -118,7 +114,7 @@ namespace Autodesk.Revit.DB
             {
                 if (manager == null)
                 {
-                    manager = new ConnectorManager { Owner = this };
+                    manager = new ConnectorManager();
                     manager.List.Add(new Connector(this, 0, Domain));
                     manager.List.Add(new Connector(this, 1, Domain));
                 }
@@ -148,7 +144,6 @@ namespace Autodesk.Revit.DB
             curve.LevelId = levelId;
             curve.Location = new LocationCurve(Line.CreateBound(start, end));
             document.AddElement(curve);
-            curve.AddParameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM.ToString(), StorageType.Double).Set(curve.Diameter);
             return curve;
         }
     }
@@ -209,7 +204,7 @@ namespace Autodesk.Revit.DB
             };
             fitting.Symbol = new FamilySymbol { Name = name, FamilyName = name };
             document.AddElement(fitting);
-            var manager = new ConnectorManager { Owner = fitting };
+            var manager = new ConnectorManager();
             for (int i = 0; i < connectors.Length; i++)
             {
                 var own = new Connector(fitting, i + 1, connectors[i].Origin, connectors[i].Domain);
@@ -222,7 +217,8 @@ namespace Autodesk.Revit.DB
 
         /// <summary>
         /// Splits the curve at the point: the curve keeps its start, a copy takes the rest and the
-        /// connections of the far end; the two pieces are connected at the point.
+        /// connections of the far end; the two pieces are connected at the point. Throws, as Revit
+        /// does, where the point is not on the curve or is at one of its ends.
         /// </summary>
         internal static ElementId BreakCurve(Document document, ElementId id, XYZ point)
         {
@@ -230,6 +226,8 @@ namespace Autodesk.Revit.DB
             var curve = (MEPCurve)document.GetElement(id);
             var location = (LocationCurve)curve.Location;
             XYZ start = location.Curve.GetEndPoint(0), end = location.Curve.GetEndPoint(1);
+            if (location.Curve.Distance(point) > 1e-6)
+                throw new Exceptions.ArgumentException("The point is not on the curve.");
             XYZ onCurve = location.Curve.Project(point).XYZPoint;
             if (onCurve.DistanceTo(start) < 1e-6 || onCurve.DistanceTo(end) < 1e-6)
                 throw new Exceptions.ArgumentException("The point is at the end of the curve.");
@@ -287,10 +285,7 @@ namespace Autodesk.Revit.DB.Mechanical
 
 namespace Autodesk.Revit.DB.Electrical
 {
-    public class Conduit : MEPCurve
-    {
-        protected override Domain Domain => Domain.DomainCableTrayConduit;
-    }
+    public class Conduit : MEPCurve { }
 }
 
 namespace Autodesk.Revit.Creation

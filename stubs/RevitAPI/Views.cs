@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public enum ViewType { Undefined, FloorPlan, CeilingPlan, ThreeD, Section, Elevation, DrawingSheet }
+    public enum ViewType { Undefined, FloorPlan, CeilingPlan, ThreeD }
 
     public class View : Element
     {
@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
         public void SetBackground(ViewDisplayBackground background) { }
     }
 
-    public enum DisplayStyle { Undefined, Wireframe, HLR, Shading, ShadingWithEdges, Rendering, Realistic, FlatColors, RealisticWithEdges }
+    public enum DisplayStyle { HLR, Realistic, FlatColors }
 
     public class ViewDisplayBackground
     {
@@ -37,11 +37,13 @@ namespace Autodesk.Revit.DB
         public override BoundingBoxXYZ get_BoundingBox(View view) => new BoundingBoxXYZ { Min = head - HalfSize, Max = head + HalfSize };
     }
 
-    public enum PlanViewPlane { TopClipPlane, CutPlane, BottomClipPlane, UnderlayBottom, ViewDepthPlane }
+    public enum PlanViewPlane { TopClipPlane, CutPlane, BottomClipPlane, ViewDepthPlane }
 
     public class PlanViewRange
     {
         public static ElementId LevelAbove => new ElementId(-4);
+        public static ElementId LevelBelow => new ElementId(-3);
+        public static ElementId Unlimited => new ElementId(-2);
         public ElementId GetLevelId(PlanViewPlane plane) => ElementId.InvalidElementId;
         public double GetOffset(PlanViewPlane plane) => 0;
         public void SetLevelId(PlanViewPlane plane, ElementId levelId) { }

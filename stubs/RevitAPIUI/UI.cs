@@ -37,10 +37,7 @@ namespace Autodesk.Revit.UI
         public View View { get; set; }
     }
 
-    public class UIControlledApplication
-    {
-        public Autodesk.Revit.ApplicationServices.ControlledApplication ControlledApplication { get; } = new Autodesk.Revit.ApplicationServices.ControlledApplication();
-    }
+    public class UIControlledApplication { }
 
     public class UIApplication
     {
@@ -72,22 +69,19 @@ namespace Autodesk.Revit.UI
         public void ZoomAndCenterRectangle(XYZ viewCorner1, XYZ viewCorner2) { }
     }
 
-    public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
-
     /// <summary>Raise runs the handler at once, with the host's application.</summary>
     public class ExternalEvent : IDisposable
     {
         private readonly IExternalEventHandler handler;
         private ExternalEvent(IExternalEventHandler handler) { this.handler = handler; }
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
-        public ExternalEventRequest Raise() { handler.Execute(UIApplication.Current); return ExternalEventRequest.Accepted; }
+        public void Raise() => handler.Execute(UIApplication.Current);
         public void Dispose() { }
     }
 
-    public enum TaskDialogCommonButtons { None = 0, Ok = 1, Yes = 2, No = 4, Cancel = 8, Retry = 16, Close = 32 }
-    public enum TaskDialogResult { None, Ok, Cancel, Retry, Yes, No, Close }
+    public enum TaskDialogCommonButtons { Retry = 16 }
 
-    /// <summary>Records and prints what it shows instead of blocking; answers the first button.</summary>
+    /// <summary>Records and prints what it shows instead of blocking.</summary>
     public class TaskDialog
     {
         public static List<string> Shown { get; } = new List<string>();
@@ -97,16 +91,14 @@ namespace Autodesk.Revit.UI
         public string MainContent { get; set; }
         public TaskDialogCommonButtons CommonButtons { get; set; }
 
-        public static TaskDialogResult Show(string title, string mainInstruction) =>
+        public static void Show(string title, string mainInstruction) =>
             new TaskDialog(title) { MainInstruction = mainInstruction }.Show();
 
-        public TaskDialogResult Show()
+        public void Show()
         {
             string text = $"[TaskDialog] {Title}: {MainInstruction}{MainContent}";
             Shown.Add(text);
             Console.WriteLine(text);
-            if ((CommonButtons & TaskDialogCommonButtons.Retry) != 0) return TaskDialogResult.Retry;
-            return TaskDialogResult.Ok;
         }
     }
 }
@@ -115,10 +107,10 @@ namespace Autodesk.Revit.UI.Selection
 {
     using System.Linq;
 
-    public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement, Subelement }
+    public enum ObjectType { Element, PointOnElement, LinkedElement }
 
     [Flags]
-    public enum ObjectSnapTypes { None = 0, Endpoints = 1, Midpoints = 2, Nearest = 4, Intersections = 32 }
+    public enum ObjectSnapTypes { Nearest = 4 }
 
     public interface ISelectionFilter
     {
@@ -150,7 +142,6 @@ namespace Autodesk.Revit.UI.Selection
 
         public Reference PickObject(ObjectType objectType) => Next(null);
         public Reference PickObject(ObjectType objectType, string statusPrompt) => Next(null);
-        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => Next(selectionFilter);
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => Next(selectionFilter);
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
@@ -167,17 +158,16 @@ namespace Autodesk.Revit.UI.Selection
         public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
         public IList<Element> PickElementsByRectangle() => PickElementsByRectangle(null, null);
 
-        public XYZ PickPoint() => Next(null).GlobalPoint;
-        public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint();
+        public XYZ PickPoint(ObjectSnapTypes snapSettings) => Next(null).GlobalPoint;
 
         public void SetElementIds(ICollection<ElementId> ids) => selected = ids;
         public ICollection<ElementId> GetElementIds() => new List<ElementId>(selected);
 
         /// <summary>The box between the next two queued points.</summary>
-        public PickedBox PickBox(PickBoxStyle style, string statusPrompt) => new PickedBox { Min = PickPoint(), Max = PickPoint() };
+        public PickedBox PickBox(PickBoxStyle style, string statusPrompt) => new PickedBox { Min = Next(null).GlobalPoint, Max = Next(null).GlobalPoint };
     }
 
-    public enum PickBoxStyle { Crossing, Enclosing, Directional }
+    public enum PickBoxStyle { Directional }
 
     public class PickedBox
     {

@@ -24,38 +24,44 @@ namespace 快速弹夹.Tests
             var point = doc.AddElement(new BasePoint { IsShared = isShared });
             foreach (BuiltInParameter p in new[] { BuiltInParameter.BASEPOINT_EASTWEST_PARAM, BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM,
                                                    BuiltInParameter.BASEPOINT_ELEVATION_PARAM, BuiltInParameter.BASEPOINT_ANGLETON_PARAM })
-                point.AddParameter(p.ToString(), StorageType.Double);
+                // Revit's survey point has no angle to true north.
+                if (!isShared || p != BuiltInParameter.BASEPOINT_ANGLETON_PARAM)
+                    point.AddParameter(p.ToString(), StorageType.Double);
             return point;
         }
 
         private static double Value(Element e, BuiltInParameter p) => e.get_Parameter(p).AsDouble();
 
         [Fact]
-        public void SetRvtPositionWritesTheWindowValuesToTheProjectBasePointAndTheSurveyPoint()
+        public void SetRvtPositionWritesTheWindowValuesToTheProjectBasePoint()
         {
             var doc = new Document("t");
-            BasePoint basePoint, surveyPoint;
+            BasePoint basePoint;
             using (var t = new Transaction(doc, "m"))
             {
                 t.Start();
-                surveyPoint = AddBasePoint(doc, true);
+                AddBasePoint(doc, true);
                 basePoint = AddBasePoint(doc, false);
                 t.Commit();
             }
-            // As the window passes them with the unit mm: N/S 3048, E/W 6096, Elev 304.8, 90°.
+            // As the window passes them with the unit mm: N/S 3048, E/W 6096, Elev 304.8, 90°;
+            // the flags as Execute passes them.
             var bpc = new BasePointClass(Class1.mmToFoot("3048"), true, Class1.mmToFoot("6096"), true,
                                          Class1.mmToFoot("304.8"), true, "90", true, 0);
-            Call("BasePointSetter", "SetRvtPosition", doc, bpc, true, true, false, false);
+            Call("BasePointSetter", "SetRvtPosition", doc, bpc, true, false, false, false);
 
             Assert.Equal(20, Value(basePoint, BuiltInParameter.BASEPOINT_EASTWEST_PARAM), 9);
             Assert.Equal(10, Value(basePoint, BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM), 9);
             Assert.Equal(1, Value(basePoint, BuiltInParameter.BASEPOINT_ELEVATION_PARAM), 9);
             Assert.Equal(Math.PI / 2, Value(basePoint, BuiltInParameter.BASEPOINT_ANGLETON_PARAM), 9);
-            // The survey point takes the same plan position at elevation zero.
-            Assert.Equal(20, Value(surveyPoint, BuiltInParameter.BASEPOINT_EASTWEST_PARAM), 9);
-            Assert.Equal(10, Value(surveyPoint, BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM), 9);
-            Assert.Equal(0, Value(surveyPoint, BuiltInParameter.BASEPOINT_ELEVATION_PARAM), 9);
             Assert.False(doc.IsModifiable);
+
+            // The unit feet: the window's values reach the base point in feet.
+            bpc = new BasePointClass(Class1.feetToMetres("30").Item2, true, Class1.feetToMetres("40").Item2, true,
+                                     Class1.feetToMetres("2").Item2, true, "90", true, 0, true);
+            Call("BasePointSetter", "SetRvtPosition", doc, bpc, true, false, false, false);
+            Assert.Equal(40, Value(basePoint, BuiltInParameter.BASEPOINT_EASTWEST_PARAM), 9);
+            Assert.Equal(30, Value(basePoint, BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM), 9);
         }
 
         [Fact]

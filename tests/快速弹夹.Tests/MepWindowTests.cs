@@ -32,6 +32,15 @@ namespace 快速弹夹.Tests
                 // Bottom of the pipe down to the floor below, in mm.
                 cmdMepUnderFloorDistance.Start(doc, pipe, view, "距楼板", 2, 1, 0);
                 Assert.Equal(System.Math.Round(2 * 304.8 - 50).ToString(), p.AsString());
+
+                // The command's call (-1): the distance chosen in its dialog, in mm, into the mark;
+                // another parameter stays as it was, even with a level above.
+                Level.Create(doc, 10);
+                Parameter note = pipe.AddParameter("注释", StorageType.String);
+                note.Set("x");
+                cmdMepUnderFloorDistance.Start(doc, pipe, view, "距楼板", 0, -1, 250 / 304.8);
+                Assert.Equal("250", p.AsString());
+                Assert.Equal("x", note.AsString());
                 t.Commit();
             }
         }

@@ -80,7 +80,16 @@ namespace 快速弹夹
 
             string key = e.Key.ToString();
 
-            string sRegex = "^\\+?\\d+(\\.\\d+|\\d*)$";
+            string sRegex;
+
+            // Only a box named m_baseLevel accepts a leading minus; others accept an optional
+            // plus.
+            if (textBox.Name == "m_baseLevel")
+                sRegex = "^-?\\d+(\\.\\d+|\\d*)$";
+            else
+            {
+                sRegex = "^\\+?\\d+(\\.\\d+|\\d*)$";
+            }
 
             // The pattern is tested against the key name, not the box text.
             if (Regex.IsMatch(key, sRegex))
@@ -118,23 +127,27 @@ namespace 快速弹夹
                     if (elem is FamilyInstance)
                     {
                         // Each lookup tries one parameter name, then a second; if both are missing
-                        // the result is null and Set throws.
+                        // the result is null and is skipped, as in the else branch.
                         var parameter = elem.LookupParameter("底标高偏移")??elem.LookupParameter("底部偏移");
 
                         var param = elem.LookupParameter("顶标高偏移")??elem.LookupParameter("顶部偏移");
 
                         // Both offsets are zeroed before the levels change, so the element sits
                         // exactly on its new base and top levels.
-                        parameter.Set(0);
-                        param.Set(0);
+                        if (parameter != null)
+                            parameter.Set(0);
+                        if (param != null)
+                            param.Set(0);
 
                         var levelId = elem.LookupParameter("基于标高")??elem.LookupParameter("底部约束");
 
-                        levelId.Set(_baseLevelID);
+                        if (levelId != null)
+                            levelId.Set(_baseLevelID);
 
                         levelId = elem.LookupParameter("基于顶部标高")??elem.LookupParameter("顶部约束");
 
-                        levelId.Set(_targetLevelId);
+                        if (levelId != null)
+                            levelId.Set(_targetLevelId);
                     }
                     else
                     {

@@ -19,6 +19,8 @@ namespace 快速弹夹
     class CreateDimensionWithByFake : IExternalCommand
     {
         bool Islink = false;
+        //所选链接模型的总变换（柱的包围盒在链接的坐标中）
+        Transform linkTransform = Transform.Identity;
         public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {
             UIApplication uiapp = commandData.Application;
@@ -202,6 +204,7 @@ namespace 快速弹夹
                 }
                 RevitLinkInstance link = doc.GetElement(refHost.ElementId) as RevitLinkInstance;
                 Element hostElem = link.GetLinkDocument().GetElement(refHost.LinkedElementId);
+                linkTransform = link.GetTotalTransform();
                 XYZ p1 = (fitting1.Location as LocationPoint).Point;
                 Line c1 = Line.CreateBound(p1, new XYZ(refHost.GlobalPoint.X, refHost.GlobalPoint.Y, p1.Z));
                 // 柱取离管件最近的柱面点，墙取点选的位置
@@ -230,14 +233,14 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// 柱中心投影到 c1 上，再向 p1 退回半个柱宽，即柱面上对着 p1 的点
+        /// 柱中心（经链接变换到主模型）投影到 c1 上，再向 p1 退回半个柱宽，即柱面上对着 p1 的点
         /// </summary>
         private Autodesk.Revit.DB.XYZ GetPointOnColumn(Autodesk.Revit.DB.FamilyInstance fi, Autodesk.Revit.DB.Curve c1, Autodesk.Revit.DB.XYZ p1)
         {
             BoundingBoxXYZ box = fi.get_BoundingBox(null);
             XYZ dir = (c1.GetEndPoint(1) - c1.GetEndPoint(0)).Normalize();
-            XYZ onLine = p1 + dir * ((box.Min + box.Max) / 2 - p1).DotProduct(dir);
-            double half = Math.Abs((box.Max - box.Min).DotProduct(dir)) / 2;
+            XYZ onLine = p1 + dir * (linkTransform.OfPoint((box.Min + box.Max) / 2) - p1).DotProduct(dir);
+            double half = Math.Abs(linkTransform.OfVector(box.Max - box.Min).DotProduct(dir)) / 2;
             return onLine - dir * half;
         }
 

@@ -14,8 +14,8 @@ namespace 快速弹夹
         private Document _doc;
         DataTable dt;
         /// <summary>
-        /// Gives every .rvt of the folder chosen in the window its units and base point/survey
-        /// point values, saves it and lists it.
+        /// Gives every .rvt of the folder chosen in the window its units and project base point
+        /// values, saves it and lists it.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -38,7 +38,7 @@ namespace 快速弹夹
             {
                 OpenRvtFile(commandData.Application.Application, strFilePath);
                 SetRvtUnit(_doc, setterWindow.cb_Unit.SelectedIndex);
-                SetRvtPosition(_doc, setterWindow.bpc, true, true, false, false);
+                SetRvtPosition(_doc, setterWindow.bpc, true, false, false, false);
                 _doc.Save();
                 CloseRvtFile();
                 addCheckRow(dt, ++fileNo, "已设置", Path.GetFileName(strFilePath));
@@ -117,7 +117,7 @@ namespace 快速弹夹
                 }
                 if (b2 == true)
                 {
-                    Element PBPElement = BasePoint.GetSurveyPoint(doc);
+                    Element PBPElement = BasePoint.GetProjectBasePoint(doc);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM).Set(vecPBP.X);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM).Set(vecPBP.Y);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM).Set(vecPBP.Z);
@@ -212,12 +212,12 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// As above. isNSParsed false (the N/S text did not parse) leaves N/S out as an unticked
-        /// box does.
+        /// As above, but NS, EW and EL come in metres (Class1.feetToMetres) and are kept in feet.
+        /// isNSParsed false (the N/S text did not parse) leaves N/S out as an unticked box does.
         /// </summary>
         public BasePointClass(double NS, bool? isNS, double EW, bool? isEW, double EL, bool? isEL,
                               string Angel, bool? isAngel, int X_Select, bool isNSParsed)
-            : this(NS, isNS, EW, isEW, EL, isEL, Angel, isAngel, X_Select)
+            : this(NS / 0.3048, isNS, EW / 0.3048, isEW, EL / 0.3048, isEL, Angel, isAngel, X_Select)
         {
             if (!isNSParsed)
             {

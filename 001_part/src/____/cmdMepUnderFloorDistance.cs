@@ -159,7 +159,8 @@ namespace 快速弹夹
         /// Writes the distance from the pipe's point (dirH: 0 top, 1 centre, 2 bottom) to the floor
         /// (dirction: 0 the floor above, 1 the floor below, any other value none) into strParamName, or
         /// into "注释" when it is empty, in cm when setting is 1 and otherwise in mm. Without a
-        /// floor there, nothing more is written.
+        /// floor there, nothing is written. With dirction -1 (the command) setting is the distance
+        /// chosen (internal units), written in mm.
         /// </summary>
         public static void Start(Document doc, MEPCurve mep, View3D view, string strParamName, double dirH, double dirction, double setting)
         {
@@ -167,9 +168,9 @@ namespace 快速弹夹
             //管线中点的顶部、中心或底部
             Curve curve = fenroniaUsed.GetCurve(mep);
             XYZ midpoint = fenroniaUsed.getMid(curve.GetEndPoint(0), curve.GetEndPoint(1)).Add(new XYZ(0, 0, (1 - dirH) * construction.getHalfSize(mep)));
-            //0 上层楼板，1 下层楼板，其他（不变）不测量
-            double distance = dirction == 0 || dirction == 1 ? getDistance(doc, mep, view, midpoint, dirction == 0 ? XYZ.BasisZ : XYZ.BasisZ.Negate()) : 0;
-            double value = Math.Round(UnitUtils.ConvertFromInternalUnits(distance, UnitTypeId.Millimeters)) / (setting == 1 ? 10 : 1);
+            //0 上层楼板，1 下层楼板，-1 命令所选的距离，其他（不变）不测量
+            double distance = dirction == -1 ? setting : dirction == 0 || dirction == 1 ? getDistance(doc, mep, view, midpoint, dirction == 0 ? XYZ.BasisZ : XYZ.BasisZ.Negate()) : 0;
+            double value = Math.Round(UnitUtils.ConvertFromInternalUnits(distance, UnitTypeId.Millimeters)) / (setting == 1 && dirction != -1 ? 10 : 1);
             Parameter mark = mep.LookupParameter(strParamName == "" ? "注释" : strParamName);
             if (distance > 0 && mark != null && !mark.IsReadOnly)
             {

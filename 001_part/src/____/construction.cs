@@ -307,10 +307,8 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// Marks the MEP curve with its distance below the floor above: the gap in mm between
-        /// its top and the next level above it goes into its "注释" parameter. Fills
-        /// DimensionHelper.layerList with the levels. Without a level above, nothing is marked.
-        /// Must run inside a transaction.
+        /// Fills DimensionHelper.layerList with the document's levels, lowest first; Start clears
+        /// it after its run.
         /// </summary>
         public static void setThinBaseOption1OK(Document doc, MEPCurve mep, View3D view)
         {
@@ -318,20 +316,6 @@ namespace 快速弹夹
                 .OfClass(typeof(Level))
                 .Cast<Level>()
                 .OrderBy(l => l.Elevation));
-
-            Curve curve = fenroniaUsed.GetCurve(mep);
-            double top = fenroniaUsed.getMid(curve.GetEndPoint(0), curve.GetEndPoint(1)).Z + construction.getHalfSize(mep);
-            Level upper = DimensionHelper.layerList.FirstOrDefault(l => l.Elevation > top);
-            if (upper == null)
-            {
-                return;
-            }
-            double distanceMm = Math.Round(UnitUtils.ConvertFromInternalUnits(upper.Elevation - top, UnitTypeId.Millimeters));
-            Parameter mark = mep.LookupParameter("注释");
-            if (mark != null && !mark.IsReadOnly)
-            {
-                mark.Set(distanceMm.ToString());
-            }
         }
     }
 }

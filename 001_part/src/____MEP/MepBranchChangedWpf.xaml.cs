@@ -388,10 +388,9 @@ namespace 快速弹夹MEP
 
                 var line1 = Line.CreateBound(pt1, pt2);//竖向管
                 var line2 = Line.CreateBound(pt3, pt4);//下方管
-                // Runs once before the per-pipe loop and moves only the branch, the pipe that leans
-                // least along HandOrientation; the loop then works on the adjusted pipes.
-                var dots = new[] { dot1, dot2, dot3 };
-                adjustMepCorn(list, new List<ElementId> { fittingsId[Array.IndexOf(dots, dots.OrderBy(Math.Abs).First())] }, line1, line2, false);
+                // Runs once on all three pipes before the per-pipe loop, which then works on the
+                // adjusted pipes.
+                adjustMepCorn(list, fittingsId, line1, line2, false);
                 for (int i = 0; i < list.Count; i++)
                 {
                     Line line, line2_1;
@@ -419,14 +418,6 @@ namespace 快速弹夹MEP
                             getExtLine(m1, fl2, out line);
                             break;
                     }
-                    //管件副本连到管道最近的一端（先断开原管件）
-                    var at = (fl2.Location as LocationPoint).Point;
-                    var end = getBrancheConnector2(m1, at);
-                    foreach (Connector c in end.AllRefs.Cast<Connector>().Where(x => x.Owner is FamilyInstance).ToList())
-                    {
-                        end.DisconnectFrom(c);
-                    }
-                    end.ConnectTo(MepCurveCorn_Single.getNearestConnector(fl2.MEPModel.ConnectorManager.Connectors, end.Origin));
                 }//all end
                 trans.Commit();
             }
@@ -610,17 +601,17 @@ namespace 快速弹夹MEP
             return doc.GetElement(id)?.Id;
         }
         /// <summary>
-        /// Moves the listed pipes (those whose id is in ids) by the height difference: from the
+        /// Moves the branch, the listed pipe (its id in ids) that leans most along the
+        /// HandOrientation of the tee at the start of line1, by the height difference: from the
         /// start of line1 to the end of line2, or along line1 alone when isTwo.
         /// </summary>
         private void adjustMepCorn(List<MEPCurve> list, List<ElementId> ids, Line line1, Line line2, bool isTwo)
         {
             var move = isTwo ? line1.GetEndPoint(1).Subtract(line1.GetEndPoint(0)) : line2.GetEndPoint(1).Subtract(line1.GetEndPoint(0));
-            foreach (var mm in list)
-            {
-                if (ids.Contains(mm.Id))
-                    ElementTransformUtils.MoveElement(mm.Document, mm.Id, move);
-            }
+            var at = line1.GetEndPoint(0);
+            var hand = getBrancheConnector2(list[0], at).AllRefs.Cast<Connector>().Select(c => c.Owner).OfType<FamilyInstance>().First().HandOrientation.Normalize();
+            var branch = list.Where(mm => ids.Contains(mm.Id)).OrderByDescending(mm => Math.Abs(at.Subtract((mm.Location as LocationCurve).Curve.Evaluate(0.5, true)).Normalize().DotProduct(hand))).First();
+            ElementTransformUtils.MoveElement(branch.Document, branch.Id, move);
         }
         /// <summary>
         /// 管道延长到管件：从管道远端到管件插入点
@@ -629,6 +620,7 @@ namespace 快速弹夹MEP
         {
             var p = (fl.Location as LocationPoint).Point;
             line = Line.CreateBound(MepCurveCorn_Single.getFarEnd((mm.Location as LocationCurve).Curve, p), p);
+            joinFitting(mm, fl);
         }
         /// <summary>
         /// 管道延长到管件：从管件插入点到管道远端
@@ -637,6 +629,17 @@ namespace 快速弹夹MEP
         {
             var p = (fl.Location as LocationPoint).Point;
             line = Line.CreateBound(p, MepCurveCorn_Single.getFarEnd((mm.Location as LocationCurve).Curve, p));
+            joinFitting(mm, fl);
+        }
+        //管件连到管道靠近它的一端（从原管件接过来），远端的连接不动
+        private void joinFitting(MEPCurve mm, FamilyInstance fl)
+        {
+            var end = getBrancheConnector2(mm, (fl.Location as LocationPoint).Point);
+            foreach (Connector c in end.AllRefs.Cast<Connector>().Where(x => x.Owner is FamilyInstance).ToList())
+            {
+                end.DisconnectFrom(c);
+            }
+            end.ConnectTo(MepCurveCorn_Single.getNearestConnector(fl.MEPModel.ConnectorManager.Connectors, end.Origin));
         }
         private void adjustLine(FamilyInstance fl, Line line, double dAngel)
         {

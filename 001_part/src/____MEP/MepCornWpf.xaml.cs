@@ -120,6 +120,10 @@ namespace 快速弹夹MEP
             {
                 Common.alert("失败：" + ex.Message);
             }
+            finally
+            {
+                ModelessForm_Main.passList.Clear();
+            }
         }
     }
 

@@ -55,13 +55,12 @@ namespace 快速弹夹MEP
         }
 
         /// <summary>
-        /// 3-argument form (MepBranchChangedWpf): moves the fitting onto the end of the line and
-        /// sets its angle to dAngel degrees.
+        /// 3-argument form (MepBranchChangedWpf), as adjustLine: the fitting stays at the start of
+        /// the line, where the pipe meets the tee, and takes dAngel degrees.
         /// </summary>
         internal static void adjustLine2(FamilyInstance fl, Line line, double dAngel)
         {
-            moveFitting(fl, line.GetEndPoint(1));
-            setFittingAngle(fl, dAngel);
+            adjustLine(fl, line, dAngel);
         }
 
         /// <summary>

@@ -112,8 +112,7 @@ namespace 快速弹夹MEP
                     this.lb_linkDoc.Items.Add(item);
                 }
                 // A placeholder entry is shown when there are no links, so the list is never
-                // empty. The double-click handlers can therefore receive this text as if it were
-                // an item.
+                // empty.
                 if (this.lb_linkDoc.Items.Count < 1)
                 {
                     this.lb_linkDoc.Items.Add("无链接");
@@ -163,11 +162,11 @@ namespace 快速弹夹MEP
         }
 
         /// <summary>
-        /// 获取所有链接CAD
+        /// 获取所有链接CAD（导入的CAD没有外部文件，不列出）
         /// </summary>
         private void getAllCADlink(Document doc)
         {
-            list_linkCads = new FilteredElementCollector(doc).OfClass(typeof(CADLinkType)).Cast<CADLinkType>().ToList();
+            list_linkCads = new FilteredElementCollector(doc).OfClass(typeof(CADLinkType)).Cast<CADLinkType>().Where(x => x.IsExternalFileReference()).ToList();
         }
     }
 }

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -78,11 +79,14 @@ namespace 快速弹夹MEP
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Level upperLevel = new ViewRangeCmd().getUpperLevel(_doc, _activeLevel);
-            // 各平面相对当前标高的高度（毫米），“上层标高”取上层标高
+            Level lowerLevel = new FilteredElementCollector(_doc).OfClass(typeof(Level)).Cast<Level>()
+                .Where(l => l.Elevation < _activeLevel.Elevation - 1e-6)
+                .OrderByDescending(l => l.Elevation).FirstOrDefault();
+            // 各平面相对当前标高的高度（毫米），“上层标高”取上层标高，“下层标高”取下层标高
             double height(PlanViewPlane plane)
             {
                 ElementId levelId = _pvr.GetLevelId(plane);
-                Level level = (levelId == PlanViewRange.LevelAbove ? upperLevel : _doc.GetElement(levelId) as Level) ?? _activeLevel;
+                Level level = (levelId == PlanViewRange.LevelAbove ? upperLevel : levelId == PlanViewRange.LevelBelow ? lowerLevel : _doc.GetElement(levelId) as Level) ?? _activeLevel;
                 return Math.Round((level.Elevation + _pvr.GetOffset(plane) - _activeLevel.Elevation) * 304.8);
             }
             tb_top.Text = height(PlanViewPlane.TopClipPlane).ToString();
@@ -145,7 +149,8 @@ namespace 快速弹夹MEP
 
         /// <summary>
         /// The slider, Enter in any box and leaving the cut box all come here: the boxes are
-        /// written into _pvr against the active level and bo applies them.
+        /// written into _pvr against the active level (an unlimited plane stays) and bo applies
+        /// them.
         /// </summary>
         private void tb_cut_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -156,14 +161,18 @@ namespace 快速弹夹MEP
                 MessageBox.Show("请输入数字（毫米）");
                 return;
             }
-            _pvr.SetLevelId(PlanViewPlane.TopClipPlane, _activeLevel.Id);
-            _pvr.SetOffset(PlanViewPlane.TopClipPlane, top / 304.8);
-            _pvr.SetLevelId(PlanViewPlane.CutPlane, _activeLevel.Id);
-            _pvr.SetOffset(PlanViewPlane.CutPlane, cut / 304.8);
-            _pvr.SetLevelId(PlanViewPlane.BottomClipPlane, _activeLevel.Id);
-            _pvr.SetOffset(PlanViewPlane.BottomClipPlane, buttom / 304.8);
-            _pvr.SetLevelId(PlanViewPlane.ViewDepthPlane, _activeLevel.Id);
-            _pvr.SetOffset(PlanViewPlane.ViewDepthPlane, depth / 304.8);
+            // “无限制”的平面保持原样
+            void set(PlanViewPlane plane, double mm)
+            {
+                if (_pvr.GetLevelId(plane) == PlanViewRange.Unlimited)
+                    return;
+                _pvr.SetLevelId(plane, _activeLevel.Id);
+                _pvr.SetOffset(plane, mm / 304.8);
+            }
+            set(PlanViewPlane.TopClipPlane, top);
+            set(PlanViewPlane.CutPlane, cut);
+            set(PlanViewPlane.BottomClipPlane, buttom);
+            set(PlanViewPlane.ViewDepthPlane, depth);
             resetLocation();
             _externalEvent.Raise();
         }
