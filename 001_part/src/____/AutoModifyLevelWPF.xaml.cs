@@ -9,9 +9,8 @@ namespace 快速弹夹
     public partial class AutoModifyLevelWPF : System.Windows.Window
     {
         /// <summary>
-        /// Public results for the caller. Both stay at their defaults until Button_Click sets them;
-        /// selectIndex is an index into the list passed to the constructor, -1 if confirmed with
-        /// nothing selected.
+        /// Public results for the caller. Both stay at their defaults until Button_Click sets them.
+        /// Index into the list passed to the constructor; -1 if confirmed with nothing selected.
         /// </summary>
         public int selectIndex;
         public bool isContinue;

@@ -59,7 +59,7 @@ namespace 快速弹夹
                 return;
             }
 
-            // The lowest chosen level becomes the base, the highest the top.
+            // 所选标高中最低的作底部标高，最高的作顶部标高
             List<Level> chosen = myLV.SelectedItems.Cast<Level>().OrderBy(q => q.Elevation).ToList();
             if (chosen.Count == 0)
                 return;

@@ -9,7 +9,7 @@ namespace 快速弹夹
     public partial class CheckSZ_IFCWPF : Window
     {
         /// <summary>
-        /// Set only by the OK button; closing the window any other way leaves it false.
+        /// Set only by the confirm button; closing the window any other way leaves it false.
         /// </summary>
         public bool bContinue = false;
         public CheckSZ_IFCWPF()

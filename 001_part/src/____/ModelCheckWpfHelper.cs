@@ -87,7 +87,7 @@ namespace 快速弹夹
 
             IList<XYZ> corners = thisview.GetZoomCorners();
             XYZ center = (corners[0] + corners[1]) / 2;
-            // Metres of paper times the scale are metres of model; the view works in feet.
+            // 图纸米数乘比例为模型米数，视图用英尺
             double halfWidth = width * view.Scale / 0.3048 / 2;
             double halfHeight = height * view.Scale / 0.3048 / 2;
             XYZ half = view.RightDirection * halfWidth + view.UpDirection * halfHeight;
@@ -108,7 +108,7 @@ namespace 快速弹夹
                 if (!File.Exists(nircmd))
                     return "找不到截图程序：" + nircmd;
 
-                // The old file is deleted first, so a file found afterwards is this capture.
+                // 先删旧文件，之后找到的文件就是这次的截图
                 if (File.Exists(fileName))
                 {
                     File.Delete(fileName);

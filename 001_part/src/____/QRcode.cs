@@ -99,7 +99,7 @@ namespace 快速弹夹
 			return text.ToString();
 		}
 
-		//获取类型的Parameter参数，构件没有类型时为null
+		//获取Parameter参数
 		private ParameterSet GetSymbolParameter(Document doc, Element hostObject)
 		{
 			return doc.GetElement(hostObject.GetTypeId())?.Parameters;

@@ -90,14 +90,14 @@ namespace 快速弹夹
         }
 
         /// <summary>
-        /// 授权的结束日期，例如 "中国标准时间 2025/7/15 0:00:00"
+        /// The licence's end date, for example "中国标准时间 2025/7/15 0:00:00".
         /// </summary>
         public static string getEndDate()
         {
             return GetValue("天牛_结束日期");
         }
         /// <summary>
-        /// 读取授权信息中的一项，没有该项时返回 null
+        /// One item of the licence data; null when it has no such item.
         /// </summary>
         public static string GetValue(string key)
         {

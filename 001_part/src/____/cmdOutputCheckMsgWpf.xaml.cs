@@ -70,10 +70,7 @@ namespace 快速弹夹
             showPNG("PNG_3d");
         }
 
-        /// <summary>
-        /// Shows the selected row's screenshot from the given column. A row without that
-        /// screenshot shows nothing.
-        /// </summary>
+        /// <summary>Shows the selected row's screenshot from the given column, if the row has one.</summary>
         private void showPNG(string columnsName)
         {
             DataRowView row = dg_mydg.SelectedItem as DataRowView;
@@ -87,12 +84,7 @@ namespace 快速弹夹
             showImageWpf.ShowDialog();
         }
 
-        /// <summary>
-        /// Exports each check message into its own copy of a Word template that the user picks.
-        /// The copies are saved beside the template, so the count of closed files there gives
-        /// each copy the next sequence number ("!序号!"). The template holds every column as
-        /// "!name!", for example "!checkMsg!", and the screenshots as "!PNG_Plan!" and "!PNG_3d!".
-        /// </summary>
+        /// <summary>Exports each check message into its own numbered copy, beside it, of the Word template the user picks.</summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             if (datatable.Rows.Count == 0)
@@ -167,10 +159,7 @@ namespace 快速弹夹
             }
         }
 
-        /// <summary>
-        /// The export runs on this window's thread, so the update is invoked at Background
-        /// priority: the progress window renders before the next row is exported.
-        /// </summary>
+        /// <summary>Updates the progress window at Background priority, so it renders between rows.</summary>
         public static void SetProgress(ProgressBarWPF wpf, int nIndex)
         {
             wpf.Dispatcher.Invoke(() =>
@@ -180,11 +169,7 @@ namespace 快速弹夹
             }, System.Windows.Threading.DispatcherPriority.Background);
         }
 
-        /// <summary>
-        /// Puts row i's screenshot from the given column in place of targetStr in the open
-        /// report. The picture is written to fileName first, because Word inserts pictures from
-        /// files. A row without that screenshot only loses the placeholder.
-        /// </summary>
+        /// <summary>Puts row i's screenshot from the column, written to fileName, in place of targetStr in the report.</summary>
         private void replacePlanPNG(int i, string targetStr, string fileName, string columnsName)
         {
             if (datatable.Rows[i][columnsName] == DBNull.Value)
@@ -220,9 +205,7 @@ namespace 快速弹夹
             }
         }
 
-        /// <summary>
-        /// Deletes the rows deleted in the grid from the database, by id, and keeps the rest.
-        /// </summary>
+        /// <summary>Deletes the rows deleted in the grid from the database, by id, and keeps the rest.</summary>
         private void btn_apply_Click(object sender, RoutedEventArgs e)
         {
             // Nothing deleted, nothing to write.

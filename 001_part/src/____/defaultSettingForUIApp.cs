@@ -28,18 +28,9 @@ namespace 快速弹夹
         /// </summary>
         public static string OpreateName;
 
-        /// <summary>
-        /// 各功能的使用次数，按功能名称
-        /// </summary>
-        public static System.Collections.Generic.Dictionary<string, int> ValueTimes = new System.Collections.Generic.Dictionary<string, int>();
-
-        /// <summary>
-        /// Counts one more use of OpreateName.
-        /// </summary>
         public static void addValueTimes()
         {
-            ValueTimes.TryGetValue(OpreateName, out int times);
-            ValueTimes[OpreateName] = times + 1;
+            // 使用次数没有读取者，这里不记录
         }
     }
 }

@@ -42,13 +42,13 @@ namespace 快速弹夹MEP
                     foreach (MEPCurve mep in meps)
                     {
                         XYZ mid = (mep.Location as LocationCurve).Curve.Evaluate(0.5, true);
-                        // Plan distance from the wall's centre line, measured on the level of the pipe.
+                        // 管线在平面上到墙中心线的距离，在管线的高度上量取
                         XYZ origin = new XYZ(wallLine.GetEndPoint(0).X, wallLine.GetEndPoint(0).Y, mid.Z);
                         XYZ dir = new XYZ(wallLine.Direction.X, wallLine.Direction.Y, 0).Normalize();
                         XYZ onWall = origin.Add(dir.Multiply(mid.Subtract(origin).DotProduct(dir)));
                         XYZ side = mid.Subtract(onWall);
                         double fromCentre = side.GetLength();
-                        // Round curves have a diameter (Revit refuses it on the others); rectangular ones a width.
+                        // 圆形管线取直径（其他形状Revit不给直径），矩形取宽度
                         bool round = mep.ConnectorManager.Lookup(0)?.Shape == ConnectorProfileType.Round;
                         double half = round ? mep.Diameter / 2 : mep.Width / 2;
                         double target = wall.Width / 2 + (isCenter ? 0 : half) + distance;

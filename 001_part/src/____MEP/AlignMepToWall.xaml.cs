@@ -99,12 +99,10 @@ namespace 快速弹夹MEP
 
         private void RadioButton_Click(object sender, RoutedEventArgs e)
         {
-            isCenter = rb_center.IsChecked == true;
         }
 
         private void RadioButton_Unchecked_1(object sender, RoutedEventArgs e)
         {
-            isCenter = rb_center.IsChecked == true;
         }
 
         /// <summary>

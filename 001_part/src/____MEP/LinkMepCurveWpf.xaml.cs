@@ -49,12 +49,12 @@ namespace 快速弹夹MEP
 
         private void rb_two_Checked(object sender, RoutedEventArgs e)
         {
-            isTee = false;
+
         }
 
         private void rb_tee_Checked(object sender, RoutedEventArgs e)
         {
-            isTee = true;
+
         }
 
         private void rb_pick_Checked(object sender, RoutedEventArgs e)
@@ -107,7 +107,7 @@ namespace 快速弹夹MEP
         void cc(UIApplication app)
         {
             // The radio buttons are read again here because cc runs later through the external
-            // event.
+            // event, and rb_two_Checked and rb_tee_Checked store nothing.
             if (rb_two.IsChecked==true)
             {
                 isTee = false;

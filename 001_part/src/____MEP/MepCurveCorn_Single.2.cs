@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-
-[assembly: InternalsVisibleTo("快速弹夹.Tests")]
 
 namespace 快速弹夹MEP
 {
@@ -184,7 +181,7 @@ namespace 快速弹夹MEP
             MEPCurve curve = doc.GetElement(id) as MEPCurve;
             if (!(curve is Conduit))
             {
-                // Pipes and ducts break as MepCurveSplit breaks them.
+                // 管道和风管按 MepCurveSplit 的方式打断
                 IList<MEPCurve> two = new 快速弹夹.MepCurveSplit().SliceMEPCurveIntoTwo(curve, point, doc);
                 return new List<Element> { two[1], two[0] };
             }

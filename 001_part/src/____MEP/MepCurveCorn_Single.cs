@@ -26,8 +26,9 @@ namespace 快速弹夹MEP
 
         /// <summary>
         /// With passList empty the elbows are picked; MepCurveCornWPF gives the angle, and closing it
-        /// without confirming returns Cancelled. On any exception the group is disposed without
-        /// Assimilate, which rolls back all of its transactions, and the command returns Cancelled.
+        /// without confirming returns Cancelled.
+        /// On any exception the group is disposed without Assimilate, which rolls back all of its
+        /// transactions, and the command returns Cancelled.
         /// </summary>
         Result IExternalCommand.Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -108,7 +109,7 @@ namespace 快速弹夹MEP
                 switch (i)
                 {
                     case 1:
-                        //提示选择搜索方向
+                        //提示pick the search direction
                         child = doc.GetElement(ids.ElementAt(0));
                         // Slices the first attached pipe at its middle (it ends at the elbow's
                         // connector, so P is not on it). Piece 0 is the piece nearer P; its midpoint
@@ -136,7 +137,7 @@ namespace 快速弹夹MEP
                         i++;
                         break;
                     case 2:
-                        //提示选择搜索方向
+                        //提示pick the search direction
                         child = doc.GetElement(ids.ElementAt(0));
                         IList<MEPCurve> twoSplitPipe2 = SliceMEPCurveIntoTwo(child as MEPCurve, (child.Location as LocationCurve).Curve.Evaluate(0.5, true), P, XYZ.Zero, doc);
                         line2 = Line.CreateBound(P, (twoSplitPipe2[0].Location as LocationCurve).Curve.Evaluate(0.5, true));
@@ -152,8 +153,9 @@ namespace 快速弹夹MEP
                         }
 
                         // When the Y of line2.Direction is positive the direction is negated, so
-                        // direction2 never has positive Y; new_P and new_P_1 lie one unit on either
-                        // side of the remaining pipe's midpoint, new_P on the side of direction2.
+                        // direction2 never has positive Y. A Y of 0 keeps it as is.
+                        // new_P and new_P_1 lie one unit on either side of the remaining pipe's
+                        // midpoint, new_P on the side of direction2.
                         int num = Math.Sign(line2.Direction.Y);
                         XYZ direction2 = num > 0 ? line2.Direction.Negate() : line2.Direction;
                         new_P = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(direction2);
@@ -252,8 +254,9 @@ namespace 快速弹夹MEP
         }
 
         /// <summary>
-        /// Only pipe and conduit instances are sliced at FirstPoint; anything else returns an empty
-        /// list. The location must be a Line. The piece nearer SecondPoint comes first.
+        /// Only pipe and conduit instances are sliced; anything else returns an empty list. The
+        /// location must be a Line.
+        /// The slice is at FirstPoint, and the piece nearer SecondPoint comes first.
         /// </summary>
         private IList<MEPCurve> SliceMEPCurveIntoTwo(MEPCurve pipe, XYZ FirstPoint, XYZ SecondPoint, XYZ temp_P, Document document)
         {

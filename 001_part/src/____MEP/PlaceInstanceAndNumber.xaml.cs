@@ -34,8 +34,8 @@ namespace 快速弹夹MEP
         /// </summary>
         public Autodesk.Revit.DB.FamilySymbol familySymbol;
         /// <summary>
-        /// These are the type names and parameter names for the family currently selected, rebuilt
-        /// when the family selection changes.
+        /// These are the type names for the family currently selected, rebuilt when the family
+        /// selection changes, and parameter names, which nothing fills.
         /// </summary>
         List<string> fsList;
         List<string> paramList;

@@ -28,7 +28,7 @@ namespace 快速弹夹MEP
                 {
                     walls = uidoc.Selection.PickElementsByRectangle("请框选墙").OfType<Wall>().ToList();
                 }
-                // Floors and beams are the candidates; elements without a box are passed over.
+                // 候选为楼板和梁，没有包围盒的跳过
                 var tops = new FilteredElementCollector(doc).WhereElementIsNotElementType().ToElements()
                     .Where(e => e is Floor || e.Category?.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralFraming)
                     .Select(e => e.get_BoundingBox(null)).Where(b => b != null).ToList();
@@ -40,7 +40,7 @@ namespace 快速弹夹MEP
                     {
                         BoundingBoxXYZ box = wall.get_BoundingBox(null);
                         if (box == null) continue;
-                        // Above means starting higher than the wall's base; the lowest underside wins.
+                        // 上方指底面高于墙底，取最低的底面
                         var above = tops.Where(b => b.Min.Z > box.Min.Z
                             && b.Min.X < box.Max.X && b.Max.X > box.Min.X
                             && b.Min.Y < box.Max.Y && b.Max.Y > box.Min.Y).ToList();
