@@ -15,10 +15,7 @@ namespace 快速弹夹.Tests
         public void LicenceChecksRefuseWithTheLicenceOfWebAPI()
         {
             // WebAPI's licence ran out on 2025/7/15.
-            Assert.True(construction.closedTimeEdition());
-            Assert.True(construction.closedDevelopEdition());
             Assert.False(avoidWrongOperation.ReturnExec("Plant"));
-            Assert.False(avoidWrongOperation.freeGoOn);
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace 快速弹夹.Tests
         }
 
         [Fact]
-        public void TagAvoidRoundsLeaveTwoOverlappingTagsApart()
+        public void TagAvoidMovesTheLaterOfTwoClashingTagsApart()
         {
             var doc = new Document("t");
             var view = new View();
@@ -49,28 +49,23 @@ namespace 快速弹夹.Tests
                 t.Commit();
             }
 
-            // As Execute runs them: a round moves the clashing tags by one step until the boxes
-            // are 0.1 ft apart.
+            // The overlapping pair clashes once, and only the later tag is listed to move.
             var cmd = new TagAvoid();
-            var dirs = new List<XYZ> { XYZ.BasisX };
             object[] args = { tags, view, 0.1, new List<ElementId>() };
-            int rounds = 0;
-            while (rounds < 100 && (int)Call(cmd, "GetClashCount", args) > 0)
-            {
-                using (var t = new Transaction(doc, "move"))
-                {
-                    t.Start();
-                    Call(cmd, "RandomMove", doc, (List<ElementId>)args[3], dirs, 0.25);
-                    t.Commit();
-                }
-                rounds++;
-            }
+            Assert.Equal(1, (int)Call(cmd, "GetClashCount", args));
+            var ids = (List<ElementId>)args[3];
+            Assert.Equal(new[] { tags[1].Id }, ids);
 
-            // Apart within the cap; only the second tag of the pair moves, along the chosen direction.
-            Assert.True(rounds < 100);
-            Assert.Equal(0, (int)Call(cmd, "GetClashCount", args));
+            // One step of 3 ft along X, the only direction chosen, sets it clear of the first.
+            using (var t = new Transaction(doc, "move"))
+            {
+                t.Start();
+                Call(cmd, "RandomMove", doc, ids, new List<XYZ> { XYZ.BasisX }, 3.0);
+                t.Commit();
+            }
+            Assert.True(tags[1].TagHeadPosition.IsAlmostEqualTo(new XYZ(3.5, 0, 0)));
             Assert.True(tags[0].TagHeadPosition.IsAlmostEqualTo(XYZ.Zero));
-            Assert.True(tags[1].TagHeadPosition.X > 0.5 && tags[1].TagHeadPosition.Y == 0);
+            Assert.Equal(0, (int)Call(cmd, "GetClashCount", args));
         }
 
         [Fact]
