@@ -647,7 +647,8 @@ namespace 快速弹夹MEP
         }
         private void adjustLine2(FamilyInstance fl, Line line, double dAngel)
         {
-            MepCurveCorn_Single.adjustLine2(fl, line, dAngel);
+            //与 adjustLine 相同：管件副本留在管道与三通相接处
+            adjustLine(fl, line, dAngel);
         }
     }
 }

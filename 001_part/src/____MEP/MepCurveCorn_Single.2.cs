@@ -52,15 +52,6 @@ namespace 快速弹夹MEP
         }
 
         /// <summary>
-        /// 3-argument form (MepBranchChangedWpf), as adjustLine: the fitting stays at the start of
-        /// the line, where the pipe meets the tee, and takes dAngel degrees.
-        /// </summary>
-        internal static void adjustLine2(FamilyInstance fl, Line line, double dAngel)
-        {
-            adjustLine(fl, line, dAngel);
-        }
-
-        /// <summary>
         /// The connector of the set whose origin is nearest the point; null for an empty set.
         /// </summary>
         internal static Connector getNearestConnector(ConnectorSet conns, XYZ point)

@@ -162,17 +162,17 @@ namespace 快速弹夹MEP
                 return;
             }
             // “无限制”的平面保持原样
-            void set(PlanViewPlane plane, double mm)
+            void setPlane(PlanViewPlane plane, double mm)
             {
                 if (_pvr.GetLevelId(plane) == PlanViewRange.Unlimited)
                     return;
                 _pvr.SetLevelId(plane, _activeLevel.Id);
                 _pvr.SetOffset(plane, mm / 304.8);
             }
-            set(PlanViewPlane.TopClipPlane, top);
-            set(PlanViewPlane.CutPlane, cut);
-            set(PlanViewPlane.BottomClipPlane, buttom);
-            set(PlanViewPlane.ViewDepthPlane, depth);
+            setPlane(PlanViewPlane.TopClipPlane, top);
+            setPlane(PlanViewPlane.CutPlane, cut);
+            setPlane(PlanViewPlane.BottomClipPlane, buttom);
+            setPlane(PlanViewPlane.ViewDepthPlane, depth);
             resetLocation();
             _externalEvent.Raise();
         }
