@@ -62,6 +62,11 @@ namespace 快速弹夹.Tests
             Call("BasePointSetter", "SetRvtPosition", doc, bpc, true, false, false, false);
             Assert.Equal(40, Value(basePoint, BuiltInParameter.BASEPOINT_EASTWEST_PARAM), 9);
             Assert.Equal(30, Value(basePoint, BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM), 9);
+
+            // The second block: the plan position at elevation zero, the angle in radians as well.
+            Call("BasePointSetter", "SetRvtPosition", doc, bpc, false, true, false, false);
+            Assert.Equal(0, Value(basePoint, BuiltInParameter.BASEPOINT_ELEVATION_PARAM), 9);
+            Assert.Equal(Math.PI / 2, Value(basePoint, BuiltInParameter.BASEPOINT_ANGLETON_PARAM), 9);
         }
 
         [Fact]

@@ -45,5 +45,14 @@ namespace 快速弹夹.Tests
             Assert.Throws<FileNotFoundException>(() => new ModelCheckManager().AddNewCheckMsg(SavedModel(), "错误", "张三", "建筑", "墙 123;", Path.Combine(dir, "none.png"), Png("3d.png")));
             Assert.False(File.Exists(Path.Combine(dir, "a_模型检查.hbdb")));
         }
+
+        [Fact]
+        public void CopyWordTempReportsTheSavedCopyOnlyWhenItIsFree()
+        {
+            string template = Png("模板.docx"), copy = Path.Combine(dir, "a_1.docx");
+            Assert.True(ModelCheckManager.copyWordTemp(template, copy));
+            using (new FileStream(copy, FileMode.Open, FileAccess.Write, FileShare.None))
+                Assert.False(ModelCheckManager.copyWordTemp(template, copy));
+        }
     }
 }

@@ -161,7 +161,7 @@ namespace 快速弹夹
 
                         //顶部标高
 
-                        levelId = elem.LookupParameter("标高") ?? elem.LookupParameter("无连接高度");
+                        levelId = elem.LookupParameter("标高") ?? elem.LookupParameter("顶部约束");
 
                         if (levelId != null)
                             levelId.Set(_targetLevelId);

@@ -34,6 +34,11 @@ namespace 快速弹夹
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            // A ticked value that is not a number is refused, in either unit, before anything is set.
+            foreach (var box in new[] { Tuple.Create(cb_NS, tb_NS), Tuple.Create(cb_EW, tb_EW), Tuple.Create(cb_EL, tb_EL), Tuple.Create(cb_Angel, tb_Angel) })
+            {
+                if (box.Item1.IsChecked == true && !double.TryParse(box.Item2.Text.Trim(), out _)) { MessageBox.Show("请输入数字：" + box.Item1.Content); return; }
+            }
             // 0 selects X, 1 selects Y; when both boxes are ticked Y wins, and when neither is
             // ticked X is used.
             int X_Select = 0;

@@ -84,6 +84,10 @@ namespace 快速弹夹
                     return Result.Failed;
                 }
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return Result.Cancelled;
+            }
             catch (Exception ex)
             {
                 TaskDialog.Show("提示", ex.ToString());

@@ -166,7 +166,7 @@ namespace 快速弹夹
                     FamilyInstance fit = fitting1 as FamilyInstance;
 
                     //选择Conner.ConnectionType。管件选择错误
-                    if (fit.MEPModel.ConnectorManager.Lookup(-1) != null)
+                    if (fit.MEPModel.ConnectorManager.Lookup(1) != null)
                     {
                         if (!(typeNameTemp.Contains("弯") || typeNameTemp.Contains("承插盘") || typeNameTemp.Contains("异径") || typeNameTemp.Contains("过度")))
                         {

@@ -283,6 +283,7 @@ namespace 快速弹夹
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             thisWindow = this;
+            if (!double.TryParse(tb_H.Text, out _)) { MessageBox.Show("请输入距离（毫米）"); return; }
             thisWindow.Hide();
             H = Convert.ToDouble(tb_H.Text) / 304.8;
             start_Event.Raise();

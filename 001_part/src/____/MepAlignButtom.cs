@@ -79,6 +79,10 @@ namespace 快速弹夹
                     // Only one element is handled per run.
                     return Result.Succeeded;
                 }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                    return Result.Cancelled;
+                }
                 catch (Exception ex)
                 {
                     TaskDialog.Show("Revit", ex.ToString());

@@ -133,24 +133,19 @@ namespace 快速弹夹
         /// <returns></returns>
         private bool getPlanPng()
         {
-            // Minimises the active Forms window and hides this dialog so neither shows up in the
-            // screenshot. Every exit path after this point must restore both, or the user is left
-            // with nothing visible.
+            // Minimises this dialog so it does not show up in the screenshot. Every exit path after
+            // this point must restore it, or the user is left with nothing visible.
             bool refCode = false;
             string strFailedReason = null;
 
-            System.Windows.Forms.FormWindowState previousWindowState = System.Windows.Forms.Form.ActiveForm.WindowState;
-            System.Windows.Forms.Form.ActiveForm.WindowState = System.Windows.Forms.FormWindowState.Minimized;
-            this.Hide();
+            System.Windows.WindowState previousWindowState = this.WindowState;
+            this.WindowState = System.Windows.WindowState.Minimized;
 
             // The 0.594 × 0.841 arguments and 96 are passed as they stand to gotoView. The 3D
             // capture uses 1.133 × 0.841 instead.
             if (!Controls.gotoView(_uidoc, 0.594, 0.841, 96))
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                // ShowDialog re-enters a modal loop from inside this click handler, so the caller
-                // only resumes after that nested dialog closes.
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 return refCode;
             }
 
@@ -159,8 +154,7 @@ namespace 快速弹夹
             strFailedReason = Controls.CaptureScreen(ModelCheckManager.PNGFileName_plan);
             if (strFailedReason!="OK")
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 // The message box is shown after the dialog is restored, so it has an owner window
                 // visible behind it.
                 MessageBox.Show(strFailedReason);
@@ -169,8 +163,7 @@ namespace 快速弹夹
             }
             else
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 refCode = true;
             }
 
@@ -181,37 +174,33 @@ namespace 快速弹夹
 
         /// <summary>
         /// Same sequence as getPlanPng but for the 3D screenshot file. Keep the
-        /// restore-then-ShowDialog order the same in both methods.
+        /// minimise-then-restore order the same in both methods.
         /// </summary>
         private bool get3dPng()
         {
             bool refCode = false;
             string strFailedReason = null;
 
-            System.Windows.Forms.FormWindowState previousWindowState = System.Windows.Forms.Form.ActiveForm.WindowState;
-            System.Windows.Forms.Form.ActiveForm.WindowState = System.Windows.Forms.FormWindowState.Minimized;
-            this.Hide();
+            System.Windows.WindowState previousWindowState = this.WindowState;
+            this.WindowState = System.Windows.WindowState.Minimized;
 
             if (!Controls.gotoView(_uidoc, 1.133, 0.841, 96))
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 return refCode;
             }
 
             strFailedReason = Controls.CaptureScreen(ModelCheckManager.PNGFileName_3d);
             if (strFailedReason != "OK")
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 MessageBox.Show(strFailedReason);
 
                 refCode = false;
             }
             else
             {
-                System.Windows.Forms.Form.ActiveForm.WindowState = previousWindowState;
-                this.ShowDialog();
+                this.WindowState = previousWindowState;
                 refCode = true;
             }
 
@@ -580,6 +569,7 @@ namespace 快速弹夹
             }
             catch( Exception ex )
             {
+                Conn?.Close();
                 return false;
             }
             
@@ -675,6 +665,7 @@ namespace 快速弹夹
 
             }catch (Exception ex )
             {
+                Conn?.Close();
                 throw ex;
             }
 
@@ -696,8 +687,8 @@ namespace 快速弹夹
 
         }
         /// <summary>
-        /// Copies into a new Bitmap because an image loaded from a stream needs that stream to stay
-        /// open, and the stream is disposed here.
+        /// Copies into a new Bitmap while the stream is open, because an image loaded from a stream
+        /// needs that stream to stay open; the stream and the loaded image are disposed here.
         /// </summary>
         public System.Drawing.Bitmap GetImgByByte(byte[] imgByte)
         {
@@ -707,12 +698,11 @@ namespace 快速弹夹
             else
             {
                 using (MemoryStream ms = new MemoryStream(imgByte))
+                using (returnImage = System.Drawing.Bitmap.FromStream(ms))
                 {
-                    returnImage = System.Drawing.Bitmap.FromStream(ms);
+                    System.Drawing.Bitmap objBitmap = new System.Drawing.Bitmap(returnImage);
+                    return objBitmap;
                 }
-
-                System.Drawing.Bitmap objBitmap = new System.Drawing.Bitmap(returnImage);
-                return objBitmap;
             }
 
         }
@@ -784,8 +774,8 @@ namespace 快速弹夹
             wordAPP.Documents[1].Close();
             wordAPP.Quit();
 
-            // This reports true when the saved file cannot be opened for exclusive write.
-            if (ModelCheckManager.isFileInUsing(strSavePath))
+            // This reports true when the saved file can be opened for exclusive write.
+            if (!ModelCheckManager.isFileInUsing(strSavePath))
             {
                 isCopy = true;
             }

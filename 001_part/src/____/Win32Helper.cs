@@ -48,18 +48,21 @@ namespace 快速弹夹
         public static void PressEsc()
         {
             keybd_event((byte)Keys.Escape, 0, 0, 0);
+            keybd_event((byte)Keys.Escape, 0, 2, 0);
         }
 
         // 模拟按下回车  无参数
         public static void PressHKBG()
         {
             keybd_event((byte)Keys.Return, 0, 0, 0);
+            keybd_event((byte)Keys.Return, 0, 2, 0);
         }
 
         // 模拟按下空格  无参数
         public static void PressTCBJ()
         {
             keybd_event((byte)Keys.Space, 0, 0, 0);
+            keybd_event((byte)Keys.Space, 0, 2, 0);
         }
 
         //这个函数，用来在多项选择中，结束选择状态

@@ -121,7 +121,7 @@ namespace 快速弹夹
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM).Set(vecPBP.X);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM).Set(vecPBP.Y);
                     PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM).Set(vecPBP.Z);
-                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ANGLETON_PARAM).Set(dZAngelDegrees);
+                    PBPElement.get_Parameter(BuiltInParameter.BASEPOINT_ANGLETON_PARAM).Set(dZAngelRadians);
                 }
 
                 trans.Commit();

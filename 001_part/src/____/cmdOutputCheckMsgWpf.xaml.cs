@@ -119,8 +119,8 @@ namespace 快速弹夹
                     }
 
                     string strSavePath = Path.Combine(Path.GetDirectoryName(strTemplate), Path.GetFileNameWithoutExtension(_doc.PathName) + "_" + dr["id"] + Path.GetExtension(strTemplate));
-                    // copyWordTemp reports true while the saved copy is still held open.
-                    if (ModelCheckManager.copyWordTemp(strTemplate, strSavePath))
+                    // copyWordTemp reports false while the saved copy is still held open.
+                    if (!ModelCheckManager.copyWordTemp(strTemplate, strSavePath))
                     {
                         throw new Exception("文件被占用：" + strSavePath);
                     }

@@ -187,12 +187,14 @@ namespace 快速弹夹MEP
                     Element fl3 = null;
                     foreach (Connector c in conns)
                     {
+                        // A deleted copy has no connectors left to join.
+                        if (!fl2.IsValidObject) break;
                         if (conn1.Origin.DistanceTo(c.Origin) < 0.001)
                         {
-                            // Uses the pipe connector whose id equals the loop index. Only End or
+                            // Uses the pipe connector at the fitting point, conn1. Only End or
                             // Curve connectors in the piping or HVAC domain are joined; anything
                             // else deletes the copy.
-                            var refer = mm.ConnectorManager.Lookup(i);
+                            var refer = conn1;
 
                             if (c.Domain == Domain.DomainPiping)
                             {
@@ -253,7 +255,8 @@ namespace 快速弹夹MEP
                         // Fallback to a new instance of the same symbol placed along mm9 at
                         // distance X = |ΔY| / |sin angle|. For ΔY 1 at 30°, X is 2; at 90°, X
                         // equals ΔY.
-                        if (findFlId(doc, other?.Id) == null || other == null)
+                        // At 0° or 180° X below has no finite value, so nothing is placed.
+                        if ((findFlId(doc, other?.Id) == null || other == null) && Math.Abs(Math.Sin(dAngel * Math.PI / 180)) > 1e-9)
                         {
                             var v0 = mm.Location as LocationCurve;
                             var X = Math.Abs(pt2.Y - loc2.Curve.Evaluate(0.5, true).Y) / Math.Abs(Math.Sin(dAngel * Math.PI / 180));
@@ -268,11 +271,14 @@ namespace 快速弹夹MEP
                                 conn4.ConnectTo(conn4s1);
                                 // The test does not depend on the loop connector. When the curves
                                 // are disjoint, conn5 ends as the last connector; otherwise it
-                                // stays null.
+                                // stays null and no elbow is made.
                                 if (v0.Curve.Intersect((mm9.Location as LocationCurve).Curve) == SetComparisonResult.Disjoint)
                                     conn5 = conn4s1;
                             }
-                            var other3 = doc.Create.NewElbowFitting(conn5, mm.ConnectorManager.Lookup(1));
+                            if (conn5 != null)
+                            {
+                                var other3 = doc.Create.NewElbowFitting(conn5, mm.ConnectorManager.Lookup(1));
+                            }
                         }
                     }
                 }//all end
