@@ -43,14 +43,14 @@ namespace 快速弹夹MEP
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            _executeEventHandler = new ExecuteEventHandler(cb);
+            _executeEventHandler = new ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             
-            // Raise only queues the request. cb runs later in Revit's API context, so isCenter is
+            // Raise only queues the request. OnExecute runs later in Revit's API context, so isCenter is
             // read at that point, not at click time.
             _externalEvent.Raise();
   
@@ -128,7 +128,7 @@ namespace 快速弹夹MEP
             _executeEventHandler = null;
         }
 
-        void cb(UIApplication app)
+        void OnExecute(UIApplication app)
         {
             // A new Alighn_A1 is made for each run. The distance is typed in mm; without cb_1, or
             // with text that is not a number, it is 0.

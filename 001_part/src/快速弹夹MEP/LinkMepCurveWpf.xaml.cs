@@ -87,7 +87,7 @@ namespace 快速弹夹MEP
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            _executeEventHandler = new ExecuteEventHandler(cc);
+            _executeEventHandler = new ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
 
         }
@@ -104,9 +104,9 @@ namespace 快速弹夹MEP
             _executeEventHandler = null;
         }
 
-        void cc(UIApplication app)
+        void OnExecute(UIApplication app)
         {
-            // The radio buttons are read again here because cc runs later through the external
+            // The radio buttons are read again here because OnExecute runs later through the external
             // event, and rb_two_Checked and rb_tee_Checked store nothing.
             if (rb_two.IsChecked==true)
             {

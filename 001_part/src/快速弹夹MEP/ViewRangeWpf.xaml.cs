@@ -28,7 +28,7 @@ namespace 快速弹夹MEP
         private ExternalEvent _externalEvent;
         /// <summary>
         /// The view range is copied when the dialog opens. Edits go into this object and are
-        /// applied to the view by bo through the external event.
+        /// applied to the view by OnExecute through the external event.
         /// </summary>
         private PlanViewRange _pvr;
         public Boolean isLoad;
@@ -46,9 +46,9 @@ namespace 快速弹夹MEP
             _view = view;
             _activeLevel = view.GenLevel;
             _pvr = view.GetViewRange();
-            // bo runs inside the external event on Revit's API thread, so it is the only place the
+            // OnExecute runs inside the external event on Revit's API thread, so it is the only place the
             // view range may be written.
-            _executeEventHandler = new ExecuteEventHandler(bo);
+            _executeEventHandler = new ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
         /// <summary>
@@ -149,7 +149,7 @@ namespace 快速弹夹MEP
 
         /// <summary>
         /// The slider, Enter in any box and leaving the cut box all come here: the boxes are
-        /// written into _pvr against the active level (an unlimited plane stays) and bo applies
+        /// written into _pvr against the active level (an unlimited plane stays) and OnExecute applies
         /// them.
         /// </summary>
         private void tb_cut_LostFocus(object sender, RoutedEventArgs e)
@@ -182,7 +182,7 @@ namespace 快速弹夹MEP
         /// This runs only when the external event is raised, so changing the view inside it needs
         /// its own transaction.
         /// </summary>
-        private void bo(UIApplication app)
+        private void OnExecute(UIApplication app)
         {
             using (Transaction t = new Transaction(_doc, "设置视图范围"))
             {

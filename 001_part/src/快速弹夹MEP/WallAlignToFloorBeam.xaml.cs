@@ -71,7 +71,7 @@ namespace 快速弹夹MEP
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            _executeEventHandler = new ExecuteEventHandler(ca);
+            _executeEventHandler = new ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
 
@@ -80,7 +80,7 @@ namespace 快速弹夹MEP
             _externalEvent.Raise();
         }
 
-        void ca(UIApplication app)
+        void OnExecute(UIApplication app)
         {
 
             // 直接使用全局参数
