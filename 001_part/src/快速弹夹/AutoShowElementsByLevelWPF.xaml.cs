@@ -139,32 +139,32 @@ namespace 快速弹夹
                         if (param != null)
                             param.Set(0);
 
-                        var levelId = elem.LookupParameter("基于标高")??elem.LookupParameter("底部约束");
+                        var levelParam = elem.LookupParameter("基于标高")??elem.LookupParameter("底部约束");
 
-                        if (levelId != null)
-                            levelId.Set(_baseLevelID);
+                        if (levelParam != null)
+                            levelParam.Set(_baseLevelID);
 
-                        levelId = elem.LookupParameter("基于顶部标高")??elem.LookupParameter("顶部约束");
+                        levelParam = elem.LookupParameter("基于顶部标高")??elem.LookupParameter("顶部约束");
 
-                        if (levelId != null)
-                            levelId.Set(_targetLevelId);
+                        if (levelParam != null)
+                            levelParam.Set(_targetLevelId);
                     }
                     else
                     {
                         //下部标高
-                        var levelId = elem.LookupParameter("基础参照标高") ?? elem.LookupParameter("基于标高") ?? elem.LookupParameter("下部结构");
+                        var levelParam = elem.LookupParameter("基础参照标高") ?? elem.LookupParameter("基于标高") ?? elem.LookupParameter("下部结构");
 
                         // Non-family elements lacking every named base parameter are skipped
                         // rather than failing.
-                        if (levelId != null)
-                            levelId.Set(_baseLevelID);
+                        if (levelParam != null)
+                            levelParam.Set(_baseLevelID);
 
                         //顶部标高
 
-                        levelId = elem.LookupParameter("标高") ?? elem.LookupParameter("顶部约束");
+                        levelParam = elem.LookupParameter("标高") ?? elem.LookupParameter("顶部约束");
 
-                        if (levelId != null)
-                            levelId.Set(_targetLevelId);
+                        if (levelParam != null)
+                            levelParam.Set(_targetLevelId);
                     }
                 }
 

@@ -87,12 +87,12 @@ namespace 快速弹夹
                         IList<Reference> oRefs = sel.PickObjects(ObjectType.LinkedElement);
                         IList<Element>
                                 oElems = new List<Element>();
-                        foreach (Reference roomRef in oRefs)
+                        foreach (Reference floorRef in oRefs)
                         {
-                            RevitLinkInstance linkInstance = doc.GetElement(roomRef) as RevitLinkInstance;
+                            RevitLinkInstance linkInstance = doc.GetElement(floorRef) as RevitLinkInstance;
                             if (linkInstance == null || linkInstance.GetLinkDocument() == null)
                                 continue;
-                            oElems.Add(linkInstance.GetLinkDocument().GetElement(roomRef.LinkedElementId));
+                            oElems.Add(linkInstance.GetLinkDocument().GetElement(floorRef.LinkedElementId));
                         }
                         selFloor = oElems.Where(x => x is Floor).FirstOrDefault() as Floor;
                     }
@@ -185,7 +185,7 @@ namespace 快速弹夹
             /// </summary>
             /// <param name="floor"></param>
             /// <returns></returns>
-            private static Face FindWallFace(Floor floor)
+            private static Face FindFloorTopFace(Floor floor)
             {
                 Options op = new Options();
                 op.ComputeReferences = true;

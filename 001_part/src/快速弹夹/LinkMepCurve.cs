@@ -27,7 +27,7 @@ namespace 快速弹夹
         /// <summary>
         /// Set by LinkMepCurveWpf: true builds a tee from three curves, false an elbow from two.
         /// </summary>
-        public bool isDuct = false;
+        public bool isTee = false;
         /// <summary>
         /// Set by LinkMepCurveWpf: true picks the curves one by one, false by a rectangle.
         /// </summary>
@@ -187,7 +187,7 @@ namespace 快速弹夹
         }
         /// <summary>
         /// For LinkMepCurveWpf, run through its external event: the same licence check as the
-        /// command, then two curves joined by an elbow, or with isDuct three joined by a tee,
+        /// command, then two curves joined by an elbow, or with isTee three joined by a tee,
         /// picked one by one or with isPickElem false by a rectangle, in one transaction.
         /// </summary>
         public void Execute(UIDocument uidoc)
@@ -203,7 +203,7 @@ namespace 快速弹夹
                 MessageBox.Show("请联系管理员，充值后使用合模方法");
                 return;
             }
-            int count = isDuct ? 3 : 2;
+            int count = isTee ? 3 : 2;
             List<MEPCurve> curves = new List<MEPCurve>();
             try
             {
@@ -236,10 +236,10 @@ namespace 快速弹夹
             }
             try
             {
-                using (Transaction t = new Transaction(doc, isDuct ? "add tees" : "add elbow"))
+                using (Transaction t = new Transaction(doc, isTee ? "add tees" : "add elbow"))
                 {
                     t.Start();
-                    if (isDuct)
+                    if (isTee)
                     {
                         createTee(doc, curves[0], curves[1], curves[2], avoidWrongOperation.freeGoOn == true);
                     }

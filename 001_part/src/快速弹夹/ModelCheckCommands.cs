@@ -50,15 +50,15 @@ namespace 快速弹夹
             Document doc = uidoc.Document;
             // The settings dialog opens on its own thread, which WPF needs to be STA, and the
             // command returns Cancelled at once.
-            var classificationCategoryCheckTask = new Thread(() =>
+            var settingsThread = new Thread(() =>
             {
 
 
                 // 线程里未处理的异常会结束 Revit，读库失败（如数据库加密）只提示原因
                 try
                 {
-                    ModelCheckSettingsWpf mcProcess = new ModelCheckSettingsWpf(doc);
-                    mcProcess.ShowDialog();
+                    ModelCheckSettingsWpf settingsWindow = new ModelCheckSettingsWpf(doc);
+                    settingsWindow.ShowDialog();
                 }
                 catch (System.Exception ex)
                 {
@@ -66,8 +66,8 @@ namespace 快速弹夹
                 }
             }
             );
-            classificationCategoryCheckTask.SetApartmentState(ApartmentState.STA);
-            classificationCategoryCheckTask.Start();
+            settingsThread.SetApartmentState(ApartmentState.STA);
+            settingsThread.Start();
             return Result.Cancelled;
         }
     }
@@ -84,15 +84,15 @@ namespace 快速弹夹
             Document doc = uidoc.Document;
             // WPF windows need an STA thread, so this thread's apartment state is set before
             // Start.
-            var classificationCategoryCheckTask = new Thread(() =>
+            var outputThread = new Thread(() =>
    {
        cmdOutputCheckMsgWpf cmdOutputWpf = new cmdOutputCheckMsgWpf(doc);
        cmdOutputWpf.ShowDialog();
        return;
    }
             );
-            classificationCategoryCheckTask.SetApartmentState(ApartmentState.STA);
-            classificationCategoryCheckTask.Start();
+            outputThread.SetApartmentState(ApartmentState.STA);
+            outputThread.Start();
             // Returns Cancelled while the window stays open on its own thread.
             return Result.Cancelled;
         }

@@ -35,7 +35,7 @@ namespace 快速弹夹
 			{
 				return Result.Cancelled;
 			}
-			View v = Main(doc, elem) ?? Main(doc, elem, false);
+			View v = FindLevelPlan(doc, elem) ?? FindLevelPlan(doc, elem, false);
 			if (v == null)
 			{
 				TaskDialog.Show("提示", "未找到构件所在楼层的平面视图或天花板平面视图");
@@ -48,7 +48,7 @@ namespace 快速弹夹
 		/// The floor plan (ceiling plan when isFloorPlan is false) of the element's level, or null.
 		/// isFloorPlan defaults to true, so callers that omit it get the floor-plan case.
 		/// </summary>
-		private View Main(Document doc, Element elem, bool isFloorPlan = true)
+		private View FindLevelPlan(Document doc, Element elem, bool isFloorPlan = true)
 		{
 			string floorName = GetFloorName(doc, elem);
 			ViewType viewType = isFloorPlan ? ViewType.FloorPlan : ViewType.CeilingPlan;

@@ -21,7 +21,7 @@ namespace 快速弹夹
 	[Transaction(TransactionMode.Manual)]
 	class QRcode : IExternalCommand
 	{
-		private string temp;
+		private string qrText;
 		/// <summary>
 		/// A Bitmap holds a GDI+ handle until it is disposed, so dispose the old one before
 		/// replacing it.
@@ -56,9 +56,9 @@ namespace 快速弹夹
 			foreach (Reference r in refs)
 			{
 				Element elem = doc.GetElement(r);
-				temp = GetQRText(doc, elem, qrWindow.cb_rvtName.IsChecked == true, qrWindow.cb_elemName.IsChecked == true,
+				qrText = GetQRText(doc, elem, qrWindow.cb_rvtName.IsChecked == true, qrWindow.cb_elemName.IsChecked == true,
 					qrWindow.cb_symbolName.IsChecked == true, qrWindow.cb_idName.IsChecked == true, qrWindow.tb_instaParam.Text, qrWindow.tb_fsParam.Text);
-				using (QRCodeData qrCodeData = QRCodeGenerator.GenerateQrCode(temp, QRCodeGenerator.ECCLevel.Q))
+				using (QRCodeData qrCodeData = QRCodeGenerator.GenerateQrCode(qrText, QRCodeGenerator.ECCLevel.Q))
 				using (QRCode qrCode = new QRCode(qrCodeData))
 				using (System.Drawing.Bitmap bitmap = qrCode.GetGraphic(20, System.Drawing.Color.Black, System.Drawing.Color.White, imgLogo, 15, 6, true, null))
 				{

@@ -136,8 +136,8 @@ namespace 快速弹夹
                             ModelCheckManager.replaceWordText(WordApp, "!" + dc.ColumnName + "!", dr[dc].ToString());
                         }
                     }
-                    replacePlanPNG(i, "!PNG_Plan!", ACTIVATE.getTempfoler() + "模型检查导出平面视图.png", "PNG_Plan");
-                    replacePlanPNG(i, "!PNG_3d!", ACTIVATE.getTempfoler() + "模型检查导出3D视图.png", "PNG_3d");
+                    replacePNG(i, "!PNG_Plan!", ACTIVATE.getTempfoler() + "模型检查导出平面视图.png", "PNG_Plan");
+                    replacePNG(i, "!PNG_3d!", ACTIVATE.getTempfoler() + "模型检查导出3D视图.png", "PNG_3d");
                     WordDoc.SaveAs(strSavePath);
                     WordDoc.Close();
 
@@ -170,7 +170,7 @@ namespace 快速弹夹
         }
 
         /// <summary>Puts row i's screenshot from the column, written to fileName, in place of targetStr in the report.</summary>
-        private void replacePlanPNG(int i, string targetStr, string fileName, string columnsName)
+        private void replacePNG(int i, string targetStr, string fileName, string columnsName)
         {
             if (datatable.Rows[i][columnsName] == DBNull.Value)
             {

@@ -84,16 +84,16 @@ namespace 快速弹夹MEP
                 t.Start();
                 // Unhide first so that hidden elements also appear with the override.
                 actvView.UnhideElements(IdNeedToShow);
-                foreach (ElementId elementInViewDto in IdNeedToShow)
+                foreach (ElementId elementId in IdNeedToShow)
                 {
                     // This branch is taken only for a null id, so it does not reject ids that are
                     // missing from the document.
-                    if (elementInViewDto == null)
+                    if (elementId == null)
                     {
                         continue;
                     }
                     else
-                        actvView.SetElementOverrides(elementInViewDto, selectedSetting);
+                        actvView.SetElementOverrides(elementId, selectedSetting);
                 }
                 t.Commit();
             }

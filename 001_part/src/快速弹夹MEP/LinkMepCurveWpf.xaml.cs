@@ -135,8 +135,8 @@ namespace 快速弹夹MEP
                 if (element is RevitLinkInstance)
                 {
                     LinkMepCurve linkMepCurve = new LinkMepCurve();
-                    // The two-way or three-way choice is passed in as isDuct.
-                    linkMepCurve.isDuct = isTee;
+                    // The two-way or three-way choice is passed in as isTee.
+                    linkMepCurve.isTee = isTee;
                     linkMepCurve.isPickElem = isPick;
                     linkMepCurve.Execute(app.ActiveUIDocument);
                 }     
@@ -144,7 +144,7 @@ namespace 快速弹夹MEP
             else
             {
                 LinkMepCurve linkMepCurve = new LinkMepCurve();
-                linkMepCurve.isDuct = isTee;
+                linkMepCurve.isTee = isTee;
                 linkMepCurve.isPickElem = isPick;
                 linkMepCurve.Execute(app.ActiveUIDocument);
             }

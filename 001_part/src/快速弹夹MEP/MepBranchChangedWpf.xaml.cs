@@ -105,7 +105,7 @@ namespace 快速弹夹MEP
                 dGaocha = 0;
             }
             dGaocha = dGaocha * 304.8;
-            var list = getMepCurvesByFittings(fl, out List<ElementId> fittingsId);
+            var list = getMepCurvesByFittings(fl, out List<ElementId> mepIds);
             if (list.Count != 2)
             {
                 return;
@@ -169,8 +169,8 @@ namespace 快速弹夹MEP
                 for (int i = 0; i < list.Count; i++)
                 {
                     var fl2 = doc.GetElement(ElementTransformUtils.CopyElement(doc, fl.Id, XYZ.Zero).First()) as FamilyInstance;
-                    // fittingsId is filled in the same order as list, so fittingsId[i] is list[i].
-                    var mm = doc.GetElement(fittingsId[i]) as MEPCurve;//需要改高程的管道
+                    // mepIds is filled in the same order as list, so mepIds[i] is list[i].
+                    var mm = doc.GetElement(mepIds[i]) as MEPCurve;//需要改高程的管道
                     // With exactly two pipes, Find returns the other one.
                     var mm2 = list.Find(x => x.Id != mm.Id);//非改高程的管道
 
@@ -339,7 +339,7 @@ namespace 快速弹夹MEP
                 dGaocha = 0;
             }
             dGaocha = dGaocha * 304.8;
-            var list = getMepCurvesByFittings(fl, out List<ElementId> fittingsId);
+            var list = getMepCurvesByFittings(fl, out List<ElementId> mepIds);
             // Only fittings with exactly three connected pipes are handled; any other count
             // returns without a message.
             if (list.Count != 3)
@@ -396,12 +396,12 @@ namespace 快速弹夹MEP
                 var line2 = Line.CreateBound(pt3, pt4);//下方管
                 // Runs once on all three pipes before the per-pipe loop, which then works on the
                 // adjusted pipes.
-                adjustMepCorn(list, fittingsId, line1, line2, false);
+                adjustMepCorn(list, mepIds, line1, line2, false);
                 for (int i = 0; i < list.Count; i++)
                 {
                     Line line, line2_1;
                     var fl2 = doc.GetElement(ElementTransformUtils.CopyElement(doc, fl.Id, XYZ.Zero).First()) as FamilyInstance;
-                    var m1 = doc.GetElement(fittingsId[i]) as MEPCurve;
+                    var m1 = doc.GetElement(mepIds[i]) as MEPCurve;
                     // Index 1 goes through adjustLine2; indexes 0 and 2 share the same steps.
                     switch (i)
                     {
@@ -448,15 +448,15 @@ namespace 快速弹夹MEP
         /// 获取构件相连的管道
         /// </summary>
         /// <param name="fl"></param>
-        /// <param name="fittingsId"></param>
+        /// <param name="mepIds"></param>
         /// <returns></returns>
-        private List<MEPCurve> getMepCurvesByFittings(FamilyInstance fl, out List<ElementId> fittingsId)
+        private List<MEPCurve> getMepCurvesByFittings(FamilyInstance fl, out List<ElementId> mepIds)
         {
             // Connectors with no partner, or whose partner is not an MEPCurve, are skipped. The
             // list can therefore be shorter than the connector count, which is why callers check
             // the count.
             var list = new List<MEPCurve>();
-            fittingsId = new List<ElementId>();
+            mepIds = new List<ElementId>();
             var doc = fl.Document;
             var conns = fl.MEPModel.ConnectorManager.Connectors;
             for (int i = 0; i < conns.Size; i++)
@@ -473,7 +473,7 @@ namespace 快速弹夹MEP
                 if (mm == null)
                     continue;
                 list.Add(mm);
-                fittingsId.Add(mm.Id);
+                mepIds.Add(mm.Id);
             }
             return list;
         }

@@ -260,12 +260,12 @@ namespace 快速弹夹MEP
         /// </summary>
         private IList<MEPCurve> SliceMEPCurveIntoTwo(MEPCurve pipe, XYZ FirstPoint, XYZ SecondPoint, XYZ temp_P, Document document)
         {
-            ElementCategoryFilter filter = new ElementCategoryFilter(BuiltInCategory.OST_Conduit);
-            ElementCategoryFilter filter2 = new ElementCategoryFilter(BuiltInCategory.OST_PipeCurves);
-            LogicalOrFilter filter3 = new LogicalOrFilter(filter, filter2);
-            LogicalAndFilter filter4 = new LogicalAndFilter(filter3, new ElementIsElementTypeFilter(inverted: true));
+            ElementCategoryFilter conduitFilter = new ElementCategoryFilter(BuiltInCategory.OST_Conduit);
+            ElementCategoryFilter pipeFilter = new ElementCategoryFilter(BuiltInCategory.OST_PipeCurves);
+            LogicalOrFilter conduitOrPipeFilter = new LogicalOrFilter(conduitFilter, pipeFilter);
+            LogicalAndFilter instanceFilter = new LogicalAndFilter(conduitOrPipeFilter, new ElementIsElementTypeFilter(inverted: true));
             IList<MEPCurve> result = new List<MEPCurve>();
-            if (pipe.Location is LocationCurve locationCurve && filter4.PassesFilter(pipe))
+            if (pipe.Location is LocationCurve locationCurve && instanceFilter.PassesFilter(pipe))
             {
                 Line curve = (Line)locationCurve.Curve;
                 XYZ intersectionPoint = curve.Project(FirstPoint).XYZPoint;
@@ -280,11 +280,7 @@ namespace 快速弹夹MEP
                 // original system classification but have another type are switched to it, each in
                 // its own transaction.
                 directorSizesParam = ((directorSizesParam2 != directorSizesParam && ElementId.InvalidElementId != directorSizesParam2) ? directorSizesParam2 : directorSizesParam);
-                Func<Element, bool> predicate = (Element e) => GetSystemClassificationParam(document, e) == systemClassificationParam;
-                IEnumerable<Element> enumerable = result.Where(predicate);
-                Func<Element, bool> predicate2 = (Element e) => GetTypeId(document, e) != directorSizesParam;
-                IEnumerable<Element> enumerable2 = enumerable.Where(predicate2);
-                foreach (Element item in enumerable2)
+                foreach (Element item in result.Where((Element e) => GetSystemClassificationParam(document, e) == systemClassificationParam).Where((Element e) => GetTypeId(document, e) != directorSizesParam))
                 {
                     TransactionUtils.ExecuteInTransaction(document, () => document.ChangeTypeId(item.Id, directorSizesParam));
                 }
@@ -292,14 +288,14 @@ namespace 快速弹夹MEP
             return result;
         }
 
-        private string ShowDialog(string a)
+        private string ShowDialog(string message)
         {
             TaskDialog dialog = new TaskDialog("弯头连接件");
-            dialog.MainContent =a;
+            dialog.MainContent =message;
             // Shows a single Retry button and returns the message unchanged.
             dialog.CommonButtons = TaskDialogCommonButtons.Retry;
             dialog.Show();
-            return a;
+            return message;
 
         }
 

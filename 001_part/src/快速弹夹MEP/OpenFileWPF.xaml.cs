@@ -105,9 +105,9 @@ namespace 快速弹夹MEP
                 // Drops the last four characters of each title, for example "Plant.rvt" becomes
                 // "Plant". A title shorter than four characters throws, and the empty catch then
                 // skips the rest of this block.
-                var TempDoc = from x in list_linkDocments select x.Title.Substring(0, x.Title.Length - 4);
+                var titles = from x in list_linkDocments select x.Title.Substring(0, x.Title.Length - 4);
 
-                foreach (var item in TempDoc)
+                foreach (var item in titles)
                 {
                     this.lb_linkDoc.Items.Add(item);
                 }
@@ -126,9 +126,9 @@ namespace 快速弹夹MEP
                 // The lookup runs in its own try block, so a failure here leaves the link-document
                 // list as it is.
                 getAllCADlink(_commandData.Application.ActiveUIDocument.Document);
-                var TempDoc = from x in list_linkCads select x.Name;
+                var cadNames = from x in list_linkCads select x.Name;
 
-                foreach (var item in TempDoc)
+                foreach (var item in cadNames)
                 {
                     this.lb_linkCad.Items.Add(item);
                 }

@@ -134,11 +134,11 @@ namespace 快速弹夹MEP
         /// <summary>
         /// 格式化-1
         /// </summary>
-        /// <param name="aaa"></param>
+        /// <param name="number"></param>
         /// <returns></returns>
-        private static string Noformat(double aaa)
+        private static string Noformat(double number)
         {
-            return aaa.ToString(new string('0', NoCount));
+            return number.ToString(new string('0', NoCount));
         }
 
 

@@ -63,14 +63,14 @@ namespace 快速弹夹MEP
 
             return null;
         }
-        private string ShowDialog(string a)
+        private string ShowDialog(string message)
         {
             TaskDialog dialog = new TaskDialog("不正确连接");
-            dialog.MainContent = a;
+            dialog.MainContent = message;
             // Shows a single Retry button and returns the message unchanged.
             dialog.CommonButtons = TaskDialogCommonButtons.Retry;
             dialog.Show();
-            return a;
+            return message;
         }
     }
 }
