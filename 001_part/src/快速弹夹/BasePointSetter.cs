@@ -102,7 +102,6 @@ namespace 快速弹夹
             XYZ vecPBP = new XYZ(bpc.dEW, bpc.dNS, 0);
             // dAngel counts half-turns, for example 0.5 gives π/2 rad, which is 90°.
             double dZAngelRadians = bpc.dAngel * Math.PI;
-            double dZAngelDegrees = (dZAngelRadians * 180) / Math.PI;
 
             using (Transaction trans = new Transaction(doc, "坐标和高程设置"))
             {

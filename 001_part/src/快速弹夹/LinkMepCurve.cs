@@ -343,8 +343,6 @@ namespace 快速弹夹
         /// </summary>
         public bool hasInsertPoint2(Curve c1, Curve c2, ref XYZ point, bool flattenZ = false)
         {
-            XYZ normal2 = (c1 as Line).Direction.CrossProduct(XYZ.BasisZ);
-
             XYZ twopoint3 = fenroniaUsed.getMid(fenroniaUsed.getMid(c2.GetEndPoint(0), c1.GetEndPoint(1)), fenroniaUsed.getMid(c2.GetEndPoint(0), c1.GetEndPoint(0)));
 
             XYZ twopoint3p = fenroniaUsed.ProjectOntoPlane(XYZ.BasisZ, twopoint3, c1.GetEndPoint(1), (c1 as Line).Direction);

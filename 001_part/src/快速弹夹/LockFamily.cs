@@ -257,7 +257,7 @@ namespace 快速弹夹
             CleanPassword(doc);
 
             // 格式化字符串
-            string letter = String.Format("{0}", ("P" + password));
+            string letter = "P" + password;
 
             // 创建模型文本
             ModelTextType modelType = new FilteredElementCollector(doc).OfClass(typeof(ModelTextType)).FirstElement() as ModelTextType;

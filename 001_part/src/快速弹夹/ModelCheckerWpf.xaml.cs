@@ -211,8 +211,6 @@ namespace 快速弹夹
 
         private bool openExe(string filePath)
         {
-            bool refCode = false;
-
             System.Diagnostics.Process CmdProcess;
             CmdProcess = new System.Diagnostics.Process();
             CmdProcess.StartInfo.FileName = filePath;
@@ -222,8 +220,7 @@ namespace 快速弹夹
             CmdProcess.StartInfo.CreateNoWindow = false;
             CmdProcess.Start();
 
-            refCode = true;
-            return refCode;
+            return true;
         }
 
         /// <summary>
@@ -235,7 +232,7 @@ namespace 快速弹夹
             try
             {
                 Document doc = uidoc.Document;
-                IList<UIView> uiviews = (IList<UIView>)uidoc.GetOpenUIViews();
+                IList<UIView> uiviews = uidoc.GetOpenUIViews();
                 UIView thisview = null;
                 foreach (UIView v in uiviews)
                 {
@@ -585,7 +582,7 @@ namespace 快速弹夹
             try
             {
                               
-                if (msgType.ToString().Trim() == "" || checkMsg.ToString().Trim() == ""||checkerName.ToString().Trim() =="")
+                if (msgType.Trim() == "" || checkMsg.Trim() == ""||checkerName.Trim() =="")
                 {
                     throw new Exception("修改者，修改区域，修改问题不可为空值！！！");
                 }
@@ -789,14 +786,13 @@ namespace 快速弹夹
         /// </summary>
         public static bool isFileInUsing(string fileName)
         {
-            bool result = false;
             System.IO.FileStream fileStream = null;
             System.IO.FileInfo fileInfo = new System.IO.FileInfo(fileName);
             try
             {
                 fileStream = fileInfo.Open(System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write, System.IO.FileShare.None);
                 fileStream.Close();
-                return result;
+                return false;
             }
             catch (Exception ex)
             {

@@ -52,9 +52,8 @@ namespace 快速弹夹
 		{
 			string floorName = GetFloorName(doc, elem);
 			ViewType viewType = isFloorPlan ? ViewType.FloorPlan : ViewType.CeilingPlan;
-			View v = new FilteredElementCollector(doc).OfClass(typeof(ViewPlan)).Cast<ViewPlan>()
+			return new FilteredElementCollector(doc).OfClass(typeof(ViewPlan)).Cast<ViewPlan>()
 				.FirstOrDefault(p => p.ViewType == viewType && p.GenLevel != null && p.GenLevel.Name == floorName);
-            return v;
 
 		}
 		/// <summary>

@@ -68,7 +68,6 @@ namespace 快速弹夹
         //这个函数，用来在多项选择中，结束选择状态
         public static void CompleteMultiSelection()
         {
-            var list = new List<nint>();
             CallBack callback = (hwnd, l) => true;
             EnumChildWindows(Process.GetCurrentProcess().MainWindowHandle,
                         callback, (nint)0);

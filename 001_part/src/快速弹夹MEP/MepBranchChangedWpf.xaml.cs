@@ -133,7 +133,7 @@ namespace 快速弹夹MEP
             var v2 = new_P_1.Subtract((conMep2.Location as LocationCurve).Curve.Evaluate(0.5, true));
             // Stops when the vectors from the fitting point to the two pipe midpoints are
             // perpendicular within 0.01.
-            if (Math.Abs((v1.DotProduct(v2) - 0)) < 0.01)//用点乘判断向量是否垂直
+            if (Math.Abs(v1.DotProduct(v2)) < 0.01)//用点乘判断向量是否垂直
             {
                 Common.alert("管道需水平");
                 return;
@@ -157,13 +157,12 @@ namespace 快速弹夹MEP
                 trans.Start();
                 var pt1 = new_P_1;
                 var pt2 = new_P_1.Add(dGaochaDir.Multiply(conDia));
-                var pt3 = pt2;
                 // Here pt4 is measured from pt1. For a diameter of 0.05 (below 0.076),
                 // (0.05+0.0762)/2 = 0.0631; with a typed 2, pt4 lies 2.0631 from pt1.
                 var pt4 = pt1.Add(dGaochaDir.Normalize().Multiply((conMep1.Diameter < 0.076 ? conMep1.Diameter + 0.0762 : conMep1.Diameter + conDia) / 2 + dGaocha / 304.8));
 
                 var line1 = Line.CreateBound(pt1, pt2);
-                var line2 = Line.CreateBound(pt3, pt4);
+                var line2 = Line.CreateBound(pt2, pt4);
                 // Each pass copies the fitting in place (XYZ.Zero offset), so each pipe gets its
                 // own fitting. Copies that cannot be connected are deleted again.
                 for (int i = 0; i < list.Count; i++)
@@ -184,7 +183,6 @@ namespace 快速弹夹MEP
                     ChangeLine(mm, line1);
                     var conns = fl2.MEPModel.ConnectorManager.Connectors;
                     var conn1 = getBrancheConnector2(mm, pt1);
-                    Element fl3 = null;
                     foreach (Connector c in conns)
                     {
                         // A deleted copy has no connectors left to join.
@@ -194,13 +192,11 @@ namespace 快速弹夹MEP
                             // Uses the pipe connector at the fitting point, conn1. Only End or
                             // Curve connectors in the piping or HVAC domain are joined; anything
                             // else deletes the copy.
-                            var refer = conn1;
-
                             if (c.Domain == Domain.DomainPiping)
                             {
-                                if (refer.ConnectorType == ConnectorType.End || refer.ConnectorType == ConnectorType.Curve)
+                                if (conn1.ConnectorType == ConnectorType.End || conn1.ConnectorType == ConnectorType.Curve)
                                 {
-                                    c.ConnectTo(refer);
+                                    c.ConnectTo(conn1);
                                 }
                                 else
                                 {
@@ -209,9 +205,9 @@ namespace 快速弹夹MEP
                             }
                             else if (c.Domain == Domain.DomainHvac)
                             {
-                                if (refer.ConnectorType == ConnectorType.End || refer.ConnectorType == ConnectorType.Curve)
+                                if (conn1.ConnectorType == ConnectorType.End || conn1.ConnectorType == ConnectorType.Curve)
                                 {
-                                    c.ConnectTo(refer);
+                                    c.ConnectTo(conn1);
                                 }
                                 else
                                 {
@@ -230,9 +226,8 @@ namespace 快速弹夹MEP
                             {
                                 var refer = getBrancheConnector2(end as MEPCurve, c.Origin);
                                 c.ConnectTo(refer);
-                                fl3 = end;
                                 // The copy is kept only when findFlId finds the owner of conn1.
-                                if (findFlId(doc, fl3?.Id) == null)
+                                if (findFlId(doc, end.Id) == null)
                                     doc.Delete(fl2.Id);
                             }
                         }
@@ -277,7 +272,7 @@ namespace 快速弹夹MEP
                             }
                             if (conn5 != null)
                             {
-                                var other3 = doc.Create.NewElbowFitting(conn5, mm.ConnectorManager.Lookup(1));
+                                doc.Create.NewElbowFitting(conn5, mm.ConnectorManager.Lookup(1));
                             }
                         }
                     }
@@ -388,12 +383,11 @@ namespace 快速弹夹MEP
                 trans.Start();
                 var pt1 = new_P_1;
                 var pt2 = new_P_1.Add(dGaochaDir.Multiply(diam));
-                var pt3 = pt2;
                 // Unlike the two-pipe case, pt4 is measured from pt2.
                 var pt4 = pt2.Add(dGaochaDir.Normalize().Multiply((conMep2.Diameter < 0.076 ? conMep2.Diameter + 0.0762 : conMep2.Diameter + diam) / 2 + dGaocha / 304.8));
 
                 var line1 = Line.CreateBound(pt1, pt2);//竖向管
-                var line2 = Line.CreateBound(pt3, pt4);//下方管
+                var line2 = Line.CreateBound(pt2, pt4);//下方管
                 // Runs once on all three pipes before the per-pipe loop, which then works on the
                 // adjusted pipes.
                 adjustMepCorn(list, mepIds, line1, line2, false);
@@ -486,7 +480,7 @@ namespace 快速弹夹MEP
             {
                 case "System.Windows.Controls.RadioButton":
                     // 获取RadioButton点击项控件Name字符串
-                    switch ((System.Windows.Input.Keyboard.FocusedElement as System.Windows.Controls.RadioButton).Name.ToString())
+                    switch ((System.Windows.Input.Keyboard.FocusedElement as System.Windows.Controls.RadioButton).Name)
                     {
                         case "rb_one":
                             System.Windows.Controls.InkCanvas.SetTop(img_one, img_one.Margin.Top + 50);

@@ -105,7 +105,6 @@ namespace 快速弹夹MEP
                         if (refConn.Owner.Id != elbow.Id) ids.Add(refConn.Owner.Id);
                     }
                 }
-                ISelectionFilter IsF = new DuctSelectionFilter();
                 switch (i)
                 {
                     case 1:
@@ -131,8 +130,7 @@ namespace 快速弹夹MEP
                         trans.Commit();
 
                         trans.Start();
-                        Element ids1 = child;
-                        new_line = adjustLine(doc, elbow, ids1, line1, new_P);
+                        new_line = adjustLine(doc, elbow, child, line1, new_P);
                         trans.Commit();
                         i++;
                         break;
@@ -156,8 +154,7 @@ namespace 快速弹夹MEP
                         // direction2 never has positive Y. A Y of 0 keeps it as is.
                         // new_P and new_P_1 lie one unit on either side of the remaining pipe's
                         // midpoint, new_P on the side of direction2.
-                        int num = Math.Sign(line2.Direction.Y);
-                        XYZ direction2 = num > 0 ? line2.Direction.Negate() : line2.Direction;
+                        XYZ direction2 = Math.Sign(line2.Direction.Y) > 0 ? line2.Direction.Negate() : line2.Direction;
                         new_P = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(direction2);
                         new_P_1 = (child.Location as LocationCurve).Curve.Evaluate(0.5, true).Add(direction2.Negate());
 
@@ -176,8 +173,7 @@ namespace 快速弹夹MEP
                         using (Transaction trans1 = new Transaction(doc, "调弯头"))
                         {
                             trans1.Start();
-                            Element ids2 = child;
-                            adjustLine2(doc, elbow, ids2, line2, h, true);
+                            adjustLine2(doc, elbow, child, line2, h, true);
                             trans1.Commit();
                         }
                         i = 1;
@@ -249,8 +245,7 @@ namespace 快速弹夹MEP
         {
             XYZ xyz = uiDocument.Selection.PickPoint(ObjectSnapTypes.Nearest);
             // The picked point is projected onto the pipe's location curve.
-            XYZ value = (mep.Location as LocationCurve).Curve.Project(xyz).XYZPoint;
-            return value;
+            return (mep.Location as LocationCurve).Curve.Project(xyz).XYZPoint;
         }
 
         /// <summary>
