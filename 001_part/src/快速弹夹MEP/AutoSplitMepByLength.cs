@@ -132,7 +132,7 @@ namespace 快速弹夹MEP
             {
                 return null;
             }
-            args = (w.isContinue, w.isHasUnion);
+            args = (w.isStartToEnd, w.isHasUnion);
             return new List<string> { w.TextboxStandardLength.Text, w.TextboxMinLength.Text };
         }
 

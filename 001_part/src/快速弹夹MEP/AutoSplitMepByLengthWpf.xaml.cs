@@ -14,7 +14,7 @@ namespace 快速弹夹MEP
     /// </summary>
     public partial class AutoSpiltMepWPF : Window
     {
-        public bool isContinue = false;
+        public bool isStartToEnd = false;
         public bool isHasUnion = false;
         public AutoSpiltMepWPF()
         {
@@ -24,8 +24,8 @@ namespace 快速弹夹MEP
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             // IsChecked is bool?, and the casts hold because neither checkbox is three-state.
-            // isContinue takes the start-point choice from cb_dir.
-            isContinue = (bool)cb_dir.IsChecked;
+            // isStartToEnd takes the start-point choice from cb_dir.
+            isStartToEnd = (bool)cb_dir.IsChecked;
             isHasUnion = (bool)cb_hasUnion.IsChecked;
             DialogResult = true;
             this.Close();
