@@ -50,8 +50,8 @@ namespace 快速弹夹MEP
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             
-            // Raise only queues the request. OnExecute runs later in Revit's API context, so isCenter is
-            // read at that point, not at click time.
+            // Raise only queues the request. OnExecute runs later in Revit's API context, so
+            // isCenter is read at that point, not at click time.
             _externalEvent.Raise();
   
         }

@@ -106,8 +106,8 @@ namespace 快速弹夹MEP
 
         void OnExecute(UIApplication app)
         {
-            // The radio buttons are read again here because OnExecute runs later through the external
-            // event, and rb_two_Checked and rb_tee_Checked store nothing.
+            // The radio buttons are read again here because OnExecute runs later through the
+            // external event, and rb_two_Checked and rb_tee_Checked store nothing.
             if (rb_two.IsChecked==true)
             {
                 isTee = false;

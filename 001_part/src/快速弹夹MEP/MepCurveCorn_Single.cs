@@ -275,7 +275,9 @@ namespace 快速弹夹MEP
                 // original system classification but have another type are switched to it, each in
                 // its own transaction.
                 directorSizesParam = ((directorSizesParam2 != directorSizesParam && ElementId.InvalidElementId != directorSizesParam2) ? directorSizesParam2 : directorSizesParam);
-                foreach (Element item in result.Where((Element e) => GetSystemClassificationParam(document, e) == systemClassificationParam).Where((Element e) => GetTypeId(document, e) != directorSizesParam))
+                foreach (Element item in result
+                    .Where((Element e) => GetSystemClassificationParam(document, e) == systemClassificationParam)
+                    .Where((Element e) => GetTypeId(document, e) != directorSizesParam))
                 {
                     TransactionUtils.ExecuteInTransaction(document, () => document.ChangeTypeId(item.Id, directorSizesParam));
                 }

@@ -46,8 +46,8 @@ namespace 快速弹夹MEP
             _view = view;
             _activeLevel = view.GenLevel;
             _pvr = view.GetViewRange();
-            // OnExecute runs inside the external event on Revit's API thread, so it is the only place the
-            // view range may be written.
+            // OnExecute runs inside the external event on Revit's API thread, so it is the only
+            // place the view range may be written.
             _executeEventHandler = new ExecuteEventHandler(OnExecute);
             _externalEvent = ExternalEvent.Create(_executeEventHandler);
         }
@@ -149,8 +149,8 @@ namespace 快速弹夹MEP
 
         /// <summary>
         /// The slider, Enter in any box and leaving the cut box all come here: the boxes are
-        /// written into _pvr against the active level (an unlimited plane stays) and OnExecute applies
-        /// them.
+        /// written into _pvr against the active level (an unlimited plane stays) and OnExecute
+        /// applies them.
         /// </summary>
         private void tb_cut_LostFocus(object sender, RoutedEventArgs e)
         {
